@@ -1,0 +1,7 @@
+namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
+{
+	/// <summary>
+	/// Callback that carries button state changes to the host window.
+	/// </summary>
+	public delegate void ButtonStatusEventHandler(ButtonStatusEventArgs e);
+}
