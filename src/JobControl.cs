@@ -10,7 +10,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraPrinting;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.Jobs;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.ScheduleProperties;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.JobProperties;
@@ -135,7 +134,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			MyInitialize();
 			// The open-component entry is logged only after initialization has succeeded. The
 			// other constructor logs it before initialization instead.
-			Quest.DBAdmin.MsSql.SqlNsJM.PL.Settings.LoggerWriteOpenComponentString(Quest.DBAdmin.MsSql.SqlNsJM.PL.Settings.JobUnitName);
+			Settings.LoggerWriteOpenComponentString(Settings.JobUnitName);
 		}
 		/// <summary>
 		/// Creates the control for a new job that starts with one one-time schedule. The job is
@@ -145,7 +144,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			// The open-component entry is written before any validation, so it is logged even when
 			// the schedule name is rejected below.
-			Quest.DBAdmin.MsSql.SqlNsJM.PL.Settings.LoggerWriteOpenComponentString(Quest.DBAdmin.MsSql.SqlNsJM.PL.Settings.JobUnitName);
+			Settings.LoggerWriteOpenComponentString(Settings.JobUnitName);
 			con = connection;
 			m_JobName = JobName;
 			m_IsNewJob = true;

@@ -114,7 +114,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
         /// Stored as an int so it can be handed straight to Logger.LoggingLevel. The default is
         /// Info until LoggingLevel is set.
         /// </summary>
-        private static int m_logLevel = (int) Quest.DBAdmin.Common.Sys.SeverityLevels.Info;
+        private static int m_logLevel = (int) Quest.DBAdmin.Common.Sys.SeverityLevels.Information;
 
         public static Quest.DBAdmin.Common.Sys.Logger Logger
 		{
@@ -486,14 +486,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				// AlertPropertiesControl.
 				m_version=", version: "+System.Reflection.Assembly.GetAssembly(typeof(Quest.DBAdmin.MsSql.SqlNsJM.UI.AlertProperties.AlertPropertiesControl)).GetName().Version;
 			}
-			Logger.Write("Starting component: "+ComponentName+m_version, Quest.DBAdmin.Common.Sys.SeverityLevels.Info, ComponentName);
+			Logger.Write("Starting component: "+ComponentName+m_version, Quest.DBAdmin.Common.Sys.SeverityLevels.Information, ComponentName);
 		}
 
 		public static void LoggerWriteCloseComponentString(string ComponentName)
 		{
 			// Uses the version text cached by LoggerWriteOpenComponentString. If no component was
 			// started before, m_version is null and concatenation adds nothing.
-			Logger.Write("Closing component: "+ComponentName+m_version, Quest.DBAdmin.Common.Sys.SeverityLevels.Info, ComponentName);
+			Logger.Write("Closing component: "+ComponentName+m_version, Quest.DBAdmin.Common.Sys.SeverityLevels.Information, ComponentName);
 		}
 
         public static String GenerateSQLScriptCreateSampleString

@@ -1626,11 +1626,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 			ScriptEventArgs cea = null;
 			if(sender == miToClipboard)
 			{
-				cea = new ScriptEventArgs(ScriptAction.ClipBoard);
+				cea = new ScriptEventArgs(ScriptAction.ToClipboard);
 			}
 			if(sender == miToFile)
 			{
-				cea = new ScriptEventArgs(ScriptAction.File);
+				cea = new ScriptEventArgs(ScriptAction.ToFile);
 			}
 			OnScriptChanges(cea);
 		}
