@@ -1678,7 +1678,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     foreach (SendAlertTo al in m_operprop.sendAlertToArray) {
       if (al.Name == AlertName) {
         if (al.Email)
-          not |= OperatorNotifyType.EMail;
+          not |= OperatorNotifyType.Email;
         if (al.NetAddress)
           not |= OperatorNotifyType.NetSend;
         if (al.Pager)

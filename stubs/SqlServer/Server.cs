@@ -36,6 +36,7 @@ namespace StandIn.SqlServer
         {
             Catalog = new DataSet("StandIn");
             ServerName = Environment.MachineName.ToUpperInvariant();
+            Msdb.Create(Catalog);
             foreach (Type t in typeof(Server).Assembly.GetTypes())
                 if (typeof(Module).IsAssignableFrom(t) && !t.IsAbstract)
                     ((Module)Activator.CreateInstance(t)).Register(this);
