@@ -372,7 +372,15 @@ namespace StandIn.SqlServer
 
         public void Select(DataTable table) { Results.Add(ResultSet.From(table.Columns, table.Rows.Cast<DataRow>())); }
 
-        public void Select(DataTable table, IEnumerable<DataRow> rows) { Results.Add(ResultSet.From(table.Columns, rows)); }
+        /// <summary>Rows of a table as a result set: the columns named, or all of them.</summary>
+        public void Select(DataTable table, IEnumerable<DataRow> rows, params string[] columns)
+        {
+            if (columns.Length == 0) { Results.Add(ResultSet.From(table.Columns, rows)); return; }
+            ResultSet rs = new ResultSet();
+            foreach (string col in columns) rs.Column(col, table.Columns[col].DataType);
+            foreach (DataRow r in rows) rs.Rows.Add(columns.Select(col => r[col]).ToArray());
+            Results.Add(rs);
+        }
 
         /// <summary>A one-row result of unnamed columns, as "SELECT expr, expr" gives.</summary>
         public void SelectValues(params object[] values)
