@@ -15,6 +15,8 @@ namespace StandIn.SqlServer
             Table(c, "database_users", "database_name", "name");
             Table(c, "syslogins", "name", "sysadmin:int", "dbname");
             Table(c, "sysservers", "srvid:int", "srvname", "isremote:int");
+            Table(c, "sysmessages", "message_id:int", "language_id:int", "severity:int", "is_event_logged:int", "text");
+            Table(c, "syslanguages", "langid:int", "lcid:int", "name", "alias");
             Table(c, "sysperfinfo", "object_name", "counter_name", "instance_name", "cntr_value:int");
             // msdb
             Table(c, "sysjobs", "job_id:guid", "originating_server", "name", "enabled:int", "description",
