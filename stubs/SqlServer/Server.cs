@@ -31,11 +31,14 @@ namespace StandIn.SqlServer
         public DataSet Catalog { get; private set; }
         public string ServerName { get; set; }
         public int Port { get; private set; }
+        /// <summary>The folder of this machine whose one-letter sub-folders are the server's drives.</summary>
+        public string FilesRoot { get; set; }
 
         public Server()
         {
             Catalog = new DataSet("StandIn");
             ServerName = Environment.MachineName.ToUpperInvariant();
+            FilesRoot = Path.Combine(Path.GetTempPath(), "SqlServerStandIn");
             Msdb.Create(Catalog);
             foreach (Type t in typeof(Server).Assembly.GetTypes())
                 if (typeof(Module).IsAssignableFrom(t) && !t.IsAbstract)
