@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Threading;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Popup;
 using DevExpress.XtraEditors.Repository;
 using Quest.JobManagement;
 using Quest.JobManagement.Events;

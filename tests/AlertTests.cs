@@ -352,14 +352,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Assert.Equal(head + "EXEC master.dbo.sp_altermessage @message_id = 50001, @parameter = N'WITH_LOG', "
 					+ "@parameter_value = N'true'\r\nGO\r\n" + tail, b.GenerateScript());
 
-				// sp_altermessage belongs to the messages part; the rest runs here as scripted.
-				b.MakeMessageLogged = false;
-				Assert.Equal(head + tail, b.GenerateScript());
 				Alert(s, "Sev")["occurrence_count"] = 3;
 				Assert.Null(Apply(b));
 				DataRow r = Alert(s, "O'Neil's");
 				Assert.Equal(new object[] { 50001, 0, 0, DBNull.Value }, new[] { r["message_id"], r["severity"], r["occurrence_count"], r["performance_condition"] });
 				Assert.Equal(new[] { 4, 0 }, new[] { "Ann", "Bob" }.Select(o => Notified(s, "O'Neil's", o)));
+				Assert.Equal(1, s.Server.Catalog.Tables["sysmessages"].Select("message_id = 50001")[0]["is_event_logged"]);
 				Assert.Null(b.GenerateScript());
 			}
 		}

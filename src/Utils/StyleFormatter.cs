@@ -9,7 +9,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
 	using DevExpress.XtraEditors.Repository;
 	using DevExpress.XtraVerticalGrid.Rows;
 	using DevExpress.XtraGrid;
-	using DevExpress.XtraGrid.Views.BandedGrid;
 	using DevExpress.XtraGrid.Views.Grid;
 	using DevExpress.XtraTreeList;
 
