@@ -2281,7 +2281,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
                     SQLServerObjectAction.Rename,
                     new SQLServerObject(SQLServerObjects.JOBSCHEDULE, m_plScheduleProperties.ScheduleName
                     , m_plScheduleProperties.JobScheduleID));
-                  ea.OldName = m_plScheduleProperties.ScheduleName;
+                  ea.OldName = m_plScheduleProperties.OldScheduleName;
               }
               else
               {
