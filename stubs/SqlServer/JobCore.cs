@@ -101,7 +101,8 @@ namespace StandIn.SqlServer
         {
             if (!subsystem.Equals("TSQL", StringComparison.OrdinalIgnoreCase) && ByName(c.Catalog, "syssubsystems", subsystem, "subsystem") == null)
                 throw Call.Error(14234, "The specified '@subsystem' is invalid (valid values are returned by sp_enum_sqlagent_subsystems).");
-            if (!string.IsNullOrEmpty(database) && ByName(c.Catalog, "sysdatabases", database) == null)
+            // Only a T-SQL step names a database here; ActiveScripting keeps its language in database_name.
+            if (subsystem.Equals("TSQL", StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(database) && ByName(c.Catalog, "sysdatabases", database) == null)
                 throw NotFound("@database_name", database);
             if (successAction < 1 || successAction > 4)
                 throw Call.Error(14266, "The specified '@on_success_action' is invalid (valid values are: 1, 2, 3, 4).");
@@ -125,8 +126,9 @@ namespace StandIn.SqlServer
             int successAction = c.Int("on_success_action") ?? 1, failAction = c.Int("on_fail_action") ?? 2;
             int successStep = c.Int("on_success_step_id") ?? 0, failStep = c.Int("on_fail_step_id") ?? 0;
             VerifyStep(c, subsystem, c.Str("database_name"), stepId, successAction, successStep, failAction, failStep);
-            // Steps from the new id on move up one, and so do the go-to references to them.
-            foreach (DataRow s in steps)
+            // Steps from the new id on move up one, and so do the go-to references to them; a step
+            // added at the end moves nothing (a reference to its id already meant it).
+            foreach (DataRow s in stepId > steps.Length ? new DataRow[0] : steps)
             {
                 if ((int)s["step_id"] >= stepId) s["step_id"] = (int)s["step_id"] + 1;
                 if ((int)s["on_success_step_id"] >= stepId) s["on_success_step_id"] = (int)s["on_success_step_id"] + 1;

@@ -267,9 +267,11 @@ namespace StandIn.SqlServer
         {
             int start = SkipAllHeaders(m);
             Call call = new Call(server, this) { Text = Encoding.Unicode.GetString(m, start, m.Length - start) };
+            string database = Database;
             try
             {
                 server.Execute(call);
+                if (Database != database) w.EnvChange(1, Database, database);
                 foreach (ResultSet rs in call.Results)
                 {
                     w.Result(rs);
