@@ -87,6 +87,7 @@ namespace StandIn.SqlServer
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { } // stopped between two accepts
         }
 
         public static string Normalize(string text)
