@@ -377,16 +377,16 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.JobStep
 					v.Type = s.SubSystemName;
 				}
 			}
-			v.Command = Text(r["command"]);
-			v.DatabaseName = Text(r["database_name"]);
+			v.Command = r["command"] as string;
+			v.DatabaseName = r["database_name"] as string;
 			if (new SubSystemInfo(v.Type).Type == SubSystemType.ActiveX)
 			{
 				v.ScriptType = v.DatabaseName;
 				v.DatabaseName = null;
 			}
-			v.DatabaseUserName = Text(r["database_user_name"]);
-			v.ServerName = Text(r["server"]);
-			v.OutputFileName = Text(r["output_file_name"]);
+			v.DatabaseUserName = r["database_user_name"] as string;
+			v.ServerName = r["server"] as string;
+			v.OutputFileName = r["output_file_name"] as string;
 			v.SuccessCode = Convert.ToInt32(r["cmdexec_success_code"]);
 			v.Flags = Convert.ToInt32(r["flags"]);
 			v.RetryAttempts = Convert.ToInt32(r["retry_attempts"]);
@@ -396,11 +396,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.JobStep
 			v.OnFail = (JOBSTEPACTION_TYPE)Convert.ToInt32(r["on_fail_action"]);
 			v.FailStep = Convert.ToInt32(r["on_fail_step_id"]);
 			return v;
-		}
-
-		private static string Text(object value)
-		{
-			return value as string;
 		}
 
 		/// <summary>The steps of the job, as sp_help_jobstep gives them.</summary>
