@@ -93,7 +93,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		private Thread applyThread;		
 		private PropertiesControlPage[] m_pages;
 		private SqlConnection con;
-		private AlertProperties m_Alert;
+		private PL.AlertProperties.AlertProperties m_Alert;
 		private string m_Caption;
 		private string m_captionEnd;
 		private string m_NameForNewlyCreatedAlert = string.Empty;
@@ -1251,18 +1251,18 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				#region CreatingObject
 				if (LoadByName)
 				{
-					m_Alert= new AlertProperties(con, AlertName, m_ShowAlertsCombo);
+					m_Alert= new PL.AlertProperties.AlertProperties(con, AlertName, m_ShowAlertsCombo);
 				}
 				else
 				{
-					m_Alert= new AlertProperties(con, ID, m_ShowAlertsCombo);
+					m_Alert= new PL.AlertProperties.AlertProperties(con, ID, m_ShowAlertsCombo);
 				}
 				#endregion
 			}
 			else
 			{
 				#region CreatingObject
-				m_Alert= new AlertProperties(con, string.Empty, m_ShowAlertsCombo);
+				m_Alert= new PL.AlertProperties.AlertProperties(con, string.Empty, m_ShowAlertsCombo);
 				#endregion
 			}
 			// m_InitialName keeps the name as loaded. The rename detection and the operator

@@ -43,7 +43,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 // The connection is opened only while JobStep is built and closed before the
                 // dialog shows, so it is not held open during user editing.
                 ADOHelper.Connect(con);
-                m_tempStep = new JobStep(con, m_JobName, m_job.JobId, string.Empty, m_NewJobStepNum, (JobStepInfo[])m_job.JobStepInfo.ToArray(typeof(JobStepInfo)), m_job.Stepdatabases, m_job.RemServers, m_job.SubSys,m_job.UsrList);
+                m_tempStep = new PL.JobStep.JobStep(con, m_JobName, m_job.JobId, string.Empty, m_NewJobStepNum, (JobStepInfo[])m_job.JobStepInfo.ToArray(typeof(JobStepInfo)), m_job.Stepdatabases, m_job.RemServers, m_job.SubSys,m_job.UsrList);
                 ADOHelper.Disconnect(con);
                 JobStepControl stepCtrl = new JobStepControl(con, m_tempStep);
                 stepCtrl.SomethingChanged += new JobStepControl.SomethingChangedEventHandler(m_ViewStepCtrl_SomethingChanged);

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.JobStep;
-using PropertiesCreationBase;
 using DevExpress.XtraGrid;
 using System.Data.SqlClient;
 using DevExpress.XtraGrid.Columns;
@@ -12,7 +11,6 @@ using DevExpress.Utils;
 using DevExpress.XtraGrid.Views.Grid;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.Jobs;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.ScheduleProperties;
-using Quest.DBAdmin.MsSql.SqlNsJM.PL.JobProperties;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.Job;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils;
 using System.Threading;
@@ -250,7 +248,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		private AlertPropertiesControl m_ViewAlertCtl;
         DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo m_hInfo;
-        JobStep m_tempStep;
+        PL.JobStep.JobStep m_tempStep;
 
         private DevExpress.XtraTreeList.TreeList treeHistory;
         private System.Windows.Forms.ImageList ilstHis;

@@ -484,7 +484,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				// The version text is built once, on the first component start, and reused for
 				// every later start and close message. It comes from the assembly that holds
 				// AlertPropertiesControl.
-				m_version=", version: "+System.Reflection.Assembly.GetAssembly(typeof(Quest.DBAdmin.MsSql.SqlNsJM.UI.AlertProperties.AlertPropertiesControl)).GetName().Version;
+				m_version=", version: "+System.Reflection.Assembly.GetAssembly(typeof(Quest.DBAdmin.MsSql.SqlNsJM.UI.AlertPropertiesControl)).GetName().Version;
 			}
 			Logger.Write("Starting component: "+ComponentName+m_version, Quest.DBAdmin.Common.Sys.SeverityLevels.Information, ComponentName);
 		}

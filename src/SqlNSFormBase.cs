@@ -11,7 +11,6 @@ using Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.ActiPro;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl;
-using Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.BaseControls.SaveLoad;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.Properties;
 using Quest.JobManagement.Events;
 

@@ -7,7 +7,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components
     using System.Drawing;
 	using System.Windows.Forms;
 
-	public delegate void SizeChangedDelegate(Size NewSize);
 	
 	public class AdvancedPropertyGrid : UserControl
     {

@@ -1,4 +1,5 @@
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.Components;
+using Quest.DBAdmin.MsSql.SqlNsJM.PL;
 
 namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.ConnectionProperties
 {
@@ -8,8 +9,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.ConnectionProperties
 	
 
 	using DevExpress.XtraEditors;
-
-	using Quest.DBAdmin.MsSql.SqlNsJM.PL;
 
 	/// <summary>
 	/// Shows connection details in a read-only grouped property grid; Close raises WantToQuit for

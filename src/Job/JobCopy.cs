@@ -6,7 +6,6 @@ using Quest.DBAdmin.MsSql.SqlNsJM.PL.Jobs;
 
 namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Job
 {
-	public delegate void OperationProgress (OperationProgressArgs e);
 	public class OperationProgressArgs:EventArgs
 	{
 		private int m_prog;									// Progress value

@@ -8,13 +8,10 @@ using System.Data.SqlClient;
 
 using DevExpress.XtraEditors;
 
-using Quest.DBAdmin.SDR.Common.Utils;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.ScheduleProperties;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.Components;
-using Quest.DBAdmin.MsSql.SqlNsJM.Base.Components;
-using Quest.DBAdmin.MsSql.SqlNsJM.Interfaces.Schedule;
 
 using ProjectStrings = Quest.DBAdmin.MsSql.SqlNsJM.UI.Schedule.Resources.ProjectStrings;
 using Quest.JobManagement;
