@@ -87,6 +87,7 @@ namespace StandIn.SqlServer
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { } // stopped before this thread reached AcceptTcpClient
         }
 
         public static string Normalize(string text)
