@@ -20,7 +20,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using Quest.DBAdmin.Common.Sys;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.OperatorProperties;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils;
-using Quest.DBAdmin.MsSql.SqlNsJM.UI.Dialogs.DlgSchedules;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.OperatorProperties.Resources;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils;
 using Quest.JobManagement.Events;
