@@ -241,6 +241,31 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void StepsEditedOrAddedAfterTheLastAreSavedInPlace()
+		{
+			using (StandIn s = new StandIn())
+			using (SqlConnection con = s.Connection())
+			{
+				ExistingJob(s);
+				Steps(s)[1]["last_run_outcome"] = 1;
+				JobPropertiesPL pl = new JobPropertiesPL();
+				pl.ReadJobProperties(con, "Load");
+				JobStep d = ((StepForJob)pl.StepsArray[3]).LinkToStep;
+				d.DatabaseName = "msdb";
+				d.Command = "PRINT 40";
+				NewStep(pl, con, 5, "E");
+				string script = pl.GenerateScript(false);
+				Assert.Equal(new[] { "sp_update_jobstep", "sp_add_jobstep" }, Regex.Matches(script, @"EXEC msdb\.dbo\.(\w+)").Cast<Match>().Select(m => m.Groups[1].Value));
+				pl.SaveChanges(con, false);
+
+				Assert.Equal(new[] { "A", "B", "C", "D", "E" }, Steps(s).Select(r => (string)r["step_name"]));
+				Assert.Equal("PRINT 40", Steps(s)[3]["command"]);
+				Assert.Equal(1, Steps(s)[1]["last_run_outcome"]);
+				Assert.Equal(2, Job(s)["start_step_id"]);
+			}
+		}
+
+		[Fact]
 		public void CyclesUnreachableStepsAndALastStepThatDoesNotQuitAreWarned()
 		{
 			using (StandIn s = new StandIn())

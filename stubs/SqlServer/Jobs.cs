@@ -73,18 +73,18 @@ namespace StandIn.SqlServer
                 string[] p = col.Split(':');
                 rs.Column(p[0], p.Length == 1 ? typeof(string) : p[1] == "int" ? typeof(int) : typeof(DateTime));
             }
-            DataSet cat2 = c.Catalog;
+            DataSet catalog = c.Catalog;
             foreach (DataRow j in jobs)
             {
                 object id = j["job_id"];
-                DataRow server = cat2.Tables["sysjobservers"].Rows.Cast<DataRow>().FirstOrDefault(r => r["job_id"].Equals(id));
-                Func<string, int> count = t => cat2.Tables[t].Rows.Cast<DataRow>().Count(r => r["job_id"].Equals(id));
+                DataRow server = catalog.Tables["sysjobservers"].Rows.Cast<DataRow>().FirstOrDefault(r => r["job_id"].Equals(id));
+                Func<string, int> count = t => catalog.Tables[t].Rows.Cast<DataRow>().Count(r => r["job_id"].Equals(id));
                 Func<string, object> run = col => server == null ? (col == "last_run_outcome" ? 5 : 0) : server[col];
                 rs.Row(id, j["originating_server"], j["name"], j["enabled"], j["description"], j["start_step_id"],
-                    Name(cat2, "syscategories", "category_id", j["category_id"]), j["owner"], j["notify_level_eventlog"],
+                    Name(catalog, "syscategories", "category_id", j["category_id"]), j["owner"], j["notify_level_eventlog"],
                     j["notify_level_email"], j["notify_level_netsend"], j["notify_level_page"],
-                    Name(cat2, "sysoperators", "id", j["notify_email_operator_id"]), Name(cat2, "sysoperators", "id", j["notify_netsend_operator_id"]),
-                    Name(cat2, "sysoperators", "id", j["notify_page_operator_id"]), j["delete_level"], j["date_created"], j["date_modified"],
+                    Name(catalog, "sysoperators", "id", j["notify_email_operator_id"]), Name(catalog, "sysoperators", "id", j["notify_netsend_operator_id"]),
+                    Name(catalog, "sysoperators", "id", j["notify_page_operator_id"]), j["delete_level"], j["date_created"], j["date_modified"],
                     j["version_number"], run("last_run_date"), run("last_run_time"), run("last_run_outcome"), 0, 0, 0, 4, "0 (unknown)", 0,
                     count("sysjobsteps") > 0 ? 1 : 0, count("sysjobschedules") > 0 ? 1 : 0, server == null ? 0 : 1, 1);
             }
