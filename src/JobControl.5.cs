@@ -93,13 +93,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// <summary>
 		/// Forwards progress to the host. A successful Stop while m_SaveAndRead is set marks the
 		/// end of a save, so the flag is cleared and a reload starts on a new thread. Nothing is
-		/// forwarded and no reload starts when ae has no handler.
+		/// forwarded and no reload starts when m_ProgressHandler has no handler.
 		/// </summary>
 		private void OnProcessWork(ProgressEventArgs e)
 		{
-			if(ae!=null)
+			if(m_ProgressHandler!=null)
 			{
-				ae(e);
+				m_ProgressHandler(e);
 				if(e.Action==ProcessAction.Stop&&e.StopSuccess&&m_SaveAndRead)
 				{
 					// Clear the flag before reporting Start so the recursive call below and the
@@ -287,13 +287,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if(err=="name")
 			{
                 Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetCurName("ErrName"),m_JobUnitName());
-                z.Invoke(new SelectPageEventArgs(0));
+                m_SelectPageHandler.Invoke(new SelectPageEventArgs(0));
 				txtName.Focus();
 			}
 			if(err=="step")
 			{
                 Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetCurName("ErrStep"),m_JobUnitName());
-                z.Invoke(new SelectPageEventArgs(1));
+                m_SelectPageHandler.Invoke(new SelectPageEventArgs(1));
 				btnNewStep.Focus();
 			}
 		}
@@ -502,28 +502,28 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				}
                 Quest.DBAdmin.MsSql.SqlNsJM.UI.Settings.LoggerWriteCloseComponentString(Quest.DBAdmin.MsSql.SqlNsJM.UI.Settings.JobUnitName);
 				// The host gets Create for a new job, Rename with the old name when the name
-				// changed, and Modify otherwise. ad is raised only after that event.
+				// changed, and Modify otherwise. m_SaveHandler2 is raised only after that event.
 				if(!m_IsNewJob)
 				{
 					if(m_oldJobName!=txtName.Text)
 					{
 						ActionEventArgs e = new ActionEventArgs(SQLServerObjectAction.Rename, SQLServerObjects.Job, txtName.Text);
 						e.OldName = m_oldJobName;
-						ah(this,e);
+						m_SomeActionHandler(this,e);
 					}
 					else
 					{
 						ActionEventArgs e = new ActionEventArgs(SQLServerObjectAction.Modify, SQLServerObjects.Job, txtName.Text);
-						ah(this,e);
+						m_SomeActionHandler(this,e);
 					}
 				}
 				else
 				{
 					ActionEventArgs e = new ActionEventArgs(SQLServerObjectAction.Create, SQLServerObjects.Job, txtName.Text);
-					ah(this,e);
+					m_SomeActionHandler(this,e);
 				}
                 Settings.LoggerWriteCloseComponentString(Settings.JobProperties);
-				ad(this,new System.EventArgs());
+				m_SaveHandler2(this,new System.EventArgs());
 			}
 			catch(ThreadAbortException er)
 			{
@@ -579,7 +579,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				ea.StopSuccess = true;
 				OnProcessWork(ea);
 				m_Caption = Quest.DBAdmin.MsSql.SqlNsJM.UI.Settings.JobUnitName + " - " + m_JobName + ". " +this.m_job.ServerFullName;
-				ac(this,new System.EventArgs());
+				m_SaveHandler(this,new System.EventArgs());
 				// A non-empty Chsteps_names lists steps that changed in the database; the user is
 				// told after the reload.
 				if(m_job.Chsteps_names!=string.Empty)
@@ -663,12 +663,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				{
 					ActionEventArgs e = new ActionEventArgs(SQLServerObjectAction.Rename, SQLServerObjects.Job, txtName.Text);
 					e.OldName = m_oldJobName;
-					ah(this,e);
+					m_SomeActionHandler(this,e);
 				}
 				else
 				{
 					ActionEventArgs e = new ActionEventArgs(SQLServerObjectAction.Modify, SQLServerObjects.Job, txtName.Text);
-					ah(this,e);
+					m_SomeActionHandler(this,e);
 				}
 		    }
 			catch(ThreadAbortException er)

@@ -144,7 +144,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						else
 						{
 							Settings.LoggerWriteCloseComponentString(Settings.JobProperties);
-							ad(this, new EventArgs());
+							m_SaveHandler2(this, new EventArgs());
 						}
 					}
 				}
@@ -251,61 +251,61 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		}
 
 		/// <summary>
-		/// These events are stored in the single-letter delegate fields; WantToQuit uses ad and
-		/// ProcessWork uses ae.
+		/// These events are stored in the delegate fields declared in JobControl.cs; WantToQuit uses
+		/// m_SaveHandler2 and ProcessWork uses m_ProgressHandler.
 		/// </summary>
 		public event SelectPageEventHandler ChangeSelectedPage
 		{
-			add { z += value; }
-			remove { z -= value; }
+			add { m_SelectPageHandler += value; }
+			remove { m_SelectPageHandler -= value; }
 		}
 		public event SelectPageEventHandler DisablePage
 		{
-			add { aa += value; }
-			remove { aa -= value; }
+			add { m_SelectPageHandler2 += value; }
+			remove { m_SelectPageHandler2 -= value; }
 		}
 		public event SelectPageEventHandler EnablePage
 		{
-			add { ab += value; }
-			remove { ab -= value; }
+			add { m_SaveSelectPageHandler += value; }
+			remove { m_SaveSelectPageHandler -= value; }
 		}
 		public event EventHandler RenameForm
 		{
-			add { ac += value; }
-			remove { ac -= value; }
+			add { m_SaveHandler += value; }
+			remove { m_SaveHandler -= value; }
 		}
 		public event EventHandler WantToQuit
 		{
-			add { ad += value; }
-			remove { ad -= value; }
+			add { m_SaveHandler2 += value; }
+			remove { m_SaveHandler2 -= value; }
 		}
 		public event ProcessEventHandler ProcessWork
 		{
-			add { ae += value; }
-			remove { ae -= value; }
+			add { m_ProgressHandler += value; }
+			remove { m_ProgressHandler -= value; }
 		}
 		public event ButtonStatusEventHandler ChangeButtonStatus
 		{
-			add { af += value; }
-			remove { af -= value; }
+			add { m_ButtonStatusHandler += value; }
+			remove { m_ButtonStatusHandler -= value; }
 		}
 		public event Quest.JobManagement.Events.SomeActionHandler SomeActionHappened
 		{
-			add { ah += value; }
-			remove { ah -= value; }
+			add { m_SomeActionHandler += value; }
+			remove { m_SomeActionHandler -= value; }
 		}
 
 
 		public void OnDisablePage(SelectPageEventArgs e) 
 		{
-			if (aa !=null)
-				aa(e);
+			if (m_SelectPageHandler2 !=null)
+				m_SelectPageHandler2(e);
 		}
 	
 		private void OnEnablePage(SelectPageEventArgs e) 
 		{
-			if (ab !=null)
-				ab(e);
+			if (m_SaveSelectPageHandler !=null)
+				m_SaveSelectPageHandler(e);
 		}
 
 
