@@ -16,6 +16,15 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			Server.Start(0);
 		}
 
+		/// <summary>
+		/// Loads the example's data file: jobs with steps, schedules and history, operators, alerts.
+		/// </summary>
+		public StandIn Sample()
+		{
+			Server.LoadData(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample-data.xml"));
+			return this;
+		}
+
 		public SqlConnection Connection(string login = "sa")
 		{
 			return new SqlConnection(Server.ConnectionString(login));

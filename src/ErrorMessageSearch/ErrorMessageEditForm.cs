@@ -198,6 +198,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.ErrorMessageSearch
 			this.spinNumber.Name = "spinNumber";
 			this.spinNumber.Properties.MinValue = new decimal(50001);
 			this.spinNumber.Properties.MaxValue = new decimal(2147483647);
+			this.spinNumber.Properties.IsFloatValue = false;
 			this.spinNumber.Size = new System.Drawing.Size(120, 20);
 			this.spinNumber.TabIndex = 0;
 			// 

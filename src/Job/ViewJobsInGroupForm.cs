@@ -77,6 +77,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Job
 			this.colJName.Name = "colJName";
 			this.colJName.OptionsColumn.AllowEdit = false;
 			this.colJName.VisibleIndex = 0;
+			this.colJName.Width = 310;
 			// 
 			// btnClose
 			// 
