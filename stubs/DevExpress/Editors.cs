@@ -257,6 +257,8 @@ namespace DevExpress.XtraEditors
         }
 
         NumericUpDown Box { get { return (NumericUpDown)Inner; } }
+        // An editor made in code is 100 x 20 until sized; layout code reads that width.
+        protected override Size DefaultSize { get { return new Size(100, 20); } }
         public new RepositoryItemSpinEdit Properties { get { return (RepositoryItemSpinEdit)base.Properties; } }
         bool Unlimited { get { return Properties.MinValue == 0 && Properties.MaxValue == 0; } }
 
