@@ -169,7 +169,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
 
     /// <summary>
     /// Only together with IsNewSchedule does this make OK report a New action instead of Rename or
-    /// Alter.
+    /// Modify.
     /// </summary>
     bool m_isNewForJob = false;
     private bool WithJobName;
@@ -920,6 +920,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
       btnOK.Top = btnCancel.Top = btnHelp.Top;
       btnCancel.Left = btnHelp.Left - btnCancel.Width - 8;
       btnOK.Left = btnCancel.Left - btnOK.Width - 8;
+      // Auto-scaling to the font scales these positions after the Resize it raises has set them,
+      // so they are set again once the form is loaded.
+      Load += new EventHandler(ScheduleControl_Resize);
       HelpRequested += new HelpEventHandler(SqlNSForm_HelpRequested);
       // ShowHelp is static, so turning it off affects every instance of this dialog.
       btnHelp.Enabled = ShowHelp;
@@ -2265,7 +2268,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
                 ActionEventArgs ea;
               // A New action is raised only when the schedule is new and the dialog was opened
               // with isNew set to true. A new schedule without that flag is reported as Rename or
-              // Alter.
+              // Modify.
               if (m_plScheduleProperties.IsNewSchedule && m_isNewForJob)
               {
                   ea = new ActionEventArgs(
@@ -2283,7 +2286,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
               else
               {
                   ea = new ActionEventArgs(
-                SQLServerObjectAction.Alter,
+                SQLServerObjectAction.Modify,
                 new SQLServerObject(SQLServerObjects.JOBSCHEDULE, m_plScheduleProperties.ScheduleName
                 , m_plScheduleProperties.JobScheduleID));
               }
@@ -2359,9 +2362,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
       // =====
       // Moving buttons.
       // =====
-      btnHelp.Left = this.Width - btnHelp.Width - 18;
-      // The left position uses the outer Width here but ClientSize in MyInitialize, so the buttons
-      // move by the frame width after the first resize.
+      btnHelp.Left = ClientSize.Width - btnHelp.Width - 18;
       btnHelp.Top = ClientSize.Height - btnHelp.Height - 12;
       btnOK.Top = btnCancel.Top = btnHelp.Top;
       btnCancel.Left = btnHelp.Left - btnCancel.Width - 8;
@@ -2420,11 +2421,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
         }
         else
         {
-          // In relative mode only the month count is copied here. Week and day codes come from
-          // Combo_SelectedIndexChanged.
+          // In relative mode the month count is copied here, and both combos are re-applied,
+          // since the day code shares FrequencyInterval with the other modes.
           m_plScheduleProperties.FrequencyType = ScheduleFrequencyType.MonthlyRelative;
           if (!m_LoadingData)
             m_plScheduleProperties.FrequencyRecurrenceFactor = (int)spnMMonthThe.Value;
+          Combo_SelectedIndexChanged(cboMWeekDays, new EventArgs());
+          Combo_SelectedIndexChanged(cboMWeekNum, new EventArgs());
         }
 
         panelD.Visible = false;
@@ -2499,6 +2502,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
         // While loading, only enabled states change. FrequencySubDay is already correct from the
         // schedule.
         if (!m_LoadingData) m_plScheduleProperties.FrequencySubDay = ScheduleFrequencySubDay.OneTime;
+        // The start time is the one of the editor that now shows.
+        if (!m_LoadingData) m_plScheduleProperties.ActiveStartTimeOfDay = tedOccursOnceAt.Time;
         tedOccursOnceAt.Enabled = true;
         cboOccursEvery.Enabled = false;
         tedStartAt.Enabled = false;
@@ -2521,6 +2526,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           {
             m_plScheduleProperties.FrequencySubDay = ScheduleFrequencySubDay.Minute;
           }
+          m_plScheduleProperties.ActiveStartTimeOfDay = tedStartAt.Time;
         }
         tedOccursOnceAt.Enabled = false;
         cboOccursEvery.Enabled = true;
