@@ -102,16 +102,16 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					script = m_control.GenerateScript(false);	
 					if (script == null)
 					{
-						// The title is cut before the first " -". Example: "Table Properties -
+						// The title is cut before the first " -", if any. Example: "Table Properties -
 						// dbo.T1" gives "Table Properties".
-						Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowInformationOk(this,Settings.Resource.Utils.GetResString("msgNoChanges"), this.Text.Substring(0,this.Text.IndexOf(" -")));
+						Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowInformationOk(this,Settings.Resource.Utils.GetResString("msgNoChanges"), this.Text.Split(new string[] {" -"}, StringSplitOptions.None)[0]);
 						return;								
 					}
 					else if (script == string.Empty) {return;}
 				}
 				catch (Exception oEx)	
 				{
-					Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowException(oEx.Message	, this.Text.Substring(0,this.Text.IndexOf(" -")));
+					Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowException(oEx.Message	, this.Text.Split(new string[] {" -"}, StringSplitOptions.None)[0]);
 					return;
 				}
 
@@ -124,7 +124,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 			catch (Exception ex)
 			{
-				Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowException(ex.Message	, this.Text.Substring(0,this.Text.IndexOf(" -")));
+				Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowException(ex.Message	, this.Text.Split(new string[] {" -"}, StringSplitOptions.None)[0]);
 			}
 		}
 	}

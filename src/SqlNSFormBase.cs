@@ -669,11 +669,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			// Closing is refused while a process runs. A close not started by Cancel or
 			// WantToQuit, such as the title-bar button, still lets the page control cancel its
-			// changes.
+			// changes, and closes with Cancel even after an OK the page control refused.
 			e.Cancel=m_propControl.IsProcessInAction;
 			if(m_closing&&!e.Cancel)
 			{
 				m_control.CancelHandler(this,new System.EventArgs());
+				m_propControl_CancelButtonClicked(this,e);
 			}
 		}
 

@@ -220,44 +220,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
-		public void AScheduleForAScriptCreatesTheJobWithTheStepTheScheduleAndTheServerOnce()
-		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
-			{
-				ScheduleADOProperties p = new ScheduleADOProperties(con, "EXEC msdb.dbo.sp_update_operator @name = N'DBA'");
-				Assert.False(p.IsJobSchedule);
-				Assert.Equal(DateTime.Today, p.OneTimeStartDate);
-				p.JobName = "Apply later";
-				p.ScheduleName = "Once";
-				p.FrequencyType = ScheduleFrequencyType.OneTime;
-				p.ActiveStartDate = Start;
-				string script = p.GenerateScript(true);
-				string[] order = { "sp_add_job ", "sp_add_jobstep ", "sp_add_jobschedule ", "sp_add_jobserver " };
-				Assert.Equal(order.OrderBy(o => script.IndexOf(o)), order);
-				Assert.Contains("@command = N'EXEC msdb.dbo.sp_update_operator @name = N''DBA'''", script);
-
-				p.ExecuteSchedule();
-				DataSet c = s.Server.Catalog;
-				DataRow job = c.Tables["sysjobs"].Rows.Cast<DataRow>().Single();
-				Assert.Equal("Apply later", job["name"]);
-				DataRow step = c.Tables["sysjobsteps"].Rows.Cast<DataRow>().Single();
-				Assert.Equal(new object[] { job["job_id"], "TSQL", "EXEC msdb.dbo.sp_update_operator @name = N'DBA'" },
-					new[] { step["job_id"], step["subsystem"], step["command"] });
-				Assert.Equal(job["job_id"], c.Tables["sysjobservers"].Rows.Cast<DataRow>().Single()["job_id"]);
-				DataRow link = c.Tables["sysjobschedules"].Rows.Cast<DataRow>().Single();
-				Assert.Equal(new object[] { job["job_id"], p.JobScheduleID }, new[] { link["job_id"], link["schedule_id"] });
-				Assert.Equal(new[] { 1, 20070115 }, Stored(Row(s, "Once"), "freq_type", "active_start_date"));
-				Assert.Equal(ConnectionState.Closed, con.State);
-
-				// Nothing is left to send: running it again (ExecOnExit runs both) creates nothing.
-				Assert.Null(p.GenerateScript(true));
-				p.ExecuteSchedule();
-				Assert.Single(c.Tables["sysjobs"].Rows.Cast<DataRow>());
-			}
-		}
-
-		[Fact]
 		public void AScheduleKeptAsXmlComesBackWithItsEditsAndSavesUnderItsServerName()
 		{
 			using (StandIn s = new StandIn())

@@ -28,6 +28,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 		private Panel page;
 		private ToolBarButton tbbtnRefresh;
 		private ToolBarButton tbbtnScript;
+		private ToolBarButton tbbtnShedule;
 		private ToolBarButton tbbtnFilter;
 		private ToolBarButton tbbtnSearch;
 		private ImageList ilToolBar;
@@ -51,6 +52,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
         private System.Windows.Forms.MenuItem miToFile;
         private System.Windows.Forms.MenuItem miToClipboard;
         private ImageList ilScriptMenu;
+		private System.Windows.Forms.LinkLabel linkView;
 
 		/// <summary>
 		/// This stays empty until StartProcess loads the warning text, with "&lt;BR&gt;" turned
@@ -413,6 +415,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 				m_butStat						= value;
 				tbbtnRefresh.Enabled			= (value & ToolBarButtons.Refresh) == ToolBarButtons.Refresh;
 				tbbtnScript.Enabled				= (value & ToolBarButtons.Script) == ToolBarButtons.Script;
+				tbbtnShedule.Enabled			= tbbtnScript.Enabled;
 				tbbtnSearch.Enabled				= (value & ToolBarButtons.Search) == ToolBarButtons.Search;
 				tbbtnFilter.Enabled				= (value & ToolBarButtons.Filter) == ToolBarButtons.Filter;
 			}
@@ -1079,6 +1082,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 			this.toolBar1 = new System.Windows.Forms.ToolBar();
 			this.tbbtnRefresh = new System.Windows.Forms.ToolBarButton();
 			this.tbbtnScript = new System.Windows.Forms.ToolBarButton();
+			this.tbbtnShedule = new System.Windows.Forms.ToolBarButton();
             this.scriptMenu = new System.Windows.Forms.ContextMenu();
             this.miToFile = new System.Windows.Forms.MenuItem();
             this.miToClipboard = new System.Windows.Forms.MenuItem();
@@ -1090,6 +1094,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 			this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
 			this.btnOK = new DevExpress.XtraEditors.SimpleButton();
             this.ilScriptMenu = new System.Windows.Forms.ImageList(this.components);
+			this.linkView = new System.Windows.Forms.LinkLabel();
 			this.panel1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.pbError)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.progress.Properties)).BeginInit();
@@ -1197,7 +1202,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 			this.toolBar1.Appearance = System.Windows.Forms.ToolBarAppearance.Flat;
 			this.toolBar1.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
 																						this.tbbtnRefresh,
-																						this.tbbtnScript});
+																						this.tbbtnScript,
+																						this.tbbtnShedule});
 			this.toolBar1.ButtonSize = new System.Drawing.Size(70, 22);
 			this.toolBar1.Divider = false;
 			this.toolBar1.Dock = System.Windows.Forms.DockStyle.None;
@@ -1227,6 +1233,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 			this.tbbtnScript.Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
 			this.tbbtnScript.Tag = "tbbtnScript";
 			this.tbbtnScript.Text = "*Script";
+			// 
+			// tbbtnShedule
+			// 
+			this.tbbtnShedule.ImageIndex = 3;
+			this.tbbtnShedule.Name = "tbbtnShedule";
+			this.tbbtnShedule.Tag = "tbbtnShedule";
+			this.tbbtnShedule.Text = "*Schedule";
             //
             // scriptMenu
             //
@@ -1329,6 +1342,18 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 			this.ilScriptMenu.Images.SetKeyName(1, "");
 			this.ilScriptMenu.Images.SetKeyName(2, "");
 			// 
+			// linkView
+			// 
+			this.linkView.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+			this.linkView.Location = new System.Drawing.Point(4, 457);
+			this.linkView.Name = "linkView";
+			this.linkView.Size = new System.Drawing.Size(180, 16);
+			this.linkView.TabIndex = 6;
+			this.linkView.TabStop = true;
+			this.linkView.Tag = "localizable";
+			this.linkView.Text = "*Connection";
+			this.linkView.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkView_LinkClicked);
+			// 
 			// PropertiesControl
 			// 
 			this.Controls.Add(this.groupBox1);
@@ -1338,6 +1363,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 			this.Controls.Add(this.groupBox2);
 			this.Controls.Add(this.toolBar1);
 			this.Controls.Add(this.panel1);
+			this.Controls.Add(this.linkView);
 			this.Name = "PropertiesControl";
 			this.Size = new System.Drawing.Size(600, 476);
 			this.Load += new System.EventHandler(this.PropertiesControl_Load);
@@ -1466,16 +1492,20 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 					// locked as a failure.
 					if(exc.Message != string.Empty)
 					{
-						MsgBox.ShowException(exc.Message, this.Parent.Text.Substring(0, this.Parent.Text.IndexOf(" -")));
+						MsgBox.ShowException(exc.Message, this.Parent.Text.Split(new string[] {" -"}, StringSplitOptions.None)[0]);
 					}
 				}
 				// A failed refresh locks the dialog down to a retry. The page, OK button and list
 				// are disabled, and only Refresh and Help remain. A successful refresh restores
-				// the last ButtonStatus.
+				// the ButtonStatus set before the failure, which m_butStat keeps.
 				this.page.Enabled = enabled;
 				this.btnOK.Enabled = enabled;
 				if (!enabled)
+				{
+					ToolBarButtons asked = m_butStat;
 					ButtonStatus = ToolBarButtons.Refresh | ToolBarButtons.Help;
+					m_butStat = asked;
+				}
 				else
 					ButtonStatus = m_butStat;
 				listView.Enabled = enabled;
@@ -1487,6 +1517,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 				// Clicking the Script button itself, rather than its drop-down arrow, scripts to
 				// the clipboard, the menu's default item.
 				miTo_Click(miToClipboard, null);
+			}
+			if(e.Button == tbbtnShedule)
+			{
+				OnScheduleButtonClicked(new System.EventArgs());
 			}
 			// After SetButtonsOrder the Tag is a PropertyControlToolBarButton, which is notified
 			// as well. Until then the Tag is a string and this is skipped.
@@ -1563,7 +1597,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
                 this.btnStop.Click -= new System.EventHandler(this.btnStop_Click);
                 // The message box title is the parent form's text up to the first " -" and then up
                 // to the first '.'.
-                string dialogText = this.ParentForm.Text.Substring(0, this.ParentForm.Text.IndexOf(" -"));
+                string dialogText = this.ParentForm.Text.Split(new string[] {" -"}, StringSplitOptions.None)[0];
                 if (dialogText.Contains("."))
                     dialogText = dialogText.Substring(0, dialogText.IndexOf('.'));
                 DialogResult result = MessageBox.Show(m_stopText, dialogText, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);

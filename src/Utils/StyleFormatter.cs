@@ -207,6 +207,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
 
 		public static void SetStyleControllers(Control Container)
 		{
+			m_SetStyleControllers(Container);
 		}
 
 		/// <summary>
