@@ -57,7 +57,10 @@ namespace Example
 					Console.Error.WriteLine(Usage);
 					return 2;
 			}
-			Console.WriteLine("DialogResult: " + form.ShowDialog());
+			using (form)
+			{
+				Console.WriteLine("DialogResult: " + form.ShowDialog());
+			}
 			return 0;
 		}
 
