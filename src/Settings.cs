@@ -62,7 +62,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				// Resolves the help file two folders above the executing assembly's folder, inside
 				// a Help subfolder.
 				string s = System.Reflection.Assembly.GetExecutingAssembly().Location;
-				s = s.Substring(0, s.LastIndexOf("\\"));
+				s = s.Substring(0, s.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 				s += "\\..\\..\\Help\\DBObjEditor.chm";
 				return s;
 			}
