@@ -172,7 +172,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				this.subWindowCaption = Settings.Resource.ErrorMessagesSearch.GetResString("frmCaption") + ".";
 				// The caption suffix is also handed to the edit form, so both dialogs name the
 				// same server.
-				this.endofFormCaption = Settings.Resource.ErrorMessagesSearch.GetResString("frmCaptionServer") + " - " + dateProps.MajorVersion + " (" + dateProps.ProductVersion + ")";
+				this.endofFormCaption = Settings.Resource.ErrorMessagesSearch.GetResString("frmCaptionServer") + " - " + dateProps.ServerName + " (" + dateProps.ProductVersion + ")";
 				
 				// Unify windows caption
 				this.Text = subWindowCaption + " " + endofFormCaption;
@@ -812,10 +812,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		private void edErrorNum_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			// Only digits, backspace and '.' get past this check. Every other key is swallowed.
+			// Only digits and backspace get past this check. Every other key is swallowed.
 			if (e.KeyChar < '0' || e.KeyChar > '9')
 			{
-				if (e.KeyChar != (char)8 && e.KeyChar != '.')
+				if (e.KeyChar != (char)8)
 				{
 					e.Handled = true;
 					return;
@@ -998,13 +998,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						editRow["usermessage"]		= true;
 						editRow["description"]		= frmEdit.Message;
 
-						// Copies the logged setting to the other language rows of the same number.
-						// The edited row itself was set above.
+						// Copies the severity and the logged setting to the other language rows of the
+						// same number (the server shares them). The edited row itself was set above.
 						for(int i = 0; i < m_Errors.Rows.Count; i++)
 						{
 							if ((int)m_Errors.Rows[i]["error"] == frmEdit.ErrorNumber 
 								&& m_Errors.Rows[i] != editRow)
 							{
+								m_Errors.Rows[i]["severity"]	= frmEdit.Severity;
 								m_Errors.Rows[i]["logged"]		= frmEdit.Logged || (frmEdit.Severity > 18);
 								m_Errors.Rows[i]["loggedFlag"]	= frmEdit.Logged;
 							}

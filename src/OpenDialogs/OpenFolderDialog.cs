@@ -468,6 +468,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.OpenDialogs
 				{
 					m_brHelper.CreateDir(e.Node.Parent.FullPath + @"\" + newName);
 				}
+				// The node shows the trimmed name the server got, not the label as typed.
+				e.CancelEdit = true;
+				e.Node.Text = newName;
 				if(e.Node.Tag != null && e.Node.Tag.ToString() == "new")
 				{
 					// From here on the node is a real folder, so later edits rename it instead of
@@ -482,7 +485,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.OpenDialogs
 				if(e.Node.Tag.ToString() == "new")
 				{
 					tree.BeginUpdate();
-					e.Node.TreeView.Nodes.Remove(e.Node);
+					e.Node.Remove();
 					tree.EndUpdate();
 				}
 				MsgBox.ShowError(this, ex.Message, Settings.Resource.Dialogs.GetResString("frmOpenDirectoryDialog"));
