@@ -1609,12 +1609,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       } else {
         ActionEventArgs ag;
         // If the name differs from the one loaded, a Rename action is raised carrying OldName.
-        // Otherwise an Alter action is raised. A new operator always raises Create.
+        // Otherwise a Modify action is raised. A new operator always raises Create.
         if (m_InitialName != m_operprop.Name) {
           ag = new ActionEventArgs(SQLServerObjectAction.Rename, SQLServerObjects.Operator, m_operprop.Name, m_operprop.ID);
           ag.OldName = m_InitialName;
         } else {
-          ag = new ActionEventArgs(SQLServerObjectAction.Alter, SQLServerObjects.Operator, m_operprop.Name, m_operprop.ID);
+          ag = new ActionEventArgs(SQLServerObjectAction.Modify, SQLServerObjects.Operator, m_operprop.Name, m_operprop.ID);
         }
         OnSomeActionHappened(ag);
       }

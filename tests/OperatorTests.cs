@@ -1,298 +1,396 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.OperatorProperties;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils;
+using Quest.DBAdmin.MsSql.SqlNsJM.UI;
+using Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils;
+using Quest.JobManagement.Events;
 using Xunit;
 
 namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 {
-	public class OperatorTests
+	/// <summary>
+	/// The operator dialog as the host, the job dialog and the alert dialog open it, on the example data:
+	/// "DBA Team" (e-mail, pager Monday to Friday 08:00-18:00, notified by "Severity 17 errors" by e-mail,
+	/// "Nightly backup" e-mails it on failure) and "On-call" (e-mail and net send, notified by "Backup
+	/// failed" by e-mail and net send).
+	/// </summary>
+	public class OperatorTests : IDisposable
 	{
-		private static void AddAlerts(StandIn s, params string[] names)
+		private readonly StandIn m_s = new StandIn().Sample();
+		private readonly SqlConnection m_con;
+		private readonly List<string> m_heard = new List<string>();
+		private readonly List<string> m_scripts = new List<string>();
+
+		public OperatorTests()
 		{
-			DataTable t = s.Server.Catalog.Tables["sysalerts"];
-			foreach (string name in names)
-			{
-				DataRow r = t.NewRow();
-				r["id"] = t.Rows.Count + 1;
-				r["name"] = name;
-				r["has_notification"] = 0;
-				t.Rows.Add(r);
-			}
+			m_con = m_s.Connection();
+			SqlNSFormBase.SomeActionHappened += Heard;
+			SqlNSFormBase.ScriptChanges += Scripted;
 		}
 
-		/// <summary>An operator row as sp_add_operator leaves it; returns its id.</summary>
-		private static int AddOperator(StandIn s, string name, int pagerDays)
+		public void Dispose()
 		{
-			DataTable t = s.Server.Catalog.Tables["sysoperators"];
-			int id = t.Rows.Count + 1;
-			t.Rows.Add(id, name, 1, name.Replace(' ', '.') + "@example.com", 0, 0, "pager@example.com", 0, 0,
-				80000, 170000, 100000, 140000, 90000, 180000, pagerDays, null, 20240105, 93000, 99);
-			return id;
+			SqlNSFormBase.SomeActionHappened -= Heard;
+			SqlNSFormBase.ScriptChanges -= Scripted;
+			m_s.Dispose();
 		}
 
-		private static void AddNotification(StandIn s, string alert, int operatorId, int method)
+		private void Heard(object sender, ActionEventArgs e)
 		{
-			DataRow a = s.Server.Catalog.Tables["sysalerts"].Select("name = '" + alert + "'")[0];
-			s.Server.Catalog.Tables["sysnotifications"].Rows.Add(a["id"], operatorId, method);
-			a["has_notification"] = 1;
+			m_heard.Add(e.Action + " " + e.Object.Name + (e.OldName == null ? "" : " from " + e.OldName));
+		}
+
+		private void Scripted(object sender, ScriptEventArgs e)
+		{
+			m_scripts.Add(e.Script);
+		}
+
+		private static SqlNSADOForm Open(OperatorPropertiesControl op)
+		{
+			SqlNSADOForm form = new SqlNSADOForm(op);
+			form.Show();
+			Ui.Pump(200);
+			return form;
+		}
+
+		private static Control Frame(SqlNSADOForm form)
+		{
+			return Ui.Get<Control>(form, "m_propControl");
+		}
+
+		private static string[] Pages(SqlNSADOForm form)
+		{
+			return ((ListBox)Ui.Get<Control>(Frame(form), "listView")).Items.Cast<object>().Select(i => i.ToString()).ToArray();
+		}
+
+		private static T Get<T>(OperatorPropertiesControl op, string field)
+		{
+			return Ui.Get<T>(op, field);
+		}
+
+		private static void Type(OperatorPropertiesControl op, string field, string text)
+		{
+			Get<Control>(op, field).Text = text;
+		}
+
+		private static void Check(OperatorPropertiesControl op, string field)
+		{
+			Get<CheckEdit>(op, field).Checked = true;
+		}
+
+		/// <summary>Clicks a cell of a grid: a check box cell toggles, another cell opens its editor.</summary>
+		private static void Click(OperatorPropertiesControl op, string grid, int row, int column)
+		{
+			GridControl g = Get<GridControl>(op, grid);
+			g.CurrentCell = g.Rows[row].Cells[column];
+			Ui.Call(g, "OnCellClick", new DataGridViewCellEventArgs(column, row));
+		}
+
+		/// <summary>Types a time into a cell of the pager schedule and presses Enter.</summary>
+		private static void Time(OperatorPropertiesControl op, int row, int column, double hours)
+		{
+			Click(op, "gridDays", row, column);
+			GridControl g = Get<GridControl>(op, "gridDays");
+			((GridView)g.MainView).ActiveEditor.EditValue = DateTime.Today.AddHours(hours);
+			g.Focus();
+			Ui.Pump();
+		}
+
+		/// <summary>The values the grid shows in one row.</summary>
+		private static object[] Row(OperatorPropertiesControl op, string grid, int row)
+		{
+			GridControl g = Get<GridControl>(op, grid);
+			return Enumerable.Range(0, g.ColumnCount).Select(c => Ui.Call(((GridView)g.MainView), "CellValue", row, c)).ToArray();
+		}
+
+		/// <summary>Clicks OK and pumps until the save has reported (the form closes) or a box has been answered.</summary>
+		private static void Ok(SqlNSADOForm form)
+		{
+			Ui.Call(Frame(form), "btnOK_Click");
+			Ui.WaitFor(() => !form.Visible || !(bool)Ui.Get<object>(Frame(form), "m_process"));
+		}
+
+		private DataRow Operator(string name)
+		{
+			return m_s.Server.Catalog.Tables["sysoperators"].Select("name = '" + name + "'").SingleOrDefault();
 		}
 
 		/// <summary>The notification_method of an alert for an operator, 0 when there is none.</summary>
-		private static int Method(StandIn s, string alert, string op)
+		private int Method(string alert, string op)
 		{
-			DataSet c = s.Server.Catalog;
+			DataSet c = m_s.Server.Catalog;
 			object alertId = c.Tables["sysalerts"].Select("name = '" + alert + "'")[0]["id"];
-			object opId = c.Tables["sysoperators"].Select("name = '" + op + "'")[0]["id"];
 			return c.Tables["sysnotifications"].Rows.Cast<DataRow>()
-				.Where(n => n["alert_id"].Equals(alertId) && n["operator_id"].Equals(opId))
+				.Where(n => n["alert_id"].Equals(alertId) && n["operator_id"].Equals(Operator(op)["id"]))
 				.Select(n => (int)n["notification_method"]).FirstOrDefault();
 		}
 
-		private static SendAlertTo Alert(OperatorProperties op, string name)
-		{
-			return op.sendAlertToArray.Single(a => a.Name == name);
-		}
-
-		/// <summary>Runs ApplyingChanges on a worker thread as the dialog does; returns whether it succeeded.</summary>
-		private static bool Apply(OperatorProperties op, out ApplyResult result)
-		{
-			ApplyResult got = null;
-			bool ok = false;
-			op.OnApplySuccessful += r => { got = r; ok = true; };
-			op.OnApplyError += r => got = r;
-			Thread t = new Thread(op.ApplyingChanges);
-			t.Start();
-			t.Join();
-			result = got;
-			return ok;
-		}
-
-		private static DateTime At(int h, int m, int sec)
-		{
-			return DateTime.Today.Add(new TimeSpan(h, m, sec));
-		}
-
 		[Fact]
-		public void ANewOperatorIsCreatedWithItsNotificationsAndItsPagerScheduleIsKept()
+		public void AnExistingOperatorOpensOnThreePagesAndANewOneWithoutHistory()
 		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, 2, false);
+			using (SqlNSADOForm form = Open(op))
 			{
-				AddAlerts(s, "Disk full", "Deadlock", "Log full");
-				OperatorProperties op = new OperatorProperties(con, "", false);
-				Assert.Equal(new[] { "Deadlock", "Disk full", "Log full" }, op.sendAlertToArray.Select(a => a.Name));
-				Assert.DoesNotContain(op.sendAlertToArray, a => a.IsSmthExist());
-				Assert.True(op.IsChangesWereMade());
+				Assert.Equal("Operator Properties - On-call. Server - " + m_s.Server.ServerName + " (9.00.5000.00)", form.Text);
+				Assert.Equal(new[] { "General", "Notifications", "History" }, Pages(form));
+				Assert.Equal(new[] { "On-call", "oncall@example.com", "ONCALL-PC", "" },
+					new[] { "tbName", "tbEmail", "tbNetAddress", "tbPager" }.Select(f => Get<Control>(op, f).Text));
+				Assert.False(Get<CheckEdit>(op, "rbAlwaysActive").Enabled);
+				Assert.Equal(new object[] { "Backup failed", true, true, false }, Row(op, "gridAlerts", 0));
+				Assert.Equal("The operator was never notified by net send.", Get<Control>(op, "lblLastNet").Text);
+			}
 
-				op.Name = "DBA on call";
-				op.EMail = "dba@example.com";
-				op.Pager = "pager@example.com";
-				op.NetAddress = "DBAPC";
-				op.Enabled = false;
-				op.PagerDays = PagerWorkingDays.AlwaysActive;
-				op.PagerDays |= PagerWorkingDays.Monday;
-				op.PagerDays |= PagerWorkingDays.Saturday;
-				op.WeekdayPagerStartTime = At(8, 30, 0);
-				op.WeekdayPagerEndTime = At(17, 45, 30);
-				op.SaturdayPagerStartTime = At(10, 0, 0);
-				op.SaturdayPagerEndTime = At(12, 0, 0);
-				op.SundayPagerStartTime = At(0, 0, 0);
-				op.SundayPagerEndTime = At(23, 59, 59);
-				Alert(op, "Deadlock").Email = true;
-				Alert(op, "Deadlock").Pager = true;
-				Alert(op, "Disk full").NetAddress = true;
-
-				ApplyResult result;
-				Assert.True(Apply(op, out result));
-				Assert.Equal(CurrentThreadOperation.Save, result.Operation);
-				Assert.Equal(ConnectionState.Closed, con.State);
-				DataRow row = s.Server.Catalog.Tables["sysoperators"].Rows.Cast<DataRow>().Single();
-				Assert.Equal(row["id"], op.ID);
-				Assert.Equal(new object[] { "DBA on call", 0, "dba@example.com", "pager@example.com", "DBAPC", 66, 83000, 174530, 100000, 120000, 0, 235959 },
-					new[] { "name", "enabled", "email_address", "pager_address", "netsend_address", "pager_days", "weekday_pager_start_time",
-						"weekday_pager_end_time", "saturday_pager_start_time", "saturday_pager_end_time", "sunday_pager_start_time",
-						"sunday_pager_end_time" }.Select(c => row[c]));
-				Assert.Equal(3, Method(s, "Deadlock", "DBA on call"));
-				Assert.Equal(4, Method(s, "Disk full", "DBA on call"));
-				Assert.Equal(0, Method(s, "Log full", "DBA on call"));
-				Assert.False(op.IsChangesWereMade());
-
-				OperatorProperties again = new OperatorProperties(con, "DBA on call", false);
-				Assert.Equal(PagerWorkingDays.Monday | PagerWorkingDays.Saturday, again.PagerDays);
-				Assert.Equal(new TimeSpan(17, 45, 30), again.WeekdayPagerEndTime.TimeOfDay);
-				Assert.Equal(new TimeSpan(10, 0, 0), again.SaturdayPagerStartTime.TimeOfDay);
-				Assert.Equal(new TimeSpan(23, 59, 59), again.SundayPagerEndTime.TimeOfDay);
-				Assert.False(again.Enabled);
-				Assert.True(Alert(again, "Deadlock").Pager && Alert(again, "Disk full").NetAddress && !Alert(again, "Disk full").Email);
+			op = new OperatorPropertiesControl(m_con, string.Empty, true, false);
+			using (SqlNSADOForm form = Open(op))
+			{
+				Assert.StartsWith("New Operator. Server - ", form.Text);
+				Assert.Equal(new[] { "General", "Notifications" }, Pages(form));
+				Assert.Equal("", Get<Control>(op, "tbName").Text);
+				Assert.Equal(new object[] { "Log almost full", false, false, false }, Row(op, "gridAlerts", 1));
 			}
 		}
 
 		[Fact]
-		public void ARenameAndAddedChangedAndRemovedNotificationsAreScriptedAsTheCallsTheApplyRuns()
+		public void TheGeneralPageIsSavedWithOneTimePairForMondayToFridayOrAlwaysOnDuty()
 		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "DBA Team", false, false);
+			using (SqlNSADOForm form = Open(op))
 			{
-				AddAlerts(s, "A", "B", "C", "D");
-				int id = AddOperator(s, "Night DBA", 0);
-				AddNotification(s, "B", id, 1);
-				AddNotification(s, "C", id, 2);
-				AddNotification(s, "D", id, 1);
-				OperatorProperties op = new OperatorProperties(con, id, false);
-				Assert.Equal("Night DBA", op.Name);
-
-				op.Name = "Night shift DBA";
-				Alert(op, "A").Email = true;
-				Alert(op, "B").NetAddress = true;
-				Alert(op, "C").Pager = false;
-				Assert.Equal(
-					"EXEC msdb.dbo.sp_update_operator @name = N'Night DBA', @new_name = N'Night shift DBA'\r\nGO\r\n"
-					+ "EXEC msdb.dbo.sp_add_notification @alert_name = N'A', @operator_name = N'Night shift DBA', @notification_method = 1\r\nGO\r\n"
-					+ "EXEC msdb.dbo.sp_update_notification @alert_name = N'B', @operator_name = N'Night shift DBA', @notification_method = 5\r\nGO\r\n"
-					+ "EXEC msdb.dbo.sp_delete_notification @alert_name = N'C', @operator_name = N'Night shift DBA'\r\nGO\r\n",
-					op.GenerateScript());
-
-				ApplyResult result;
-				Assert.True(Apply(op, out result));
-				DataRow row = s.Server.Catalog.Tables["sysoperators"].Rows.Cast<DataRow>().Single();
-				Assert.Equal("Night shift DBA", row["name"]);
-				Assert.Equal(id, op.ID);
-				Assert.Equal(new[] { 1, 5, 0, 1 }, new[] { "A", "B", "C", "D" }.Select(a => Method(s, a, "Night shift DBA")));
-				Assert.Null(op.GenerateScript());
+				Get<CheckEdit>(op, "cbEnabled").Checked = false;
+				Type(op, "tbEmail", "dba-team@example.com");
+				Type(op, "tbNetAddress", "DBA-PC");
+				Type(op, "tbPager", "dba-pager2@example.com");
+				Click(op, "gridDays", 6, 0);
+				Time(op, 3, 2, 7.5);
+				Time(op, 6, 3, 12);
+				Assert.Equal(DateTime.Today.AddHours(7.5), Row(op, "gridDays", 1)[2]);
+				Ok(form);
 			}
+			Assert.Equal(new object[] { 0, "dba-team@example.com", "DBA-PC", "dba-pager2@example.com", 126, 73000, 180000, 90000, 120000 },
+				new[] { "enabled", "email_address", "netsend_address", "pager_address", "pager_days", "weekday_pager_start_time",
+					"weekday_pager_end_time", "saturday_pager_start_time", "saturday_pager_end_time" }.Select(c => Operator("DBA Team")[c]));
+
+			op = new OperatorPropertiesControl(m_con, "DBA Team", false, false);
+			using (SqlNSADOForm form = Open(op))
+			{
+				Check(op, "rbAlwaysActive");
+				Assert.False(Get<GridControl>(op, "gridDays").Enabled);
+				Ok(form);
+			}
+			Assert.Equal(new object[] { 127, 0, 235959, 0, 235959 }, new[] { "pager_days", "weekday_pager_start_time",
+				"weekday_pager_end_time", "sunday_pager_start_time", "sunday_pager_end_time" }.Select(c => Operator("DBA Team")[c]));
+			Assert.True(Get<CheckEdit>(new OperatorPropertiesControl(m_con, "DBA Team", false, false), "rbAlwaysActive").Checked);
 		}
 
 		[Fact]
-		public void AnOperatorWhoseValuesAreSetBackAsTheDialogDoesHasNoChanges()
+		public void ATestMessageIsRefusedWhileTheAgentIsStoppedAndOtherwiseSentThroughTheServer()
 		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "DBA Team", false, false);
+			DataTable mail = m_s.Server.Catalog.Tables["sysmail_mailitems"];
+			using (SqlNSADOForm form = Open(op))
 			{
-				AddAlerts(s, "Disk full");
-				int never = AddOperator(s, "Never paged", 0);
-				int weekdays = AddOperator(s, "Weekdays", 62);
-				AddNotification(s, "Disk full", weekdays, 5);
-				DataTable jobs = s.Server.Catalog.Tables["sysjobs"];
-				foreach (object[] job in new[] { new object[] { "Backup", 2, weekdays, 3, never }, new object[] { "Index", 0, weekdays, 0, 0 } })
+				m_s.Server.Catalog.Tables["services"].Rows[0]["current_state"] = "Stopped.";
+				using (Modals m = new Modals(DialogResult.OK))
 				{
-					DataRow j = jobs.NewRow();
-					j["job_id"] = Guid.NewGuid();
-					j["name"] = job[0];
-					j["notify_level_email"] = job[1];
-					j["notify_email_operator_id"] = job[2];
-					j["notify_level_page"] = job[3];
-					j["notify_page_operator_id"] = job[4];
-					j["notify_level_netsend"] = j["notify_netsend_operator_id"] = 0;
-					jobs.Rows.Add(j);
+					Ui.Call(op, "btnTestMail_Click");
+					Assert.Equal("Operator Properties: SQL Server Agent is not running, so the test message cannot be sent.", m.All);
 				}
+				Assert.Empty(mail.Rows);
 
-				OperatorProperties op = new OperatorProperties(con, "Weekdays", false);
-				Assert.Equal(PagerWorkingDays.Monday | PagerWorkingDays.Tuesday | PagerWorkingDays.Wednesday | PagerWorkingDays.Thursday | PagerWorkingDays.Friday, op.PagerDays);
-				JobNotification backup = op.JobNotifyArray.Single();
-				Assert.Equal(new object[] { "Backup", JobNotifyLevel.OnFailure, JobNotifyLevel.Never, JobNotifyLevel.Never },
-					new object[] { backup.Name, backup.EmailNotifyType, backup.NetNotifyType, backup.PagerNotifyType });
-				Assert.Equal(OperatorNotifyType.NetSend, op.LastWasNotifiedBy);
-				Assert.Equal(new DateTime(2024, 1, 5, 9, 30, 0), op.LastNetDate);
-				Assert.True(Alert(op, "Disk full").Email && Alert(op, "Disk full").NetAddress);
-
-				foreach (OperatorProperties o in new[] { op, new OperatorProperties(con, never, false) })
+				m_s.Server.Catalog.Tables["services"].Rows[0]["current_state"] = "Running.";
+				using (Modals m = new Modals(DialogResult.OK, DialogResult.OK))
 				{
-					// FirstDataLoad, the text handlers, the grid's time editors and SaveProperties.
-					o.Name = o.Name.Trim();
-					o.EMail = o.EMail.Trim();
-					o.NetAddress = o.NetAddress.Trim();
-					o.Pager = o.Pager;
-					o.Enabled = o.Enabled;
-					o.WeekdayPagerStartTime = o.WeekdayPagerStartTime;
-					o.SundayPagerEndTime = o.SundayPagerEndTime;
-					PagerWorkingDays loaded = o.PagerDays;
-					o.PagerDays = PagerWorkingDays.AlwaysActive;
-					for (int bit = 1; bit <= 64; bit <<= 1)
+					Ui.Call(op, "btnTestPager_Click");
+					Assert.Equal("Operator Properties: A test message will be sent to dba-pager@example.com.\n"
+						+ "Operator Properties: The test message has been sent.", m.All);
+				}
+				Assert.Equal("dba-pager@example.com", mail.Rows.Cast<DataRow>().Single()["recipients"]);
+				Assert.Equal(2, m_s.Server.Catalog.Tables["sysoperators"].Rows.Count);
+				Assert.Equal("Ready", Ui.Get<Control>(Frame(form), "lblProgressCaption").Text);
+			}
+		}
+
+		[Fact]
+		public void AlertChecksAreEditedInPlaceAndTheJobsThatNotifyTheOperatorAreShown()
+		{
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "DBA Team", false, false);
+			using (Open(op))
+			{
+				Click(op, "gridAlerts", 0, 3);
+				Click(op, "gridAlerts", 2, 1);
+				Check(op, "rbJobs");
+				Assert.Equal("Job list:", Get<Control>(op, "lblAlertList").Text);
+				Assert.Equal(new object[] { "Nightly backup", JobNotifyLevel.OnFailure, JobNotifyLevel.Never, JobNotifyLevel.Never },
+					Row(op, "gridAlerts", 0));
+				Check(op, "rbAlerts");
+				Assert.Equal(new object[] { "Backup failed", false, false, true }, Row(op, "gridAlerts", 0));
+				Assert.Equal(new object[] { "Severity 17 errors", false, false, false }, Row(op, "gridAlerts", 2));
+			}
+		}
+
+		[Fact]
+		public void TheHistoryPageShowsTheLastNotificationOrNever()
+		{
+			Operator("DBA Team")["last_email_date"] = 20240105;
+			Operator("DBA Team")["last_email_time"] = 93000;
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "DBA Team", false, false);
+			using (Open(op))
+			{
+				Assert.Equal(DateTimeFormat.DateTimeToString(new DateTime(2024, 1, 5, 9, 30, 0), DateFormat.Long), Get<Control>(op, "lblLastEmail").Text);
+				Assert.Equal("The operator was never notified by pager.", Get<Control>(op, "lblLastPager").Text);
+			}
+		}
+
+		[Fact]
+		public void ANewOperatorNeedsANameAsksAboutAnEmptyPagerAndIsCreatedWithItsNotification()
+		{
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, string.Empty, true, false);
+			using (SqlNSADOForm form = Open(op))
+			{
+				Click(op, "gridAlerts", 0, 3);
+				using (Modals m = new Modals(DialogResult.OK))
+				{
+					Ok(form);
+					Assert.Equal("New Operator: You must enter an operator name.", m.All);
+				}
+				Type(op, "tbName", " Night DBA ");
+				using (Modals m = new Modals(DialogResult.No))
+				{
+					Ok(form);
+					Assert.Equal("New Operator: 1 alert notification(s) use an address that is empty. Do you want to save the operator anyway?", m.All);
+				}
+				Assert.True(form.Visible);
+				Assert.Null(Operator("Night DBA"));
+				using (new Modals(DialogResult.Yes))
+				{
+					Ok(form);
+				}
+				Assert.False(form.Visible);
+			}
+			Assert.Equal(2, Method("Backup failed", "Night DBA"));
+			Assert.Equal(new[] { "Create Night DBA" }, m_heard);
+		}
+
+		[Fact]
+		public void AnEditedOperatorIsRenamedOrChangedWithItsNotificationsAndAFailureKeepsTheDialog()
+		{
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "On-call", false, false);
+			using (SqlNSADOForm form = Open(op))
+			{
+				Type(op, "tbName", "DBA Team");
+				using (Modals m = new Modals(DialogResult.OK))
+				{
+					Ok(form);
+					Assert.Contains("('DBA Team') already exists", m.All);
+				}
+				Assert.True(form.Visible);
+				Type(op, "tbName", "Night shift");
+				Click(op, "gridAlerts", 0, 1);
+				Click(op, "gridAlerts", 1, 2);
+				Click(op, "gridAlerts", 2, 1);
+				Ok(form);
+				Assert.False(form.Visible);
+			}
+			Assert.Equal(new[] { 4, 4, 1 }, new[] { "Backup failed", "Log almost full", "Severity 17 errors" }.Select(a => Method(a, "Night shift")));
+			Assert.Equal(new[] { "Rename Night shift from On-call" }, m_heard);
+
+			m_heard.Clear();
+			op = new OperatorPropertiesControl(m_con, "Night shift", false, false);
+			using (SqlNSADOForm form = Open(op))
+			{
+				Click(op, "gridAlerts", 1, 2);
+				Ok(form);
+			}
+			Assert.Equal(0, Method("Log almost full", "Night shift"));
+			Assert.Equal(new[] { "Modify Night shift" }, m_heard);
+		}
+
+		[Fact]
+		public void RefreshRereadsScriptShowsThePendingCallsAndCancelWritesNothing()
+		{
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "DBA Team", false, false);
+			SqlNSADOForm form = Open(op);
+			Type(op, "tbEmail", "team@example.com");
+			Operator("DBA Team")["enabled"] = 0;
+			using (new Modals(DialogResult.OK))
+			{
+				Ui.Call(form, "m_propControl_ScriptChanges", form, new ScriptEventArgs(ScriptAction.ToDialog));
+			}
+			Assert.Equal(new[] { "EXEC msdb.dbo.sp_update_operator @name = N'DBA Team', @email_address = N'team@example.com'\r\nGO\r\n" }, m_scripts);
+
+			Ui.Call(Frame(form), "toolBar1_ButtonClick", Frame(form), new ToolBarButtonClickEventArgs(Ui.Get<ToolBarButton>(Frame(form), "tbbtnRefresh")));
+			Assert.Equal("dba@example.com", Get<Control>(op, "tbEmail").Text);
+			Assert.False(Get<CheckEdit>(op, "cbEnabled").Checked);
+			using (Modals m = new Modals(DialogResult.OK))
+			{
+				Ui.Call(form, "m_propControl_ScriptChanges", form, new ScriptEventArgs(ScriptAction.ToDialog));
+				Assert.Equal("Operator Properties : There are no changes to save.", m.All);
+			}
+
+			Type(op, "tbName", "Renamed");
+			Ui.Call(Frame(form), "btnCancel_Click");
+			Ui.Pump();
+			Assert.True(form.IsDisposed || !form.Visible);
+			Assert.NotNull(Operator("DBA Team"));
+			Assert.Empty(m_heard);
+		}
+
+		[Fact]
+		public void StoppingARunningSaveReportsItAbortedAndLeavesTheRestUndone()
+		{
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "DBA Team", false, false);
+			using (SqlNSADOForm form = Open(op))
+			{
+				Type(op, "tbEmail", "team@example.com");
+				Click(op, "gridAlerts", 1, 1);
+				// The save is kept busy after its first call, where it reports its progress, as a slow display would keep it.
+				ManualResetEvent held = new ManualResetEvent(false);
+				op.ProcessWork += e =>
+				{
+					if (e.Action == ProcessAction.SetProgress && !held.WaitOne(0))
 					{
-						if (((int)loaded & bit) != 0)
+						held.Set();
+						for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end; )
 						{
-							o.PagerDays |= (PagerWorkingDays)bit;
+							Thread.SpinWait(1000);
 						}
 					}
-					Assert.False(o.IsChangesWereMade());
-					Assert.Null(o.GenerateScript());
+				};
+				using (Modals m = new Modals(DialogResult.Yes, DialogResult.OK))
+				{
+					Ui.Call(Frame(form), "btnOK_Click");
+					Assert.True(held.WaitOne(10000));
+					Ui.Call(Frame(form), "btnStop_Click");
+					Ui.WaitFor(() => !Get<Thread>(op, "applyThread").IsAlive, 5000);
+					Assert.Equal("Operator Properties: Do you really want to stop the operation?\nStop it only if you have to.\n"
+						+ "Operator Properties: The operation was aborted.", m.All);
 				}
+				Assert.True(form.Visible);
+				Assert.Equal("Aborted", Ui.Get<Control>(Frame(form), "lblProgressCaption").Text);
 			}
+			Assert.Empty(m_heard);
+			Assert.Equal("team@example.com", Operator("DBA Team")["email_address"]);
+			Assert.Equal(0, Method("Log almost full", "DBA Team"));
 		}
 
 		[Fact]
-		public void APagerHourChangeIsSavedAndAlwaysActiveIsStoredAsEveryDayAllDay()
+		public void TheAlertPageGetsTheChannelsOfOneAlert()
 		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "On-call", false, false);
+			using (Open(op))
 			{
-				AddOperator(s, "Weekdays", 62);
-				AddOperator(s, "Every day", 127);
-				Assert.Equal((PagerWorkingDays)127, new OperatorProperties(con, "Every day", false).PagerDays);
-				OperatorProperties op = new OperatorProperties(con, "Weekdays", false);
-				op.WeekdayPagerEndTime = At(19, 0, 0);
-				ApplyResult result;
-				Assert.True(Apply(op, out result));
-				DataRow row = s.Server.Catalog.Tables["sysoperators"].Rows[0];
-				Assert.Equal(new object[] { 62, 190000 }, new[] { row["pager_days"], row["weekday_pager_end_time"] });
-
-				op = new OperatorProperties(con, "Weekdays", false);
-				op.PagerDays = PagerWorkingDays.AlwaysActive;
-				Assert.True(Apply(op, out result));
-				Assert.Equal(new object[] { 127, 0, 235959, 0, 235959, 0, 235959 },
-					new[] { "pager_days", "weekday_pager_start_time", "weekday_pager_end_time", "saturday_pager_start_time",
-						"saturday_pager_end_time", "sunday_pager_start_time", "sunday_pager_end_time" }.Select(c => row[c]));
-
-				OperatorProperties again = new OperatorProperties(con, "Weekdays", false);
-				Assert.Equal(PagerWorkingDays.AlwaysActive, again.PagerDays);
-				again.PagerDays = PagerWorkingDays.AlwaysActive;
-				Assert.False(again.IsChangesWereMade());
-			}
-		}
-
-		[Fact]
-		public void AFailedApplyReportsTheServerMessageAndKeepsTheChangesPending()
-		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
-			{
-				AddOperator(s, "First", 0);
-				AddOperator(s, "Second", 0);
-				OperatorProperties op = new OperatorProperties(con, "Second", false);
-				op.Name = "First";
-				ApplyResult result;
-				Assert.False(Apply(op, out result));
-				Assert.Equal(CurrentThreadOperation.Save, result.Operation);
-				Assert.Contains("already exists", result.Message);
-				Assert.False(result.Aborted);
-				Assert.False(result.ShowException);
-				Assert.Equal(ConnectionState.Closed, con.State);
-				Assert.Equal(new[] { "First", "Second" }, s.Server.Catalog.Tables["sysoperators"].Rows.Cast<DataRow>().Select(r => (string)r["name"]));
-				Assert.True(op.IsChangesWereMade());
-			}
-		}
-
-		[Fact]
-		public void TheAgentStateIsReadAndATestMessageGoesToTheAddressThroughATemporaryOperator()
-		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
-			{
-				OperatorProperties op = new OperatorProperties(con, "", false);
-				Assert.True(op.IsSQLServerAgentRunning());
-				s.Server.Catalog.Tables["services"].Rows[0]["current_state"] = "Stopped.";
-				Assert.False(op.IsSQLServerAgentRunning());
-
-				op.CheckMail("oncall@example.com");
-				DataRow mail = s.Server.Catalog.Tables["sysmail_mailitems"].Rows.Cast<DataRow>().Single();
-				Assert.Equal("oncall@example.com", mail["recipients"]);
-				Assert.Contains("oncall@example.com", (string)mail["body"]);
-				Assert.Empty(s.Server.Catalog.Tables["sysoperators"].Rows);
-				Assert.Equal(ConnectionState.Closed, con.State);
+				Click(op, "gridAlerts", 0, 3);
+				Assert.Equal(OperatorNotifyType.Email | OperatorNotifyType.NetSend | OperatorNotifyType.Pager, op.GetNotifyTypeOfAlert("Backup failed"));
+				Assert.Equal(OperatorNotifyType.Dont, op.GetNotifyTypeOfAlert("Log almost full"));
 			}
 		}
 	}
