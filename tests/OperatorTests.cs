@@ -393,5 +393,99 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Assert.Equal(OperatorNotifyType.Dont, op.GetNotifyTypeOfAlert("Log almost full"));
 			}
 		}
+
+		/// <summary>Runs an action with an environment variable of the Windows services' stand-ins set.</summary>
+		private static void With(string variable, string value, Action action)
+		{
+			Environment.SetEnvironmentVariable(variable, value);
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable(variable, null);
+			}
+		}
+
+		[Fact]
+		public void ATestNetSendIsConfirmedDeliveredOrRefusedByTheNetworkAndCanBeStopped()
+		{
+			string file = System.IO.Path.GetTempFileName();
+			System.IO.File.Delete(file);
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "On-call", false, false);
+			using (SqlNSADOForm form = Open(op))
+			{
+				Control caption = Ui.Get<Control>(Frame(form), "lblProgressCaption");
+				Func<Thread> worker = () => Get<Thread>(op, "applyThread");
+				With("NETSEND_STANDIN_FILE", file, () =>
+				{
+					using (Modals m = new Modals(DialogResult.Cancel))
+					{
+						Ui.Call(op, "btnTestNetAddress_Click");
+						Assert.Equal("Operator Properties: A test net send message will be sent to ONCALL-PC.", m.All);
+					}
+					Assert.Null(worker());
+					using (Modals m = new Modals(DialogResult.OK))
+					{
+						Ui.Call(op, "btnTestNetAddress_Click");
+						Ui.WaitFor(() => !worker().IsAlive);
+						Ui.Pump();
+						Assert.Equal("Operator Properties: A test net send message will be sent to ONCALL-PC.", m.All);
+						Assert.Equal("Ready", caption.Text);
+					}
+					Assert.Equal("To ONCALL-PC: This is a test message for the SQL Server Agent operator net send address ONCALL-PC.\n", System.IO.File.ReadAllText(file));
+
+					With("NETSEND_STANDIN_DELAY_MS", "2000", () =>
+					{
+						using (Modals m = new Modals(DialogResult.OK, DialogResult.Yes, DialogResult.OK))
+						{
+							Ui.Call(op, "btnTestNetAddress_Click");
+							Assert.Equal("Sending a test net send message...", caption.Text);
+							Ui.Call(Frame(form), "btnStop_Click");
+							Ui.WaitFor(() => !worker().IsAlive);
+							Ui.Pump();
+							Assert.EndsWith("Operator Properties: The operation was aborted.", m.All);
+						}
+						Assert.Equal("Aborted", caption.Text);
+					});
+				});
+				With("NETSEND_STANDIN_FILE", System.IO.Path.Combine(file, "missing", "netsend.txt"), () =>
+				{
+					using (Modals m = new Modals(DialogResult.OK, DialogResult.OK))
+					{
+						Ui.Call(op, "btnTestNetAddress_Click");
+						Ui.WaitFor(() => !worker().IsAlive && m.Texts.Count == 2);
+						Assert.Equal("Operator Properties: The message alias could not be found on the network.", m.Texts[1]);
+					}
+					Assert.Equal("Error", caption.Text);
+				});
+			}
+			System.IO.File.Delete(file);
+		}
+
+		[Fact]
+		public void AnAddressChosenFromTheAddressBookFillsTheFieldAndACancelLeavesIt()
+		{
+			string list = System.IO.Path.GetTempFileName();
+			System.IO.File.WriteAllText(list, "DBA Team <dba-team@example.com>\n\nbackup@example.com\n");
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "DBA Team", false, false);
+			using (Open(op))
+			{
+				using (Modals m = new Modals())
+				{
+					With("MAPI_STANDIN_ADDRESS_LIST", list, () =>
+					{
+						Ui.Call(op, "btnSelectMail_Click");
+						System.IO.File.WriteAllText(list, "");
+						Ui.Call(op, "btnSelectPager_Click");
+					});
+					Assert.Empty(m.Texts);
+				}
+				Assert.Equal("dba-team@example.com; backup@example.com", Get<Control>(op, "tbEmail").Text);
+				Assert.Equal("dba-pager@example.com", Get<Control>(op, "tbPager").Text);
+			}
+			System.IO.File.Delete(list);
+		}
 	}
 }

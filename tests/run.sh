@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
-# Builds every project and runs the xunit tests with the console runner under Mono and Xvfb.
+# Builds every project and runs the xunit tests with the console runner under Mono and Xvfb, without
+# shadow copies, so that Mono finds the native stand-ins (stubs/NetApi, stubs/Mapi) beside the assemblies.
 set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build SqlNsJM.slnx
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-MONO_IOMAP=all xvfb-run -a mono "$runner" tests/bin/Debug/net48/Quest.DBAdmin.MsSql.SqlNsJM.Tests.dll "$@"
+MONO_IOMAP=all xvfb-run -a mono "$runner" tests/bin/Debug/net48/Quest.DBAdmin.MsSql.SqlNsJM.Tests.dll -noshadow "$@"

@@ -14,6 +14,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.OperatorProperties
 	{
 		public delegate void NetSendEventHandler(EventArgs arg);
 
+		private const int NERR_NameNotFound = 2273;
+
 		private string m_address = "";
 
 		public event ApplyHandler OnApplyError;
@@ -36,7 +38,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.OperatorProperties
 				int status = NetMessageBufferSend(null, m_address, null, text, text.Length);
 				if (status != 0)
 				{
-					throw new Win32Exception(status);
+					// The network's texts (NERR_*) are not in the system's message table.
+					throw status == NERR_NameNotFound ? new Win32Exception(status, "The message alias could not be found on the network.") : new Win32Exception(status);
 				}
 			}
 			catch (ThreadAbortException e)
