@@ -558,8 +558,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 		}
 		/// <summary>
-		/// Reloads the job after a save and refreshes buttons and caption. The caption is set only
-		/// after Stop has been reported.
+		/// Reloads the job after a save and refreshes buttons and caption. The read sets the caption
+		/// (a new job keeps its New Job caption); the form takes it after Stop has been reported.
 		/// </summary>
 		private void m_ReadThrad()
 		{
@@ -578,7 +578,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				ea.Action = ProcessAction.Stop;
 				ea.StopSuccess = true;
 				OnProcessWork(ea);
-				m_Caption = Quest.DBAdmin.MsSql.SqlNsJM.UI.Settings.JobUnitName + " - " + m_JobName + ". " +this.m_job.ServerFullName;
 				m_SaveHandler(this,new System.EventArgs());
 				// A non-empty Chsteps_names lists steps that changed in the database; the user is
 				// told after the reload.

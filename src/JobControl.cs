@@ -173,8 +173,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			sched.LinkToSchedule.ScheduleName = ScheduleName;
 			ADOHelper.Disconnect(con);
 			// The schedule is added to the job only after every field is set. After that, the
-			// button states are refreshed so they reflect the new schedule.
+			// grid and the button states are refreshed so they reflect the new schedule.
 			m_job.ChangeScheduleOptions(sched);
+			grdSch.RefreshDataSource();
 			m_ChangeButtonStatus();
 		}
 		#region Help Section

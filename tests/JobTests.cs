@@ -4,10 +4,17 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.JobStep;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.Jobs;
 using Quest.DBAdmin.MsSql.SqlNsJM.PL.ScheduleProperties;
+using Quest.DBAdmin.MsSql.SqlNsJM.UI;
+using Quest.DBAdmin.MsSql.SqlNsJM.UI.Job;
+using Quest.JobManagement.Events;
 using StandIn.SqlServer;
 using Xunit;
 
@@ -15,7 +22,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 {
 	public class JobTests
 	{
-		private static void Exec(SqlConnection con, string procedure, params object[] args)
+		internal static void Exec(SqlConnection con, string procedure, params object[] args)
 		{
 			con.Open();
 			SqlCommand cmd = new SqlCommand(procedure, con);
@@ -120,127 +127,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
-		public void ANewJobIsSavedWithItsStepsScheduleAlertAndNotifications()
-		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
-			{
-				Operators(s, "Ops", "Night");
-				Exec(con, "msdb.dbo.sp_add_alert", "@name", "Disk full", "@severity", 17);
-				JobPropertiesPL pl = new JobPropertiesPL();
-				Assert.True(pl.ReadNewJobProperties(con));
-				Assert.Equal(ConnectionState.Closed, con.State);
-				Assert.Equal(3, pl.OperatorsNames.Count);
-				Assert.Equal(new[] { "Night", "Ops" }, pl.OperatorsNames.Cast<string>().Skip(1));
-				Assert.Equal("sa", pl.Owner);
-				Assert.Equal("[Uncategorized (Local)]", pl.Category);
-				Assert.Contains("Database Maintenance", pl.Categories);
-				Assert.DoesNotContain("Jobs from MSX", pl.Categories);
-				Assert.Equal(pl.WhenJob[1], pl.LogString);
-				Assert.Null(pl.EmailString);
-
-				pl.SaveGeneral.Add("N", "Nightly");
-				pl.SaveGeneral.Add("D", "Backs up");
-				NewStep(pl, con, 1, "Backup");
-				NewStep(pl, con, 2, "Load");
-				pl.RefreshStepInfo();
-				pl.AddNewToStepInfo(2);
-				Assert.Equal(new[] { "1 Backup", "2 ", "3 Load" }, pl.JobStepInfo.Cast<JobStepInfo>().Select(i => i.StepID + " " + i.StepName));
-				NewStep(pl, con, 2, "Check");
-				Assert.Equal(new[] { "Backup", "Check", "Load" }, pl.StepsArray.Cast<StepForJob>().Select(r => r.Name));
-				Assert.Equal(new[] { 1, 2, 3 }, pl.StepsArray.Cast<StepForJob>().Select(r => r.LinkToStep.ID));
-				Assert.Equal("[1]: Backup", pl.StartStep);
-				Assert.False(pl.FindWarnings());
-				pl.SetLastStepTypeQuit();
-				Assert.True(pl.FindWarnings());
-
-				ScheduleForJob schedule = new ScheduleForJob();
-				schedule.LinkToSchedule = new ScheduleADOProperties(con, null, true, "", null, false, pl.CollShedules);
-				schedule.LinkToSchedule.ScheduleName = "Daily";
-				pl.ChangeScheduleOptions(schedule);
-				AlertForJob alert = new AlertForJob();
-				alert.Name = "Disk full";
-				pl.AlertsArray.Add(alert);
-				pl.SaveAlerts.Add("Disk full", true);
-				pl.SaveNotification.Add("EO", "Ops");
-				pl.SaveNotification.Add("EA", pl.WhenJob[2]);
-				pl.SaveNotification.Add("L", "");
-				List<int> progress = new List<int>();
-				pl.ProgressBarMoving += e => progress.Add(e.CurPos);
-				pl.SaveChanges(con, true);
-
-				Assert.Equal(ConnectionState.Closed, con.State);
-				Assert.Equal(100, progress.Last());
-				DataRow job = Job(s);
-				Assert.Equal("Nightly", job["name"]);
-				Assert.Equal("Backs up", job["description"]);
-				Assert.Equal(3, job["notify_level_email"]);
-				Assert.Equal(OperatorId(s, "Ops"), job["notify_email_operator_id"]);
-				Assert.Equal(0, job["notify_level_eventlog"]);
-				Assert.Equal(1, job["start_step_id"]);
-				Assert.Equal(new[] { "Backup", "Check", "Load" }, Steps(s).Select(r => (string)r["step_name"]));
-				Assert.Equal("PRINT 'Check'", Steps(s)[1]["command"]);
-				Assert.Equal(new[] { 3, 3, 1 }, Steps(s).Select(r => (int)r["on_success_action"]));
-				Assert.Equal("Daily", s.Server.Catalog.Tables["sysschedules"].Rows[0]["name"]);
-				Assert.Equal(job["job_id"], s.Server.Catalog.Tables["sysjobschedules"].Rows[0]["job_id"]);
-				Assert.Equal(job["job_id"], s.Server.Catalog.Tables["sysjobservers"].Rows[0]["job_id"]);
-				Assert.Equal(job["job_id"], s.Server.Catalog.Tables["sysalerts"].Rows[0]["job_id"]);
-			}
-		}
-
-		[Fact]
-		public void AnExistingJobIsReadAndSavedWithItsChanges()
-		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
-			{
-				ExistingJob(s);
-				JobPropertiesPL pl = new JobPropertiesPL();
-				Assert.True(pl.ReadJobProperties(con, "load"));
-				Assert.Equal(ConnectionState.Closed, con.State);
-				Assert.Equal("Load", pl.Name);
-				Assert.Equal(Job(s)["job_id"].ToString(), pl.JobId);
-				Assert.Equal("Loads", pl.Discr);
-				Assert.Equal("sa", pl.OldOwner);
-				Assert.True(pl.Enabled);
-				Assert.Contains("dev", pl.OwnersArray.Cast<string>());
-				Assert.Equal("Unknown", pl.LastEx);
-				Assert.Equal(new[] { "A", "B", "C", "D" }, pl.StepsArray.Cast<StepForJob>().Select(r => r.Name));
-				Assert.Equal("Go to step [3]", ((StepForJob)pl.StepsArray[0]).OnSuccess);
-				Assert.Equal("[2]: B", pl.StartStep);
-				Assert.Equal("D", pl.Chsteps_names);
-				Assert.Equal(pl.WhenJob[1], pl.EmailString);
-				Assert.Equal("Ops", pl.EMailOperatorNme);
-				Assert.Null(pl.PageString);
-				Assert.Equal(new[] { "Nightly" }, pl.CollShedules);
-				AlertForJob alert = (AlertForJob)pl.AlertsArray[0];
-				Assert.Equal(new[] { "Disk full", "Yes", "SQL Server event alert" }, new[] { alert.Name, alert.Enabled, alert.Type });
-				Assert.Equal(new[] { "Load" }, pl.GetJobsInCategory("[Uncategorized (Local)]").Cast<string>());
-				Assert.Null(pl.GenerateScript(false));
-
-				Change(pl);
-				pl.SaveChanges(con, false);
-
-				DataRow job = Job(s);
-				Assert.Equal("Load sales", job["name"]);
-				Assert.Equal(0, job["enabled"]);
-				Assert.Equal(3, job["category_id"]);
-				Assert.Equal("dev", job["owner"]);
-				Assert.Equal(3, job["start_step_id"]);
-				Assert.Equal(0, job["notify_level_email"]);
-				Assert.Equal(0, job["notify_email_operator_id"]);
-				DataRow[] steps = Steps(s);
-				Assert.Equal(new[] { "C", "B", "D" }, steps.Select(r => (string)r["step_name"]));
-				// C goes on to B, B on failure to D, D's go-to to the removed A became a quit.
-				Assert.Equal(2, steps[0]["on_success_step_id"]);
-				Assert.Equal(3, steps[1]["on_fail_step_id"]);
-				Assert.Equal(2, steps[2]["on_fail_action"]);
-				Assert.Equal(0, s.Server.Catalog.Tables["sysschedules"].Rows.Count);
-				Assert.Equal(Guid.Empty, s.Server.Catalog.Tables["sysalerts"].Rows[0]["job_id"]);
-			}
-		}
-
-		[Fact]
 		public void StepsEditedOrAddedAfterTheLastAreSavedInPlace()
 		{
 			using (StandIn s = new StandIn())
@@ -262,39 +148,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Assert.Equal("PRINT 40", Steps(s)[3]["command"]);
 				Assert.Equal(1, Steps(s)[1]["last_run_outcome"]);
 				Assert.Equal(2, Job(s)["start_step_id"]);
-			}
-		}
-
-		[Fact]
-		public void CyclesUnreachableStepsAndALastStepThatDoesNotQuitAreWarned()
-		{
-			using (StandIn s = new StandIn())
-			using (SqlConnection con = s.Connection())
-			{
-				JobPropertiesPL pl = new JobPropertiesPL();
-				pl.ReadNewJobProperties(con);
-				JobStep a = NewStep(pl, con, 1, "A");
-				NewStep(pl, con, 2, "B");
-				JobStep c = NewStep(pl, con, 3, "C");
-				a.OnSuccess = c.OnSuccess = JOBSTEPACTION_TYPE.GoToJobStep;
-				a.SuccessStep = 3;
-				c.SuccessStep = 1;
-
-				Assert.False(pl.FindWarnings());
-				ErrorForJob cycle = pl.WarCycles.Cast<ErrorForJob>().Single();
-				Assert.Equal("1 A 3 C", cycle.FirstStepId + " " + cycle.FistStepName + " " + cycle.SecondStepId + " " + cycle.SecondStepName);
-				Assert.Equal(new object[] { 2 }, pl.WarUnreachSteps.Keys.Cast<object>());
-				Assert.Equal("B", pl.WarUnreachSteps[2]);
-				Assert.False(pl.SuccActionLastStepOK());
-				Assert.True(pl.FailActionLastStepOK());
-
-				pl.SetLastStepTypeQuit();
-				Assert.Equal(JOBSTEPACTION_TYPE.GoToSpecifiedSuccessHandling, c.OnSuccess);
-				Assert.False(pl.FindWarnings());
-				Assert.Empty(pl.WarCycles);
-				pl.RemoveStep((StepForJob)pl.StepsArray[1]);
-				Assert.Equal(2, a.SuccessStep);
-				Assert.True(pl.FindWarnings());
 			}
 		}
 
@@ -390,53 +243,489 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			}
 		}
 
-		[Fact]
-		public void AJobIsCopiedToAnotherServerWithOrWithoutItsSchedules()
+	}
+
+	/// <summary>
+	/// The job dialog driven as a user drives it: JobControl in SqlNSADOForm, as the host opens it,
+	/// on the example data; nested dialogs are answered through their own controls and OK.
+	/// </summary>
+	public class JobDialogTests : IDisposable
+	{
+		private readonly StandIn m_s = new StandIn().Sample();
+		private readonly List<string> m_heard = new List<string>();
+		private JobControl m_job;
+		private SqlNSADOForm m_form;
+
+		public JobDialogTests()
 		{
-			using (StandIn source = new StandIn())
-			using (StandIn target = new StandIn())
-			using (SqlConnection src = source.Connection())
-			using (SqlConnection dst = target.Connection())
+			SqlNSFormBase.SomeActionHappened += Heard;
+		}
+
+		public void Dispose()
+		{
+			SqlNSFormBase.SomeActionHappened -= Heard;
+			if (m_form != null) m_form.Dispose();
+			m_s.Dispose();
+		}
+
+		private void Heard(object sender, ActionEventArgs e)
+		{
+			m_heard.Add(e.Action + " " + e.Object.ObjectType + " " + e.Object.Name + (e.OldName == null ? "" : " from " + e.OldName));
+		}
+
+		private void Open(string name, bool isNew = false)
+		{
+			Show(new JobControl(m_s.Connection(), name, false, isNew));
+		}
+
+		private void Show(JobControl job)
+		{
+			m_job = job;
+			m_form = new SqlNSADOForm(m_job);
+			m_form.Show();
+			Ui.Pump(200);
+		}
+
+		/// <summary>Shows a page as a click in the page list does.</summary>
+		private void Page(int page)
+		{
+			m_form.SelectPage(new SelectPageEventArgs(page));
+			Ui.Pump(100);
+		}
+
+		private ListBox PageList()
+		{
+			return (ListBox)Ui.Get<Control>(Frame(), "listView");
+		}
+
+		/// <summary>The frame's PropertiesControl: page list, toolbar, OK and Cancel.</summary>
+		private object Frame()
+		{
+			return Ui.Get<object>(m_form, "m_propControl");
+		}
+
+		private void Refresh()
+		{
+			Ui.Call(Frame(), "toolBar1_ButtonClick", null, new ToolBarButtonClickEventArgs(Ui.Get<ToolBarButton>(Frame(), "tbbtnRefresh")));
+		}
+
+		private T C<T>(string field)
+		{
+			return Ui.Get<T>(m_job, field);
+		}
+
+		private GridView Grid(string field)
+		{
+			return (GridView)C<GridControl>(field).MainView;
+		}
+
+		private void Click(string handler)
+		{
+			Ui.Call(m_job, handler);
+		}
+
+		private static void Ok(Form form)
+		{
+			Ui.Call(Ui.Get<object>(form, "m_propControl"), "btnOK_Click");
+		}
+
+		/// <summary>Clicks the job dialog's OK, answers its questions and waits until it has closed.</summary>
+		private string OkAndWait(params DialogResult[] answers)
+		{
+			using (Modals m = new Modals(answers))
 			{
-				Operators(source, "Ops", "Pager");
-				Operators(target, "Ops");
-				Exec(src, "msdb.dbo.sp_add_job", "@job_name", "Load", "@notify_level_email", 2, "@notify_email_operator_name", "Ops",
-					"@notify_level_page", 3, "@notify_page_operator_name", "Pager");
-				Exec(src, "msdb.dbo.sp_add_jobstep", "@job_name", "Load", "@step_name", "A", "@command", "PRINT 1");
-				Exec(src, "msdb.dbo.sp_add_jobstep", "@job_name", "Load", "@step_name", "B", "@subsystem", "CmdExec", "@command", "dir",
-					"@on_fail_action", 4, "@on_fail_step_id", 1);
-				Exec(src, "msdb.dbo.sp_update_job", "@job_name", "Load", "@start_step_id", 2);
-				Exec(src, "msdb.dbo.sp_add_jobschedule", "@job_name", "Load", "@name", "Weekly", "@freq_type", 8, "@freq_interval", 2,
-					"@freq_recurrence_factor", 1, "@freq_subday_type", 1);
-				JobCopyPL copy = new JobCopyPL();
+				Ok(m_form);
+				Ui.WaitFor(() => !m_form.Visible || m.Texts.Count > answers.Length);
+				Assert.True(!m_form.Visible, m.All);
+				return m.All;
+			}
+		}
+
+		/// <summary>Clicks OK while the dialog stays open; returns the texts of the boxes answered.</summary>
+		private string OkStaysOpen(params DialogResult[] answers)
+		{
+			using (Modals m = new Modals(answers))
+			{
+				Ok(m_form);
+				Ui.Pump(100);
+				Assert.True(m_form.Visible);
+				return m.All;
+			}
+		}
+
+		/// <summary>Runs a handler that opens a nested modal dialog and answers it.</summary>
+		private void Nested(string handler, Action<Form> answer, object sender = null)
+		{
+			using (Modals m = new Modals(f => { if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.OK; else answer(f); }))
+			{
+				Ui.Call(m_job, handler, sender ?? m_job, EventArgs.Empty);
+				Assert.NotEmpty(m.Texts);
+			}
+		}
+
+		/// <summary>Double-clicks a row of a grid: the mouse on the row, then the handler.</summary>
+		private void DoubleClick(string grid, int row, Action<Form> answer)
+		{
+			GridControl g = C<GridControl>(grid);
+			((GridView)g.MainView).FocusedRowHandle = row;
+			System.Drawing.Rectangle cell = g.GetCellDisplayRectangle(0, row, true);
+			Cursor.Position = g.PointToScreen(new System.Drawing.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+			Ui.Pump(50);
+			Nested(grid + "_DoubleClick", answer);
+		}
+
+		/// <summary>Answers a nested SqlNSADOForm: fills its page control, then clicks its OK.</summary>
+		private static Action<Form> Fill(Action<object> fill)
+		{
+			return f =>
+			{
+				fill(Ui.Get<object>(f, "m_control"));
+				Ok(f);
+			};
+		}
+
+		/// <summary>The step dialog's answer: a name and, when given, a command.</summary>
+		private static Action<Form> Step(string name, string command = null)
+		{
+			return Fill(step =>
+			{
+				Ui.Get<TextEdit>(step, "editName").Text = name;
+				if (command != null) Ui.Get<Control>(step, "EditorCommand").Text = command;
+			});
+		}
+
+		/// <summary>The schedule dialog's answer: a name (taken when the box is left) and the enabled box.</summary>
+		private static Action<Form> Schedule(string name, bool enabled = true)
+		{
+			return f =>
+			{
+				Ui.Get<TextEdit>(f, "txtName").Text = name;
+				Ui.Call(f, "txtName_Validated");
+				Ui.Get<CheckEdit>(f, "chkEnabled").Checked = enabled;
+				Ui.Call(f, "btnOK_Click");
+			};
+		}
+
+		/// <summary>The new-alert dialog's answer: an alert on severity 017.</summary>
+		private static Action<Form> Alert(string name)
+		{
+			return Fill(alert =>
+			{
+				Ui.Get<TextEdit>(alert, "edName").Text = name;
+				Ui.Get<CheckEdit>(alert, "cbSeverity").Checked = true;
+				Ui.Get<ComboBoxEdit>(alert, "comboSeverity").SelectedIndex = 7;
+			});
+		}
+
+		private static string[] Rows<T>(GridView view, Func<T, string> text)
+		{
+			return Enumerable.Range(0, view.GridControl.RowCount).Select(i => text((T)view.GetRow(i))).ToArray();
+		}
+
+		private static string Text(string key)
+		{
+			return UI.Settings.Resource.JobProperties.GetResString(key);
+		}
+
+		private DataRow Job(string name)
+		{
+			return m_s.Server.Catalog.Tables["sysjobs"].Select("name = '" + name + "'").Single();
+		}
+
+		private DataRow[] Rows(string table, string filter)
+		{
+			return m_s.Server.Catalog.Tables[table].Select(filter);
+		}
+
+		private int Operator(string name)
+		{
+			return (int)Rows("sysoperators", "name = '" + name + "'").Single()["id"];
+		}
+
+		private static object[] Values(DataRow row, params string[] columns)
+		{
+			return columns.Select(c => row[c]).ToArray();
+		}
+
+		[Fact]
+		public void ANewJobWithAOneTimeScheduleWantsAStepAndIsCreatedOnOk()
+		{
+			Show(new JobControl(m_s.Connection(), "", false, "Once", new DateTime(2027, 3, 1, 14, 30, 0)));
+			Assert.Equal(5, PageList().Items.Count);
+			Assert.Equal(new[] { "Once" }, Rows<ScheduleForJob>(Grid("grdSch"), r => r.Name));
+			C<TextEdit>("txtName").Text = "Load once";
+			Assert.Contains(Text("ErrStep"), OkStaysOpen());
+			Assert.Equal(1, PageList().SelectedIndex);
+			Nested("btnNewStep_Click", Step("Load", "PRINT 'load'"));
+			Page(3);
+			Nested("btnAlertAdd_Click", Alert("Disk full"));
+			C<CheckEdit>("chbEmail").Checked = true;
+			C<CheckEdit>("chbLog").Checked = false;
+			OkAndWait(DialogResult.Yes);
+
+			DataRow job = Job("Load once");
+			DataRow schedule = Rows("sysschedules", "name = 'Once'").Single();
+			Assert.Equal(new object[] { 1, 20270301, 143000 }, Values(schedule, "freq_type", "active_start_date", "active_start_time"));
+			Assert.Equal(job["job_id"], Rows("sysjobschedules", "schedule_id = " + schedule["schedule_id"]).Single()["job_id"]);
+			Assert.Equal("Load", Rows("sysjobsteps", "job_id = '" + job["job_id"] + "'").Single()["step_name"]);
+			Assert.Equal(new object[] { 2, Operator("DBA Team"), 0 }, Values(job, "notify_level_email", "notify_email_operator_id", "notify_level_eventlog"));
+			Assert.Equal(job["job_id"], Rows("sysalerts", "name = 'Disk full'").Single()["job_id"]);
+			Assert.Equal(new[] { "Create Alert Disk full", "Create Job Load once" }, m_heard);
+		}
+
+		[Fact]
+		public void TheGeneralPageRenamesReownsRecategorizesDescribesAndDisablesTheJob()
+		{
+			Msdb.Rows(m_s.Server.Catalog, "syslogins", new object[] { "dev", 0, "master" });
+			Open("Nightly backup");
+			ComboBoxEdit category = C<ComboBoxEdit>("cbxCategory");
+			category.SelectedIndex = category.Properties.Items.IndexOf("[Uncategorized (Local)]");
+			string[] listed = null;
+			using (new Modals(f =>
+			{
+				listed = Ui.Get<GridControl>(f, "grdJobs").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+				f.Close();
+			}))
+			{
+				Click("btnGenShow_Click");
+			}
+			Assert.Equal(new[] { "Weekly report" }, listed);
+			C<TextEdit>("txtName").Text = "Nightly backups";
+			C<ComboBoxEdit>("cbxOwner").Text = "dev";
+			C<MemoEdit>("memDiscr").Text = "Backs up.";
+			C<CheckEdit>("chbEnabled").Checked = false;
+			OkAndWait();
+
+			Assert.Equal(new object[] { "dev", 0, "Backs up.", 0 }, Values(Job("Nightly backups"), "owner", "category_id", "description", "enabled"));
+			Assert.Equal(new[] { "Rename Job Nightly backups from Nightly backup" }, m_heard);
+		}
+
+		[Fact]
+		public void TheStepsPageAddsInsertsEditsDeletesMovesAndStartsStepsSavedOnOk()
+		{
+			Open("Nightly backup");
+			Page(1);
+			GridView steps = Grid("grdSteps");
+			Nested("btnNewStep_Click", Step("Verify", "PRINT 'verify'"));
+			steps.FocusedRowHandle = 1;
+			Nested("btnInsertStep_Click", Step("Check space", "PRINT 'space'"));
+			steps.FocusedRowHandle = 3;
+			Nested("btnEditStep_Click", Step("Verify", "PRINT 'verified'"));
+			DoubleClick("grdSteps", 0, Step("Back up"));
+			Assert.Equal(new[] { "Back up", "Check space", "Clean up", "Verify" }, Rows<StepForJob>(steps, r => r.Name));
+			steps.FocusedRowHandle = 2;
+			Click("btnDeleteStep_Click");
+			Click("btnUPS_Click");
+			steps.FocusedRowHandle = 0;
+			Click("btnDownS_Click");
+			Assert.Equal(new[] { "Verify", "Back up", "Check space" }, Rows<StepForJob>(steps, r => r.Name));
+			ComboBoxEdit start = C<ComboBoxEdit>("cbxStartS");
+			start.Focus();
+			start.SelectedIndex = 1;
+			Assert.Contains("[1] Verify", OkAndWait(DialogResult.Yes));
+
+			DataRow[] saved = m_s.Server.Catalog.Tables["sysjobsteps"].Select("job_id = '" + Job("Nightly backup")["job_id"] + "'", "step_id");
+			Assert.Equal(new[] { "Verify", "Back up", "Check space" }, saved.Select(r => (string)r["step_name"]));
+			Assert.Equal("PRINT 'verified'", saved[0]["command"]);
+			Assert.Equal(2, Job("Nightly backup")["start_step_id"]);
+			Assert.Equal(new[] { "Modify Job Nightly backup" }, m_heard);
+		}
+
+		[Fact]
+		public void TheSchedulesPageAddsEditsAndDeletesSchedulesSavedOnOk()
+		{
+			JobTests.Exec(m_s.Connection(), "msdb.dbo.sp_add_jobschedule", "@job_name", "Nightly backup", "@name", "Noon", "@freq_type", 4,
+				"@freq_interval", 1, "@freq_subday_type", 1, "@active_start_time", 120000);
+			Open("Nightly backup");
+			Page(2);
+			Nested("btnNewSch_Click", Schedule("Weekly"));
+			Grid("grdSch").FocusedRowHandle = 0;
+			Nested("btnEditSch_Click", Schedule("Nightly"));
+			DoubleClick("grdSch", 2, Schedule("Weekly", false));
+			Grid("grdSch").FocusedRowHandle = 1;
+			Click("btnDeleteSch_Click");
+			OkAndWait();
+
+			DataRow[] links = Rows("sysjobschedules", "job_id = '" + Job("Nightly backup")["job_id"] + "'");
+			Assert.Equal(new[] { "Nightly", "Weekly" }, links.Select(r => (string)Rows("sysschedules", "schedule_id = " + r["schedule_id"]).Single()["name"]).OrderBy(n => n));
+			Assert.Equal(0, Rows("sysschedules", "name = 'Weekly'").Single()["enabled"]);
+		}
+
+		[Fact]
+		public void TheAlertsPageAddsEditsAndDetachesAlerts()
+		{
+			Open("Nightly backup");
+			Page(3);
+			Nested("btnAlertAdd_Click", Alert("Disk full"));
+			Grid("grdAlerts").FocusedRowHandle = 0;
+			Nested("btnAlertEdit_Click", Fill(alert =>
+			{
+				Ui.Get<TextEdit>(alert, "edName").Text = "Backup failure";
+				Ui.Get<CheckEdit>(alert, "cbEnabled").Checked = false;
+			}));
+			Func<AlertForJob, string> row = a => a.Name + " " + a.Enabled + " " + a.Type;
+			Assert.Equal(new[] { "Backup failure No SQL Server event alert", "Disk full Yes SQL Server event alert" }, Rows(Grid("grdAlerts"), row));
+			Click("btnAlertDelete_Click");
+			Assert.Equal(new[] { "Disk full Yes SQL Server event alert" }, Rows(Grid("grdAlerts"), row));
+			OkAndWait();
+
+			Assert.Equal(Guid.Empty, Rows("sysalerts", "name = 'Backup failure'").Single()["job_id"]);
+			Assert.Equal(Job("Nightly backup")["job_id"], Rows("sysalerts", "name = 'Disk full'").Single()["job_id"]);
+		}
+
+		[Fact]
+		public void TheNotificationsPageSetsOperatorsAndLevelsSavedOnOk()
+		{
+			Open("Nightly backup");
+			Page(4);
+			Assert.True(C<CheckEdit>("chbEmail").Checked);
+			Assert.Equal("DBA Team " + new JobPropertiesPL().WhenJob[1], C<ComboBoxEdit>("cbxMail").Text + " " + C<ComboBoxEdit>("cbxMailAct").Text);
+			C<CheckEdit>("chbPage").Checked = true;
+			using (new Modals(Fill(op =>
+			{
+				Ui.Get<TextEdit>(op, "tbName").Text = "Night shift";
+				Ui.Get<TextEdit>(op, "tbPager").Text = "night@example.com";
+			})))
+			{
+				C<ComboBoxEdit>("cbxPage").SelectedIndex = 0;
+			}
+			Assert.Equal("Night shift", C<ComboBoxEdit>("cbxPage").Text);
+			C<ComboBoxEdit>("cbxPageAct").SelectedIndex = 2;
+			C<CheckEdit>("chbNet").Checked = true;
+			Assert.Equal("DBA Team", C<ComboBoxEdit>("cbxNet").Text);
+			Nested("btnEMailShow_Click", Fill(op => Ui.Get<TextEdit>(op, "tbName").Text = "DBAs"), C<SimpleButton>("btnNetShow"));
+			Assert.Equal("DBAs", C<ComboBoxEdit>("cbxMail").Text);
+			C<ComboBoxEdit>("cbxNetAct").SelectedIndex = 0;
+			C<CheckEdit>("chbLog").Checked = false;
+			C<CheckEdit>("chDelJob").Checked = true;
+			C<ComboBoxEdit>("cbxDelJobAct").SelectedIndex = 2;
+			OkAndWait();
+
+			Assert.Equal(new object[] { 2, Operator("DBAs"), 3, Operator("Night shift"), 1, Operator("DBAs"), 0, 3 },
+				Values(Job("Nightly backup"), "notify_level_email", "notify_email_operator_id", "notify_level_page", "notify_page_operator_id",
+					"notify_level_netsend", "notify_netsend_operator_id", "notify_level_eventlog", "delete_level"));
+		}
+
+		[Fact]
+		public void TheHistoryPageShowsEachRunWithItsStepsAndTheSelectedMessage()
+		{
+			Open("Nightly backup");
+			Page(5);
+			Click("btnHisRead_Click");
+			DevExpress.XtraTreeList.TreeList tree = C<DevExpress.XtraTreeList.TreeList>("treeHistory");
+			Func<TreeNode, object> name = n => ((DevExpress.XtraTreeList.Nodes.TreeListNode)n).GetValue(1);
+			Assert.Equal(new[] { "(Job outcome): Back up databases, Clean up", "(Job outcome): Back up databases, Clean up" },
+				tree.Nodes.Cast<TreeNode>().Select(n => name(n) + ": " + string.Join(", ", n.Nodes.Cast<TreeNode>().Select(name))));
+			Assert.StartsWith("The job failed.", C<MemoEdit>("memHistory").Text);
+			tree.Focus();
+			tree.SelectedNode = tree.Nodes[0].Nodes[1];
+			Assert.Equal("The system cannot find the path specified. Process Exit Code 1. The step failed.", C<MemoEdit>("memHistory").Text);
+		}
+
+		[Fact]
+		public void OkWantsANameAndWarnsOfCyclesUnreachableStepsAndALastStepThatGoesOn()
+		{
+			SqlConnection con = m_s.Connection();
+			JobTests.Exec(con, "msdb.dbo.sp_add_job", "@job_name", "Loop");
+			JobTests.Exec(con, "msdb.dbo.sp_add_jobstep", "@job_name", "Loop", "@step_name", "A", "@on_success_action", 4, "@on_success_step_id", 3);
+			JobTests.Exec(con, "msdb.dbo.sp_add_jobstep", "@job_name", "Loop", "@step_name", "B");
+			JobTests.Exec(con, "msdb.dbo.sp_add_jobstep", "@job_name", "Loop", "@step_name", "C", "@on_success_action", 4, "@on_success_step_id", 1);
+			Open("Loop");
+			List<ProcessAction> progress = new List<ProcessAction>();
+			m_job.ProcessWork += e => progress.Add(e.Action);
+			Page(3);
+			C<TextEdit>("txtName").Text = " ";
+			Assert.Contains(Text("ErrName"), OkStaysOpen());
+			Assert.Equal(0, PageList().SelectedIndex);
+			C<TextEdit>("txtName").Text = "Loop";
+			string warning = OkStaysOpen(DialogResult.No);
+			Assert.Contains("[1] A' " + Text("Circ_to") + " '[3] C'", warning);
+			Assert.Contains("[2] B", warning);
+			Assert.Contains(Text("Last_Succ"), warning);
+			Assert.Equal(4, Rows("sysjobsteps", "step_name = 'C'").Single()["on_success_action"]);
+			OkAndWait(DialogResult.Yes);
+
+			Assert.Equal(1, Rows("sysjobsteps", "step_name = 'C'").Single()["on_success_action"]);
+			Assert.Equal(ProcessAction.Start, progress.First());
+			Assert.Contains(ProcessAction.SetProgress, progress);
+			Assert.Equal(ProcessAction.Stop, progress.Last());
+			Assert.Equal(new[] { "Modify Job Loop" }, m_heard);
+		}
+
+		[Fact]
+		public void RefreshDropsTheEditsScriptIsNullWithoutChangesAndCancelSavesNothing()
+		{
+			Open("Nightly backup");
+			List<string> scripts = new List<string>();
+			ScriptHandler heard = (sender, e) => scripts.Add(e.Script);
+			SqlNSFormBase.ScriptChanges += heard;
+			try
+			{
+				using (Modals m = new Modals())
+				{
+					Ui.Call(Frame(), "miTo_Click", Ui.Get<object>(Frame(), "miToClipboard"), EventArgs.Empty);
+					Assert.Contains(UI.Settings.Resource.Utils.GetResString("msgNoChanges"), m.All);
+				}
+				C<MemoEdit>("memDiscr").Text = "Edited.";
+				using (new Modals())
+				{
+					Ui.Call(Frame(), "miTo_Click", Ui.Get<object>(Frame(), "miToClipboard"), EventArgs.Empty);
+				}
+			}
+			finally
+			{
+				SqlNSFormBase.ScriptChanges -= heard;
+			}
+			Assert.Equal("EXEC msdb.dbo.sp_update_job @job_name = N'Nightly backup', @description = N'Edited.'\r\nGO\r\n", scripts.Single());
+
+			JobTests.Exec(m_s.Connection(), "msdb.dbo.sp_update_job", "@job_name", "Nightly backup", "@description", "Changed elsewhere.");
+			Refresh();
+			Assert.Equal("Changed elsewhere.", C<MemoEdit>("memDiscr").Text);
+			C<MemoEdit>("memDiscr").Text = "Cancelled.";
+			Ui.Call(Frame(), "btnCancel_Click");
+			Ui.WaitFor(() => !m_form.Visible);
+			Assert.Equal("Changed elsewhere.", Job("Nightly backup")["description"]);
+			Assert.Empty(m_heard);
+		}
+
+		[Fact]
+		public void RefreshOfANewJobKeepsItsNewJobCaption()
+		{
+			Open("", true);
+			string caption = m_form.Text;
+			Refresh();
+			Assert.StartsWith(Text("NewJob"), caption);
+			Assert.Equal(caption, m_form.Text);
+		}
+
+		[Fact]
+		public void JobCopyCopiesAJobToAnotherServerWithTheChosenOptionsAndKeepsTheScript()
+		{
+			using (StandIn target = new StandIn())
+			{
+				Msdb.Rows(m_s.Server.Catalog, "syslogins", new object[] { "dev", 0, "master" });
+				JobTests.Exec(m_s.Connection(), "msdb.dbo.sp_update_job", "@job_name", "Nightly backup", "@owner_login_name", "dev");
+				Msdb.Rows(target.Server.Catalog, "sysoperators", new object[] { 1, "Ops", 1 });
+				JobCopy copy = new JobCopy();
 				List<int> progress = new List<int>();
-				copy.Progress += e => progress.Add(e.CurPos);
+				copy.Progress += e => progress.Add(e.Progress);
 				copy.CopyNotification = true;
-				copy.Copy(src, dst, "Load", null, null, null);
-
-				Assert.True(copy.MailExists);
-				Assert.False(copy.PageExists);
-				Assert.Equal("Pager", copy.OperatorForPager);
-				Assert.Equal(100, progress.Last());
-				Assert.DoesNotContain("sp_delete_job", copy.Script);
-				DataRow job = Job(target);
-				Assert.Equal(new object[] { "Load", 2, 2, OperatorId(target, "Ops"), 0 },
-					new[] { "name", "start_step_id", "notify_level_email", "notify_email_operator_id", "notify_level_page" }.Select(col => job[col]));
-				DataRow[] steps = Steps(target);
-				Assert.Equal(new[] { "A", "B" }, steps.Select(r => (string)r["step_name"]));
-				Assert.Equal(new object[] { "CmdExec", "dir", 4, 1 }, new[] { "subsystem", "command", "on_fail_action", "on_fail_step_id" }.Select(col => steps[1][col]));
-				Assert.Equal(0, target.Server.Catalog.Tables["sysschedules"].Rows.Count);
-				Assert.Equal(1, target.Server.Catalog.Tables["sysjobservers"].Rows.Count);
-
 				copy.CopySchedules = true;
-				copy.Copy(src, dst, "Load", null, "Ops", null);
-				Assert.StartsWith("EXEC msdb.dbo.sp_delete_job @job_name = N'Load'", copy.Script);
-				Assert.Equal(1, target.Server.Catalog.Tables["sysjobs"].Rows.Count);
-				Assert.Equal(2, Steps(target).Length);
-				Assert.Equal(OperatorId(target, "Ops"), Job(target)["notify_page_operator_id"]);
-				DataRow schedule = target.Server.Catalog.Tables["sysschedules"].Rows.Cast<DataRow>().Single();
-				Assert.Equal(new object[] { "Weekly", 8, 2 }, new[] { "name", "freq_type", "freq_interval" }.Select(col => schedule[col]));
-				Assert.Equal(Job(target)["job_id"], target.Server.Catalog.Tables["sysjobschedules"].Rows[0]["job_id"]);
+				Assert.ThrowsAny<Exception>(() => copy.Copy(m_s.Connection(), target.Connection(), "Nightly backup", "Ops", null, null));
+				Assert.StartsWith("EXEC msdb.dbo.sp_add_job @job_name = N'Nightly backup'", copy.Script);
+				Assert.Contains("@owner_login_name = N'dev'", copy.Script);
+
+				copy.SetCurrentUserAsJobOwner = true;
+				copy.Copy(m_s.Connection(), target.Connection(), "Nightly backup", "Ops", null, null);
+				copy.Copy(m_s.Connection(), target.Connection(), "Nightly backup", "Ops", null, null);
+				Assert.StartsWith("EXEC msdb.dbo.sp_delete_job @job_name = N'Nightly backup'", copy.Script);
+				Assert.False(copy.MailExists);
+				Assert.Equal("DBA Team", copy.OperatorForMail);
+				Assert.Equal(100, progress.Last());
+				DataRow job = target.Server.Catalog.Tables["sysjobs"].Rows.Cast<DataRow>().Single();
+				Assert.Equal(new object[] { "sa", 2, 1, 2 }, Values(job, "owner", "notify_level_email", "notify_email_operator_id", "notify_level_eventlog"));
+				Assert.Equal(2, target.Server.Catalog.Tables["sysjobsteps"].Rows.Count);
+				Assert.Equal("Every night", target.Server.Catalog.Tables["sysschedules"].Rows.Cast<DataRow>().Single()["name"]);
 			}
 		}
 	}
