@@ -133,7 +133,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				NewJobStep = true;
 			else
 				NewJobStep = false;
-			// The snapshot lets RefreshHandler undo edits made to this shared step object.
+			// The snapshot lets Refresh and Cancel undo edits made to this shared step object.
 			Step.MakePropertiesSnapShot();
 			m_JobStep = Step;
 			JobMode = true;
@@ -1615,6 +1615,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		public void CancelHandler(object sender, EventArgs e)
 		{
+			// In JobMode the step object is the job's own, so edits already copied into it are undone.
+			if (JobMode)
+				m_JobStep.RevertPropertiesSnapShot();
 			m_JobStep.OnUpdateProgress -= new ProgressBarMoveHandler(m_JobStep_OnUpdateProgress);
 			m_JobStep.OnApplySuccessful -= new ApplyHandler(m_JobStep_OnApplySuccessful);
 			m_JobStep.OnApplyError -= new ApplyHandler(m_JobStep_OnApplyError);
@@ -1646,6 +1649,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		public void StopHandler(object sender, EventArgs e)
 		{
 			WriteLog(Settings.Resource.JobStepLog.GetResString("ThreadStopped"), SeverityLevels.Warning);
+			// A stopped check before saving must not end the edit when a later Parse succeeds.
+			m_CheckingSyntaxBeforeSaving = false;
 			// A suspended thread must be resumed first, because Thread.Abort throws on a thread in
 			// the Suspended state.
 			if (applyThread.ThreadState == ThreadState.Suspended)
@@ -2287,7 +2292,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (arg.Operation == CurrentThreadOperation.SaveSucceed)
 			{
 				// New steps are announced as created. Existing ones are announced as renamed, with
-				// the old name, or as updated.
+				// the old name, or as modified.
 				if (this.NewJobStep)
 					OnSomeActionHappened(this, new ActionEventArgs(Quest.JobManagement.Events.SQLServerObjectAction.Create,
 						Quest.JobManagement.Events.SQLServerObjects.jobstep, m_JobStep.Name, m_JobStep.ID));
@@ -2301,7 +2306,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						args.OldName = m_InitialName;
 					}
 					else
-						args = new ActionEventArgs(Quest.JobManagement.Events.SQLServerObjectAction.Update,
+						args = new ActionEventArgs(Quest.JobManagement.Events.SQLServerObjectAction.Modify,
 							Quest.JobManagement.Events.SQLServerObjects.jobstep, m_JobStep.Name, m_JobStep.ID);
 					OnSomeActionHappened(this, args);
 				}

@@ -109,7 +109,8 @@ namespace ActiproSoftware.SyntaxEditor
 
         public Selection Selection { get; private set; }
         public void CopyToClipboard() { box.Copy(); }
-        public void PasteFromClipboard() { box.Paste(); }
+        // Plain text, as a code editor pastes: the RTF that the box copies gains a line break under Mono.
+        public void PasteFromClipboard() { box.Paste(DataFormats.GetFormat(DataFormats.UnicodeText)); }
     }
 
     // A RichTextBox showing the Document's text, with its language's keywords highlighted when

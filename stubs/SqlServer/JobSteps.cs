@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 
 namespace StandIn.SqlServer
@@ -57,13 +58,17 @@ namespace StandIn.SqlServer
             c.Database = (string)db["name"];
         }
 
-        /// <summary>Parses the whole batch as SQL Server 2005 would; its first error is the reply.</summary>
+        /// <summary>
+        /// Parses the whole batch as SQL Server 2005 would; its first error is the reply, naming a
+        /// delimited identifier without its brackets as SQL Server does.
+        /// </summary>
         static void Parse(Call c)
         {
             IList<ParseError> errors;
             new TSql90Parser(true).Parse(new StringReader(c.Text), out errors);
             if (errors.Count > 0)
-                throw new SqlServerError(102, 15, errors[0].Message) { Line = errors[0].Line };
+                throw new SqlServerError(102, 15, Regex.Replace(errors[0].Message, @"'\[((?:[^\]]|\]\])*)\]'",
+                    m => "'" + m.Groups[1].Value.Replace("]]", "]") + "'")) { Line = errors[0].Line };
         }
 
         static DataRow Step(Call c, DataRow[] steps)
