@@ -299,28 +299,37 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			Ui.WaitFor(() => !form.Visible);
 		}
 
+		/// <summary>Picks an item of a combo in its drop-down list, as the mouse does.</summary>
+		private static void Pick(ComboBoxEdit combo, int index)
+		{
+			((ComboBox)Ui.Get<Control>(combo, "Inner")).SelectedIndex = index;
+		}
+
 		/// <summary>Chooses the type by its msdb name.</summary>
 		private static void ChooseType(JobStepControl step, string subsystem)
 		{
 			ComboBoxEdit type = C<ComboBoxEdit>(step, "comboType");
-			type.SelectedIndex = type.Properties.Items.Cast<SubSystemInfo>().ToList().FindIndex(i => i.SubSystemName == subsystem);
+			Pick(type, type.Properties.Items.Cast<SubSystemInfo>().ToList().FindIndex(i => i.SubSystemName == subsystem));
 		}
 
 		private static void Choose(JobStepControl step, string combo, string text)
 		{
 			ComboBoxEdit c = C<ComboBoxEdit>(step, combo);
-			c.SelectedIndex = c.Properties.Items.IndexOf(text);
+			Pick(c, c.Properties.Items.IndexOf(text));
 		}
 
 		/// <summary>
 		/// Clicks a step button of the job dialog and drives the step dialog it opens; a step dialog
 		/// still open afterwards is cancelled, and a failure is thrown once the job dialog is back.
+		/// The job dialog does not dispose the step dialog; left to the finalizer, it fails under Mono.
 		/// </summary>
 		private static void StepDialog(JobControl job, string button, Action<Form, JobStepControl> drive)
 		{
 			Exception failed = null;
+			Form shown = null;
 			using (new Modals(f =>
 			{
+				shown = f;
 				try
 				{
 					drive(f, Ui.Get<JobStepControl>(f, "m_control"));
@@ -337,6 +346,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			{
 				Ui.Call(job, button);
 			}
+			shown.Dispose();
 			if (failed != null)
 			{
 				ExceptionDispatchInfo.Capture(failed).Throw();
@@ -517,8 +527,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			JobStepControl step = new JobStepControl(m_con, JobName, "Clean up", false, false);
 			using (SqlNSADOForm form = Open(step))
 			{
+				Form browser = null;
 				using (new Modals(f =>
 				{
+					browser = f;
 					TreeView tree = Ui.Get<TreeView>(f, "tree");
 					tree.SelectedNode = tree.SelectedNode.Nodes.Cast<TreeNode>().Single(n => n.Text == "other.log");
 					Ui.Call(f, "btnOK_Click");
@@ -526,6 +538,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				{
 					Ui.Call(step, "btnSelectFilename_Click");
 				}
+				browser.Dispose();
 				Assert.Equal(@"C:\Backup\other.log", C<Control>(step, "textOutputFilename").Text);
 				OK(form);
 				Closed(form);

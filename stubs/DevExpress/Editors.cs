@@ -130,7 +130,12 @@ namespace DevExpress.XtraEditors
             {
                 if (!syncing && Box.SelectedIndex >= 0) SetValue(Properties.Items[Box.SelectedIndex], false);
             };
-            Box.TextChanged += (s, e) => { if (!syncing && Box.Text != TextOf(value)) SetValue(Box.Text, false); };
+            // A pick in the list changes the text before the index: the text of the picked item is that item.
+            Box.TextChanged += (s, e) =>
+            {
+                if (!syncing && Box.Text != TextOf(value))
+                    SetValue(Box.SelectedIndex >= 0 && Box.Text == TextOf(Box.SelectedItem) ? Properties.Items[Box.SelectedIndex] : Box.Text, false);
+            };
             Box.KeyPress += (s, e) => e.Handled |= Properties.ReadOnly || Properties.TextEditStyle != TextEditStyles.Standard;
             Sync(true);
         }
