@@ -88,7 +88,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL
 		/// </summary>
 		public void DeleteMessage(int errorNumber, string languageName)
 		{
-			Run(new ProcedureCall("master.dbo.sp_dropmessage").Add("@msgnum", errorNumber).Add("@lang", languageName));
+			new ProcedureCall("master.dbo.sp_dropmessage").Add("@msgnum", errorNumber).Add("@lang", languageName).Run(m_con);
 		}
 
 		/// <summary>
@@ -123,7 +123,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL
 		/// </summary>
 		public void AddMessage(int errorNumber, int severity, string text, string languageName, bool logged)
 		{
-			Run(Message(errorNumber, severity, text, languageName).Add("@with_log", logged ? "true" : "false"));
+			Message(errorNumber, severity, text, languageName).Add("@with_log", logged ? "true" : "false").Run(m_con);
 		}
 
 		/// <summary>
@@ -131,7 +131,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL
 		/// </summary>
 		public void ReplaceMessage(int errorNumber, int severity, string text, string languageName)
 		{
-			Run(Message(errorNumber, severity, text, languageName).Add("@replace", "replace"));
+			Message(errorNumber, severity, text, languageName).Add("@replace", "replace").Run(m_con);
 		}
 
 		/// <summary>
@@ -139,30 +139,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL
 		/// </summary>
 		public void SetMessageLogged(int errorNumber, bool logged)
 		{
-			Run(new ProcedureCall("master.dbo.sp_altermessage").Add("@message_id", errorNumber)
-				.Add("@parameter", "WITH_LOG").Add("@parameter_value", logged ? "true" : "false"));
+			new ProcedureCall("master.dbo.sp_altermessage").Add("@message_id", errorNumber)
+				.Add("@parameter", "WITH_LOG").Add("@parameter_value", logged ? "true" : "false").Run(m_con);
 		}
 
 		private static ProcedureCall Message(int errorNumber, int severity, string text, string languageName)
 		{
 			return new ProcedureCall("master.dbo.sp_addmessage").Add("@msgnum", errorNumber).Add("@severity", severity)
 				.Add("@msgtext", text).Add("@lang", languageName);
-		}
-
-		private void Run(ProcedureCall call)
-		{
-			bool opened = ADOHelper.Open(m_con);
-			try
-			{
-				call.Execute(m_con);
-			}
-			finally
-			{
-				if (opened)
-				{
-					m_con.Close();
-				}
-			}
 		}
 	}
 }

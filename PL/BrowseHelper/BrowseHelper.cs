@@ -56,7 +56,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.BrowseHelper
 		/// </summary>
 		public void CreateDir(string fullPath)
 		{
-			Run(new ProcedureCall("master.dbo.xp_create_subdir").Add("@path", fullPath));
+			new ProcedureCall("master.dbo.xp_create_subdir").Add("@path", fullPath).Run(m_con);
 		}
 
 		/// <summary>
@@ -64,7 +64,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.BrowseHelper
 		/// </summary>
 		public void RenameDir(string fullPath, string newName)
 		{
-			Run(new ProcedureCall("master.dbo.sqlnsjm_rename_folder").Add("@path", fullPath).Add("@new_name", newName));
+			new ProcedureCall("master.dbo.sqlnsjm_rename_folder").Add("@path", fullPath).Add("@new_name", newName).Run(m_con);
 		}
 
 		/// <summary>
@@ -72,7 +72,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.BrowseHelper
 		/// </summary>
 		public void DeleteDir(string fullPath)
 		{
-			Run(new ProcedureCall("master.dbo.sqlnsjm_delete_folder").Add("@path", fullPath));
+			new ProcedureCall("master.dbo.sqlnsjm_delete_folder").Add("@path", fullPath).Run(m_con);
 		}
 
 		private string[] Names(string path, bool files)
@@ -120,22 +120,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.BrowseHelper
 				}
 			}
 			return rows;
-		}
-
-		private void Run(ProcedureCall call)
-		{
-			bool opened = ADOHelper.Open(m_con);
-			try
-			{
-				call.Execute(m_con);
-			}
-			finally
-			{
-				if (opened)
-				{
-					m_con.Close();
-				}
-			}
 		}
 	}
 }

@@ -84,6 +84,25 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils
 		}
 
 		/// <summary>
+		/// Runs the procedure, opening the connection for it when it is closed and closing it again.
+		/// </summary>
+		public void Run(SqlConnection con)
+		{
+			bool opened = ADOHelper.Open(con);
+			try
+			{
+				Execute(con);
+			}
+			finally
+			{
+				if (opened)
+				{
+					con.Close();
+				}
+			}
+		}
+
+		/// <summary>
 		/// The call as T-SQL: EXEC name @a = N'x', @b = 1
 		/// </summary>
 		public override string ToString()
