@@ -1274,6 +1274,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				// For a new alert the name passed in is kept and reapplied after each reload,
 				// which would otherwise replace it with the loaded name.
 				m_NameForNewlyCreatedAlert= AlertName.Trim();
+				m_Alert.Name= m_NameForNewlyCreatedAlert;
 			}
 
 			#region DataLoad
@@ -1382,6 +1383,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			string strName= string.Empty;
 			// Object names are added only when they differ from the previous row. Duplicates are
 			// removed only if rows for the same object are adjacent in PerformanceNames.
+			comboObject.Properties.Items.Clear();
 			foreach(DataRow row in m_Alert.PerformanceNames.Rows)
 			{
 				string tmpName= ((string)row["object_name"]).Trim();
@@ -1807,7 +1809,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			//------------------
 			if (edName.Text.Trim() == string.Empty)
 			{
-				OnDisablePage(new SelectPageEventArgs(0));
+				if (ChangeSelectedPage != null) ChangeSelectedPage(new SelectPageEventArgs(0));
 				edName.Focus();
 
 				ProgressEventArgs ag= new ProgressEventArgs(ProcessAction.Stop);
@@ -2008,7 +2010,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 				SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, strLoading, false, new TimeSpan(0,0,0,10)));
 
-				m_Alert.ReloadAlert(AlertName);
+				m_Alert.ReloadAlert(m_InitialName);
 				m_InitialName= m_Alert.Name;
 
 				//----
@@ -2106,7 +2108,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					{
 						ActionEventArgs args;
 						// A name different from the one loaded reports a Rename carrying the old
-						// name. Otherwise the change is reported as an Edit.
+						// name. Otherwise the change is reported as a Modify.
 						if (m_InitialName != m_Alert.Name)
 						{
 							args= new ActionEventArgs(Quest.JobManagement.Events.SQLServerObjectAction.Rename, Quest.JobManagement.Events.SQLServerObjects.Alert, m_Alert.Name, m_Alert.ID);
@@ -2114,7 +2116,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						}
 						else
 						{
-							args= new ActionEventArgs(Quest.JobManagement.Events.SQLServerObjectAction.Edit, Quest.JobManagement.Events.SQLServerObjects.Alert, m_Alert.Name, m_Alert.ID);
+							args= new ActionEventArgs(Quest.JobManagement.Events.SQLServerObjectAction.Modify, Quest.JobManagement.Events.SQLServerObjects.Alert, m_Alert.Name, m_Alert.ID);
 						}
 
 						OnSomeActionHappened(this, args);
@@ -2476,7 +2478,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			catch (Exception ex)
 			{
 				ag.Action = ProcessAction.Stop;
-				ag.StopSuccess= true;
+				ag.StopSuccess= false;
 				SendProgressEvent(ag);
 				if (!SilentMode)
 				{
@@ -2787,10 +2789,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			SendAlertTo item;
 
 			// update item
-			if ((e.Action == Quest.JobManagement.Events.SQLServerObjectAction.Edit) ||
+			if ((e.Action == Quest.JobManagement.Events.SQLServerObjectAction.Modify) ||
 				(e.Action == Quest.JobManagement.Events.SQLServerObjectAction.Rename) )
 			{
-				// Edit and Rename apply to the focused row, because the dialog that raised this
+				// Modify and Rename apply to the focused row, because the dialog that raised this
 				// event was opened for the focused operator.
 				item= (SendAlertTo)viewOperators.GetRow(viewOperators.FocusedRowHandle);
 				if (e.Object.Name != e.OldName)
