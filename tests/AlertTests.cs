@@ -537,6 +537,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Ui.Call(m_a, "btnViewOperator_Click");
 			}
 			Assert.Equal(new[] { "DBA", "On-call", "Night shift" }, Operators().Select(o => o.Name));
+			// A plain change in the operator dialog keeps the row: it is not added again.
+			using (Nested(op =>
+			{
+				Ui.Get<Control>(Ui.Get<object>(op, "m_control"), "tbNetAddress").Text = "DBA-PC";
+				Ok(op);
+				Ui.WaitFor(() => !op.Visible);
+			}))
+			{
+				Ui.Call(m_a, "btnViewOperator_Click");
+			}
+			Assert.Equal(new[] { "DBA", "On-call", "Night shift" }, Operators().Select(o => o.Name));
 			Save();
 			Assert.Equal(new[] { 2, 4, 1 }, new[] { "DBA", "On-call", "Night shift" }.Select(o => Notified("Backup failed", o)));
 		}

@@ -20,10 +20,7 @@ namespace Quest.JobManagement.Events
 	{
 		Create,
 		New,
-		Alter,
 		Modify,
-		Edit,
-		Update,
 		Rename
 	}
 
