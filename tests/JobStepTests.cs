@@ -22,32 +22,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		/// <summary>Job "Backup": 1 "Check" (T-SQL in msdb, appends to a file, go to next / go to 2), 2 "Copy" (CmdExec).</summary>
 		private static void Job(SqlConnection con)
 		{
-			Exec(con, "msdb.dbo.sp_add_job", "@job_name", "Backup");
-			Exec(con, "msdb.dbo.sp_add_jobstep", "@job_name", "Backup", "@step_name", "Check", "@command", "DBCC CHECKDB",
+			JobTests.Exec(con, "msdb.dbo.sp_add_job", "@job_name", "Backup");
+			JobTests.Exec(con, "msdb.dbo.sp_add_jobstep", "@job_name", "Backup", "@step_name", "Check", "@command", "DBCC CHECKDB",
 				"@database_name", "msdb", "@output_file_name", "C:\\check.txt", "@flags", 2,
 				"@on_success_action", 3, "@on_fail_action", 4, "@on_fail_step_id", 2);
-			Exec(con, "msdb.dbo.sp_add_jobstep", "@job_name", "Backup", "@step_name", "Copy", "@subsystem", "CmdExec",
+			JobTests.Exec(con, "msdb.dbo.sp_add_jobstep", "@job_name", "Backup", "@step_name", "Copy", "@subsystem", "CmdExec",
 				"@command", "copy a b");
-		}
-
-		private static void Exec(SqlConnection con, string procedure, params object[] args)
-		{
-			bool opened = con.State != ConnectionState.Open;
-			if (opened)
-			{
-				con.Open();
-			}
-			SqlCommand cmd = new SqlCommand(procedure, con);
-			cmd.CommandType = CommandType.StoredProcedure;
-			for (int i = 0; i < args.Length; i += 2)
-			{
-				cmd.Parameters.AddWithValue((string)args[i], args[i + 1]);
-			}
-			cmd.ExecuteNonQuery();
-			if (opened)
-			{
-				con.Close();
-			}
 		}
 
 		private static DataRow Row(StandIn s, int stepId)

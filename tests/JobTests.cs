@@ -24,7 +24,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 	{
 		internal static void Exec(SqlConnection con, string procedure, params object[] args)
 		{
-			con.Open();
+			bool opened = con.State != ConnectionState.Open;
+			if (opened)
+			{
+				con.Open();
+			}
 			SqlCommand cmd = new SqlCommand(procedure, con);
 			cmd.CommandType = CommandType.StoredProcedure;
 			for (int i = 0; i < args.Length; i += 2)
@@ -32,7 +36,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				cmd.Parameters.AddWithValue((string)args[i], args[i + 1]);
 			}
 			cmd.ExecuteNonQuery();
-			con.Close();
+			if (opened)
+			{
+				con.Close();
+			}
 		}
 
 		private static void Operators(StandIn s, params string[] names)
