@@ -5,4 +5,8 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build SqlNsJM.slnx
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-MONO_IOMAP=all xvfb-run -a mono "$runner" tests/bin/Debug/net48/Quest.DBAdmin.MsSql.SqlNsJM.Tests.dll -noshadow "$@"
+# Mono's file dialog opens in the folder it remembers in $HOME/.mono/mwf_config and hangs when that
+# folder is gone, so the tests run with a home of their own.
+home="$(mktemp -d)"
+trap 'rm -rf "$home"' EXIT
+HOME="$home" MONO_IOMAP=all xvfb-run -a mono "$runner" tests/bin/Debug/net48/Quest.DBAdmin.MsSql.SqlNsJM.Tests.dll -noshadow "$@"
