@@ -246,44 +246,50 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		[Fact]
 		public void ALongSaveShowsItsProgressLocksTheDialogAndStopAsksThenAborts()
 		{
+			// The save's worker waits on opening its connection, as on a slow server, until the test lets
+			// it go on. Held inside a server call instead, the aborted worker never ends under Mono.
+			int ui = System.Threading.Thread.CurrentThread.ManagedThreadId;
 			System.Threading.ManualResetEvent gate = new System.Threading.ManualResetEvent(false);
-			m_s.Server.Procedure("sp_update_operator", c => { gate.WaitOne(20000); throw global::StandIn.SqlServer.Call.Error(50000, "released"); });
-			OperatorPropertiesControl op;
-			try
+			StateChangeEventHandler slow = (s, e) =>
 			{
-				using (SqlNSADOForm form = Operator(out op))
+				if (System.Threading.Thread.CurrentThread.ManagedThreadId != ui)
 				{
-					PropertiesControl frame = Frame(form);
-					Ui.Get<Control>(op, "tbEmail").Text = "team@example.com";
-					Ui.Call(frame, "btnOK_Click");
-					Assert.True(frame.IsProcessInAction);
-					Assert.Equal("Saving changes...", frame.ProgressCaption);
-					Assert.Equal(10, Field<DevExpress.XtraEditors.ProgressBarControl>(frame, "progress").Position);
-					Assert.StartsWith("Estimated time:", Field<Label>(frame, "lblEstimate").Text);
-					Assert.True(Field<Control>(frame, "btnStop").Visible);
-					Assert.False(frame.btnOK.Enabled || frame.btnCancel.Enabled || Field<Control>(frame, "listView").Enabled || Field<Control>(frame, "page").Enabled);
-					form.Close();
-					Assert.True(form.Visible);
-					using (Modals m = new Modals(DialogResult.No))
-					{
-						Ui.Call(frame, "btnStop_Click");
-						Assert.Contains("Do you really want to stop the operation?", m.All);
-					}
-					Assert.True(frame.IsProcessInAction);
-					using (Modals m = new Modals(DialogResult.Yes, DialogResult.OK))
-					{
-						Ui.Call(frame, "btnStop_Click");
-						Ui.Pump(300);
-					}
-					Assert.False(frame.IsProcessInAction);
-					Assert.Equal("Aborted", frame.ProgressCaption);
-					Assert.True(frame.btnOK.Enabled && Field<Control>(frame, "listView").Enabled && Field<Control>(frame, "page").Enabled);
-					Assert.True(form.Visible);
+					gate.WaitOne();
 				}
-			}
-			finally
+			};
+			OperatorPropertiesControl op;
+			using (SqlNSADOForm form = Operator(out op))
 			{
-				gate.Set();
+				PropertiesControl frame = Frame(form);
+				Ui.Get<Control>(op, "tbEmail").Text = "team@example.com";
+				m_con.StateChange += slow;
+				Ui.Call(frame, "btnOK_Click");
+				Assert.True(frame.IsProcessInAction);
+				Assert.Equal("Saving changes...", frame.ProgressCaption);
+				Assert.Equal(10, Field<DevExpress.XtraEditors.ProgressBarControl>(frame, "progress").Position);
+				Assert.StartsWith("Estimated time:", Field<Label>(frame, "lblEstimate").Text);
+				Assert.True(Field<Control>(frame, "btnStop").Visible);
+				Assert.False(frame.btnOK.Enabled || frame.btnCancel.Enabled || Field<Control>(frame, "listView").Enabled || Field<Control>(frame, "page").Enabled);
+				form.Close();
+				Assert.True(form.Visible);
+				using (Modals m = new Modals(DialogResult.No))
+				{
+					Ui.Call(frame, "btnStop_Click");
+					Assert.Contains("Do you really want to stop the operation?", m.All);
+				}
+				Assert.True(frame.IsProcessInAction);
+				using (Modals m = new Modals(DialogResult.Yes, DialogResult.OK))
+				{
+					Ui.Call(frame, "btnStop_Click");
+					m_con.StateChange -= slow;
+					gate.Set();
+					Ui.WaitFor(() => !Field<System.Threading.Thread>(op, "applyThread").IsAlive);
+					Ui.Pump(300);
+				}
+				Assert.False(frame.IsProcessInAction);
+				Assert.Equal("Aborted", frame.ProgressCaption);
+				Assert.True(frame.btnOK.Enabled && Field<Control>(frame, "listView").Enabled && Field<Control>(frame, "page").Enabled);
+				Assert.True(form.Visible);
 			}
 			Assert.Equal("dba@example.com", Email());
 		}
