@@ -9,4 +9,5 @@ runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tool
 # folder is gone, so the tests run with a home of their own.
 home="$(mktemp -d)"
 trap 'rm -rf "$home"' EXIT
-HOME="$home" MONO_IOMAP=all xvfb-run -a mono "$runner" tests/bin/Debug/net48/Quest.DBAdmin.MsSql.SqlNsJM.Tests.dll -noshadow "$@"
+# A run that hangs prints Mono's thread dump after 20 minutes and is ended a minute later.
+HOME="$home" MONO_IOMAP=all xvfb-run -a timeout -s QUIT -k 60 1200 mono "$runner" tests/bin/Debug/net48/Quest.DBAdmin.MsSql.SqlNsJM.Tests.dll -noshadow "$@"
