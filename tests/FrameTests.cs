@@ -248,21 +248,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		{
 			// The save's worker waits on opening its connection, as on a slow server, until the test lets
 			// it go on. Held inside a server call instead, the aborted worker never ends under Mono.
-			int ui = System.Threading.Thread.CurrentThread.ManagedThreadId;
-			System.Threading.ManualResetEvent gate = new System.Threading.ManualResetEvent(false);
-			StateChangeEventHandler slow = (s, e) =>
-			{
-				if (System.Threading.Thread.CurrentThread.ManagedThreadId != ui)
-				{
-					gate.WaitOne();
-				}
-			};
 			OperatorPropertiesControl op;
 			using (SqlNSADOForm form = Operator(out op))
 			{
 				PropertiesControl frame = Frame(form);
 				Ui.Get<Control>(op, "tbEmail").Text = "team@example.com";
-				m_con.StateChange += slow;
+				HeldOpening held = new HeldOpening(m_con);
 				Ui.Call(frame, "btnOK_Click");
 				Assert.True(frame.IsProcessInAction);
 				Assert.Equal("Saving changes...", frame.ProgressCaption);
@@ -281,8 +272,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				using (Modals m = new Modals(DialogResult.Yes, DialogResult.OK))
 				{
 					Ui.Call(frame, "btnStop_Click");
-					m_con.StateChange -= slow;
-					gate.Set();
+					held.Release();
 					Ui.WaitFor(() => !Field<System.Threading.Thread>(op, "applyThread").IsAlive);
 					Ui.Pump(300);
 				}

@@ -341,26 +341,15 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		/// </summary>
 		private static string StopWhileOpening(SqlConnection con, Form form, JobStepControl step, Action start)
 		{
-			int ui = Thread.CurrentThread.ManagedThreadId;
-			ManualResetEvent reached = new ManualResetEvent(false), gate = new ManualResetEvent(false);
-			StateChangeEventHandler slow = (s, e) =>
-			{
-				if (Thread.CurrentThread.ManagedThreadId != ui)
-				{
-					reached.Set();
-					gate.WaitOne();
-				}
-			};
-			con.StateChange += slow;
+			HeldOpening held = new HeldOpening(con);
 			start();
-			Ui.WaitFor(() => reached.WaitOne(0));
-			con.StateChange -= slow;
+			Ui.WaitFor(() => held.Reached.WaitOne(0));
 			Thread worker = C<Thread>(step, "applyThread");
 			using (Modals m = new Modals(DialogResult.Yes, DialogResult.OK))
 			{
 				Ui.Call(Frame(form), "btnStop_Click");
 				Ui.WaitFor(() => m.Texts.Count == 2);
-				gate.Set();
+				held.Release();
 				Ui.WaitFor(() => !worker.IsAlive);
 				return m.All;
 			}

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -77,6 +79,39 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Assert.True(DateTime.Now < end, "timed out waiting");
 				Pump(20);
 			}
+		}
+	}
+
+	/// <summary>
+	/// Holds each worker thread that opens the connection, as a slow server would, until Release. A
+	/// worker held here, outside any server call, ends when Stop aborts it and it is released.
+	/// </summary>
+	public class HeldOpening
+	{
+		public readonly System.Threading.ManualResetEvent Reached = new System.Threading.ManualResetEvent(false);
+		private readonly System.Threading.ManualResetEvent m_gate = new System.Threading.ManualResetEvent(false);
+		private readonly SqlConnection m_con;
+		private readonly int m_ui = System.Threading.Thread.CurrentThread.ManagedThreadId;
+
+		public HeldOpening(SqlConnection con)
+		{
+			m_con = con;
+			m_con.StateChange += Hold;
+		}
+
+		private void Hold(object sender, StateChangeEventArgs e)
+		{
+			if (System.Threading.Thread.CurrentThread.ManagedThreadId != m_ui)
+			{
+				Reached.Set();
+				m_gate.WaitOne();
+			}
+		}
+
+		public void Release()
+		{
+			m_con.StateChange -= Hold;
+			m_gate.Set();
 		}
 	}
 
