@@ -48,6 +48,7 @@ namespace Example
 				case "schedule":
 					ScheduleBaseControl schedule = new ScheduleBaseControl(con, second, second.Length == 0, name, null, false, new string[0]);
 					schedule.SomeActionHappened += OnSomeAction;
+					schedule.ExecOnExit = true;
 					form = schedule;
 					break;
 				case "errors": form = name.Length == 0 ? new frmSearchErrorMessage(con) : new frmSearchErrorMessage(con, int.Parse(name)); break;

@@ -922,6 +922,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
         /// </summary>
         private void SqlNSFormBase_KeyDown(object sender, KeyEventArgs e)
         {
+            //Help: Mono raises HelpRequested on the focused control only, so F1 is taken here
+            if (e.KeyCode == Keys.F1 && !e.Alt && !e.Control && !e.Shift)
+            {
+                this.SqlNSForm_HelpRequested(this, new HelpEventArgs(Point.Empty));
+                e.Handled = true;
+                return;
+            }
             //SQL Script to File
             if (e.KeyCode == Keys.F && !e.Alt && e.Control && e.Shift)
             {

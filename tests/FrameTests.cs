@@ -294,7 +294,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			using (SqlNSADOForm form = Operator(out op))
 			{
 				Field<ListBox>(Frame(form), "listView").SelectedIndex = 1;
-				Ui.Call(form, "OnHelpRequested", new HelpEventArgs(System.Drawing.Point.Empty));
+				Ui.Press(Field<ListBox>(Frame(form), "listView"), Keys.F1);
 			}
 			HelpFile.HelpRequest -= h;
 			Assert.Equal(HelpTopics.OperatorProperties_Notifications, topics.Single());

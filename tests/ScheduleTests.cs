@@ -422,6 +422,20 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void OccursEveryOnAScheduleThatRanOnceADaySavesTheHourShown()
+		{
+			ScheduleBaseControl d = new ScheduleBaseControl(m_con, "Every night", false, "Nightly backup", null, false, new string[0]);
+			d.ExecOnExit = true;
+			using (Open(d))
+			{
+				Assert.Equal(1m, C<SpinEdit>(d, "spnOccursEvery").Value);
+				Ui.Call(Ui.Get<Control>(C<CheckEdit>(d, "rbOccursEvery"), "Inner"), "OnClick", EventArgs.Empty);
+				Assert.Equal("", Ok(d));
+			}
+			Assert.Equal(new[] { 8, 1 }, ScheduleTests.Stored(Row(m_s, 1), "freq_subday_type", "freq_subday_interval"));
+		}
+
+		[Fact]
 		public void BackToOnceAtTheScheduleRunsAtTheTimeShown()
 		{
 			using (ScheduleBaseControl d = Open(Held(null), true))

@@ -59,6 +59,16 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			throw new MissingMethodException(owner.GetType().Name, method);
 		}
 
+		/// <summary>Presses a key on a control as the message loop delivers it (its parents preview it).</summary>
+		public static void Press(Control control, Keys key)
+		{
+			foreach (int msg in new[] { 0x100, 0x101 })
+			{
+				Message m = Message.Create(control.Handle, msg, (IntPtr)key, IntPtr.Zero);
+				Call(control, "WndProc", m);
+			}
+		}
+
 		/// <summary>Processes window messages for a while.</summary>
 		public static void Pump(int milliseconds = 50)
 		{

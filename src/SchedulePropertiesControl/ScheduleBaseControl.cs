@@ -2527,6 +2527,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
             m_plScheduleProperties.FrequencySubDay = ScheduleFrequencySubDay.Minute;
           }
           m_plScheduleProperties.ActiveStartTimeOfDay = tedStartAt.Time;
+          m_plScheduleProperties.FrequencySubDayInterval = (int)spnOccursEvery.Value;
         }
         tedOccursOnceAt.Enabled = false;
         cboOccursEvery.Enabled = true;
