@@ -562,7 +562,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			C<CheckEdit>("checkAlertInPager").Checked = true;
 			Set("memoAdditionalMessage", "Call the DBA");
 			SpinEdit minutes = C<SpinEdit>("spinDelayMinutes"), seconds = C<SpinEdit>("spinDelaySeconds");
-			minutes.Value = 2;
+			Ui.Type(Ui.Get<Control>(minutes, "Inner"), "2");
 			seconds.Value = 59;
 			Ui.Get<NumericUpDown>(seconds, "Inner").UpButton();
 			Assert.Equal(new[] { 3m, 0m }, new[] { minutes.Value, seconds.Value });

@@ -539,6 +539,20 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void AStartStepPickedFromTheListAfterAStepDialogClosedIsSaved()
+		{
+			Open("Nightly backup");
+			Page(1);
+			Nested("btnEditStep_Click", f => f.Close());
+			ComboBox start = (ComboBox)Ui.Get<Control>(C<ComboBoxEdit>("cbxStartS"), "Inner");
+			Ui.Click(start, start.Width - 5, start.Height / 2);
+			start.SelectedIndex = 1;
+			start.DroppedDown = false;
+			OkAndWait(DialogResult.Yes);
+			Assert.Equal(2, Job("Nightly backup")["start_step_id"]);
+		}
+
+		[Fact]
 		public void TheSchedulesPageAddsEditsAndDeletesSchedulesSavedOnOk()
 		{
 			JobTests.Exec(m_s.Connection(), "msdb.dbo.sp_add_jobschedule", "@job_name", "Nightly backup", "@name", "Noon", "@freq_type", 4,

@@ -436,6 +436,26 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void AClickOnTheArrowsThenOkSavesTheValueShown()
+		{
+			ScheduleBaseControl d = new ScheduleBaseControl(m_con, "Every night", false, "Nightly backup", null, false, new string[0]);
+			d.ExecOnExit = true;
+			using (Open(d))
+			{
+				Control box = Ui.Get<Control>(C<SpinEdit>(d, "spnDDaySpin"), "Inner");
+				Control arrows = box.Controls.Cast<Control>().Single(c => !(c is TextBox));
+				Ui.Click(arrows, arrows.Width / 2, 2);
+				Assert.Equal("2", box.Text);
+				using (new Modals())
+				{
+					Ui.Click(C<Control>(d, "btnOK"), 5, 5);
+					Ui.Pump(100);
+				}
+			}
+			Assert.Equal(new[] { 2 }, ScheduleTests.Stored(Row(m_s, 1), "freq_interval"));
+		}
+
+		[Fact]
 		public void BackToOnceAtTheScheduleRunsAtTheTimeShown()
 		{
 			using (ScheduleBaseControl d = Open(Held(null), true))

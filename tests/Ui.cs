@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -66,6 +67,28 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			{
 				Message m = Message.Create(control.Handle, msg, (IntPtr)key, IntPtr.Zero);
 				Call(control, "WndProc", m);
+			}
+		}
+
+		/// <summary>Clicks a point of a control with the left button, as the message loop delivers it.</summary>
+		public static void Click(Control control, int x, int y)
+		{
+			foreach (int msg in new[] { 0x201, 0x202 })
+			{
+				Message m = Message.Create(control.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((y << 16) | x));
+				Call(control, "WndProc", m);
+			}
+		}
+
+		/// <summary>Types over the text of a control's text box, a key at a time.</summary>
+		public static void Type(Control control, string text)
+		{
+			TextBox box = control as TextBox ?? control.Controls.OfType<TextBox>().Single();
+			box.Focus();
+			box.SelectAll();
+			foreach (char c in text)
+			{
+				Call(box, "WndProc", Message.Create(box.Handle, 0x102, (IntPtr)c, IntPtr.Zero));
 			}
 		}
 

@@ -137,6 +137,8 @@ namespace DevExpress.XtraEditors
                     SetValue(Box.SelectedIndex >= 0 && Box.Text == TextOf(Box.SelectedItem) ? Properties.Items[Box.SelectedIndex] : Box.Text, false);
             };
             Box.KeyPress += (s, e) => e.Handled |= Properties.ReadOnly || Properties.TextEditStyle != TextEditStyles.Standard;
+            // The editor has the focus while its list is open, as the real one does.
+            Box.DropDown += (s, e) => Box.Focus();
             Sync(true);
         }
 
@@ -267,14 +269,16 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemSpinEdit Properties { get { return (RepositoryItemSpinEdit)base.Properties; } }
         bool Unlimited { get { return Properties.MinValue == 0 && Properties.MaxValue == 0; } }
 
-        // Out-of-range values are clamped to MinValue..MaxValue (both 0 means no limits).
+        // Out-of-range values are clamped to MinValue..MaxValue (both 0 means no limits). The value
+        // is the number the editor shows: typed text is taken before it is read.
         public decimal Value
         {
-            get { return Box.Value; }
+            get { ((Spinner)Inner).Commit(); return Box.Value; }
             set
             {
                 if (!Properties.IsFloatValue) value = Math.Round(value);
                 Box.Value = Math.Max(Box.Minimum, Math.Min(Box.Maximum, value));
+                ((Spinner)Inner).Show();
             }
         }
 
@@ -297,11 +301,20 @@ namespace DevExpress.XtraEditors
             Box.ReadOnly = Properties.ReadOnly;
         }
 
+        // Mono's box does not always parse the typed text; Commit does. A click on the arrows
+        // focuses the editor, so leaving it validates.
         class Spinner : NumericUpDown
         {
             internal SpinEdit Owner;
-            public override void UpButton() { Owner.OnSpin(new SpinEventArgs(true)); }
-            public override void DownButton() { Owner.OnSpin(new SpinEventArgs(false)); }
+            public override void UpButton() { Focus(); Owner.OnSpin(new SpinEventArgs(true)); }
+            public override void DownButton() { Focus(); Owner.OnSpin(new SpinEventArgs(false)); }
+            internal void Show() { UpdateEditText(); }
+
+            internal void Commit()
+            {
+                decimal typed;
+                if (decimal.TryParse(Text, out typed) && typed != Value) Owner.Value = typed;
+            }
         }
     }
 
@@ -383,6 +396,17 @@ namespace DevExpress.XtraEditors
     {
         public BorderStyles ButtonStyle { get; set; }
         public bool ShowToolTips { get; set; }
+
+        // Mono's button keeps 4 pixels a side and draws no line lower than what is left, so a
+        // short button's caption is drawn here.
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            Size text = TextRenderer.MeasureText(Text, Font);
+            if (ClientSize.Height - 8 < text.Height)
+                TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoClipping);
+        }
     }
 
     public class ListBoxControl : ListBox, ISupportInitialize
