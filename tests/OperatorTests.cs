@@ -13,6 +13,7 @@ using Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI;
 using Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils;
 using Quest.JobManagement.Events;
+using StandIn.SqlServer;
 using Xunit;
 
 namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
@@ -342,6 +343,34 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			Assert.True(form.IsDisposed || !form.Visible);
 			Assert.NotNull(Operator("DBA Team"));
 			Assert.Empty(m_heard);
+		}
+
+		[Fact]
+		public void RefreshAfterAFailedRefreshReadsTheOperatorAgain()
+		{
+			OperatorPropertiesControl op = new OperatorPropertiesControl(m_con, "DBA Team", false, false);
+			using (SqlNSADOForm form = Open(op))
+			{
+				ToolBarButtonClickEventArgs refresh = new ToolBarButtonClickEventArgs(Ui.Get<ToolBarButton>(Frame(form), "tbbtnRefresh"));
+				// The read fails, as it does on a connection to a server that has stopped since.
+				Handler help = Ui.Get<Dictionary<string, Handler>>(m_s.Server, "procedures")["sp_help_operator"];
+				m_s.Server.Procedure("sp_help_operator", c => { throw Call.Error(10054, "The connection was reset by the server."); });
+				using (Modals m = new Modals(DialogResult.OK))
+				{
+					Ui.Call(Frame(form), "toolBar1_ButtonClick", Frame(form), refresh);
+					Ui.WaitFor(() => m.Texts.Count > 0);
+					Assert.Contains("The connection was reset by the server.", m.All);
+				}
+				m_s.Server.Procedure("sp_help_operator", help);
+				Operator("DBA Team")["email_address"] = "team@example.com";
+				using (Modals m = new Modals(DialogResult.OK))
+				{
+					Ui.Call(Frame(form), "toolBar1_ButtonClick", Frame(form), refresh);
+					Ui.Pump();
+					Assert.Empty(m.Texts);
+				}
+				Assert.Equal("team@example.com", Get<Control>(op, "tbEmail").Text);
+			}
 		}
 
 		[Fact]

@@ -197,7 +197,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.OperatorProperties
 			try
 			{
 				m_new = name == "";
-				m_id = 0;
+				m_id = id;
 				m_name = m_email = m_net = m_pager = "";
 				m_enabled = true;
 				m_days = PagerWorkingDays.AlwaysActive;
