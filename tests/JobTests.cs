@@ -735,5 +735,21 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Assert.Equal("Every night", target.Server.Catalog.Tables["sysschedules"].Rows.Cast<DataRow>().Single()["name"]);
 			}
 		}
+
+		[Fact]
+		public void AFailedJobCopyReportsNoOperatorsOfThePreviousCopy()
+		{
+			using (StandIn target = new StandIn())
+			{
+				Msdb.Rows(target.Server.Catalog, "sysoperators", new object[] { 1, "DBA Team", 1 });
+				JobCopy copy = new JobCopy();
+				copy.Copy(m_s.Connection(), target.Connection(), "Nightly backup", null, null, null);
+				Assert.Equal("DBA Team", copy.OperatorForMail);
+				Assert.True(copy.MailExists);
+				Assert.ThrowsAny<Exception>(() => copy.Copy(m_s.Connection(), target.Connection(), "Missing job", null, null, null));
+				Assert.Equal("", copy.OperatorForMail);
+				Assert.False(copy.MailExists);
+			}
+		}
 	}
 }

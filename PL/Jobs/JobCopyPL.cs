@@ -81,6 +81,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.PL.Jobs
 		public void Copy(SqlConnection source, SqlConnection target, string jobName, string operatorMail, string operatorPager, string operatorNetsend)
 		{
 			m_script = "";
+			m_operators = new string[] { "", "", "" };
+			m_exists = new bool[3];
 			DataRow job;
 			DataTable steps, schedules = null;
 			bool opened = ADOHelper.Open(source);
