@@ -517,6 +517,34 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void ChangingTheFileTypeAfterPickingAFileKeepsItsFolder()
+		{
+			m_s.Server.FilesRoot = Path.Combine(Path.GetTempPath(), "jobstep-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(m_s.Server.FilesRoot, "C", "Backup"));
+			Directory.CreateDirectory(Path.Combine(m_s.Server.FilesRoot, "C", "Data"));
+			File.WriteAllText(Path.Combine(m_s.Server.FilesRoot, "C", "Backup", "nightly.txt"), "");
+			JobStepControl step = new JobStepControl(m_con, JobName, "Clean up", false, false);
+			using (SqlNSADOForm form = Open(step))
+			{
+				Form browser = null;
+				using (new Modals(f =>
+				{
+					browser = f;
+					TreeView tree = Ui.Get<TreeView>(f, "tree");
+					tree.SelectedNode = tree.SelectedNode.Nodes.Cast<TreeNode>().Single(n => n.Text == "nightly.txt");
+					Ui.Get<ComboBox>(f, "cbFilter").SelectedItem = "*.log";
+					Ui.Call(f, "btnOK_Click");
+				}))
+				{
+					Ui.Call(step, "btnSelectFilename_Click");
+				}
+				browser.Dispose();
+				Assert.Equal(@"C:\Backup\nightly.txt", C<Control>(step, "textOutputFilename").Text);
+			}
+			Directory.Delete(m_s.Server.FilesRoot, true);
+		}
+
+		[Fact]
 		public void TheFlowRetriesAndOutputOptionsAreSaved()
 		{
 			JobStepControl step = new JobStepControl(m_con, JobName, "Back up databases", false, false);

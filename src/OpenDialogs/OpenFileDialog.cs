@@ -135,7 +135,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.OpenDialogs
 
 		private void cbFilter_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// Folders already read are read again with the new filter.
+			// Folders already read are read again with the new filter. The folder is selected first:
+			// the reload removes a selected file's node, and the tree would select another folder.
 			TreeNode folder = tree.SelectedNode;
 			if (folder != null && folder.Tag.ToString() == "file")
 			{
@@ -143,6 +144,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.OpenDialogs
 			}
 			if (folder != null && folder.IsExpanded)
 			{
+				tree.SelectedNode = folder;
 				LoadFolder(folder);
 			}
 		}
