@@ -230,6 +230,39 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void AnEditedSystemMessageKeepsItsNumberAndTheServerRefusesIt()
+		{
+			using (frmSearchErrorMessage form = Open(new frmSearchErrorMessage(m_con)))
+			{
+				Find(form, number: "8134");
+				Focus(form, "8134 us_english");
+				Form edit = null;
+				using (Modals m = new Modals(f =>
+				{
+					if (edit == null)
+					{
+						edit = f;
+						Ui.Get<Control>(edit, "memoText").Text = "Changed.";
+						edit.BeginInvoke((Action)(() => Ui.Call(edit, "btnOK_Click")));
+					}
+					else
+					{
+						// The server's refusal is acknowledged, then the edit form cancelled.
+						f.DialogResult = DialogResult.OK;
+						edit.DialogResult = DialogResult.Cancel;
+					}
+				}))
+				{
+					Ui.Call(form, "btnEdit_Click");
+					Assert.Equal(2, m.Texts.Count);
+					Assert.EndsWith("User-defined error messages must have an ID greater than 50000.", m.Texts[1]);
+				}
+				Assert.Equal("Nightly backup failed for database %s.", Stored(50001)[0]["text"]);
+				Assert.Equal("Divide by zero error encountered.", Stored(8134)[1]["text"]);
+			}
+		}
+
+		[Fact]
 		public void AUserMessageIsDeletedFromServerAndGridUnlessTheServerRefuses()
 		{
 			using (frmSearchErrorMessage form = Open(new frmSearchErrorMessage(m_con, 50001)))

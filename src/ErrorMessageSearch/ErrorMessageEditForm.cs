@@ -51,7 +51,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.ErrorMessageSearch
 		public int ErrorNumber
 		{
 			get { return (int)spinNumber.Value; }
-			set { spinNumber.Value = value; }
+			// The minimum is lowered for an existing system message, so that it keeps its number.
+			set { spinNumber.Properties.MinValue = Math.Min(value, spinNumber.Properties.MinValue); spinNumber.Value = value; }
 		}
 
 		public int Severity
@@ -90,7 +91,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.ErrorMessageSearch
 		#endregion
 
 		/// <summary>
-		/// A new message starts with the first free user number, severity 16, the first language and
+		/// A new message starts with number 50001, severity 16, the first language and
 		/// the default text; an existing one keeps its number and language.
 		/// </summary>
 		public void SetInitialValues(bool isNew)
