@@ -472,11 +472,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 							Ui.Call(op, "btnTestNetAddress_Click");
 							Assert.Equal("Sending a test net send message...", caption.Text);
 							Ui.Call(Frame(form), "btnStop_Click");
+							// A native send cannot be cancelled: the worker ends, and the message arrives, after the delay.
+							Assert.Equal(1, System.IO.File.ReadAllLines(file).Length);
 							Ui.WaitFor(() => !worker().IsAlive);
 							Ui.Pump();
 							Assert.EndsWith("Operator Properties: The operation was aborted.", m.All);
 						}
 						Assert.Equal("Aborted", caption.Text);
+						Assert.Equal(2, System.IO.File.ReadAllLines(file).Length);
 					});
 				});
 				With("NETSEND_STANDIN_FILE", System.IO.Path.Combine(file, "missing", "netsend.txt"), () =>

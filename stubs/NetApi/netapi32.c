@@ -10,6 +10,10 @@
  * When that file cannot be written (the variable is unset, or its folder does not exist), the name is
  * not found on the network: NERR_NameNotFound (2273). NETSEND_STANDIN_DELAY_MS, when set, makes each
  * send take that many milliseconds before it delivers, as a slow network would.
+ *
+ * Like the real one, a send cannot be cancelled: Stop in the operator dialog aborts the calling thread,
+ * which the runtime does only when this call has returned, so the dialog stops waiting and the message
+ * still arrives after the delay.
  */
 #include <stdint.h>
 #include <stdio.h>
@@ -65,7 +69,7 @@ uint32_t NetMessageBufferSend(const uint16_t *servername, const uint16_t *msgnam
 
     const char *delay = getenv("NETSEND_STANDIN_DELAY_MS");
     if (delay != NULL && atol(delay) > 0) {
-        /* In slices, so that the caller's runtime can stop the thread between them. */
+        /* In slices, so that a signal (the runtime's, when the caller's thread is aborted) cuts only one short. */
         for (long left = atol(delay); left > 0; left -= 10) {
             struct timespec slice = { 0, 10 * 1000000L };
             nanosleep(&slice, NULL);
