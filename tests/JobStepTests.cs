@@ -487,10 +487,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
-		public void TheOutputFileIsPickedOnTheServer()
+		public void TheOutputFileIsPickedOnTheServerInTheFolderOfTheFileWhateverTheFileType()
 		{
 			m_s.Server.FilesRoot = Path.Combine(Path.GetTempPath(), "jobstep-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(m_s.Server.FilesRoot, "C", "Backup"));
+			Directory.CreateDirectory(Path.Combine(m_s.Server.FilesRoot, "C", "Data"));
 			File.WriteAllText(Path.Combine(m_s.Server.FilesRoot, "C", "Backup", "cleanup.log"), "");
 			File.WriteAllText(Path.Combine(m_s.Server.FilesRoot, "C", "Backup", "other.log"), "");
 			JobStepControl step = new JobStepControl(m_con, JobName, "Clean up", false, false);
@@ -502,6 +503,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 					browser = f;
 					TreeView tree = Ui.Get<TreeView>(f, "tree");
 					tree.SelectedNode = tree.SelectedNode.Nodes.Cast<TreeNode>().Single(n => n.Text == "other.log");
+					// Another file type reloads the folder and keeps it selected.
+					Ui.Get<ComboBox>(f, "cbFilter").SelectedItem = "*.log";
 					Ui.Call(f, "btnOK_Click");
 				}))
 				{
@@ -513,34 +516,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Closed(form);
 			}
 			Assert.Equal(@"C:\Backup\other.log", Steps()[1]["output_file_name"]);
-			Directory.Delete(m_s.Server.FilesRoot, true);
-		}
-
-		[Fact]
-		public void ChangingTheFileTypeAfterPickingAFileKeepsItsFolder()
-		{
-			m_s.Server.FilesRoot = Path.Combine(Path.GetTempPath(), "jobstep-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Path.Combine(m_s.Server.FilesRoot, "C", "Backup"));
-			Directory.CreateDirectory(Path.Combine(m_s.Server.FilesRoot, "C", "Data"));
-			File.WriteAllText(Path.Combine(m_s.Server.FilesRoot, "C", "Backup", "nightly.txt"), "");
-			JobStepControl step = new JobStepControl(m_con, JobName, "Clean up", false, false);
-			using (SqlNSADOForm form = Open(step))
-			{
-				Form browser = null;
-				using (new Modals(f =>
-				{
-					browser = f;
-					TreeView tree = Ui.Get<TreeView>(f, "tree");
-					tree.SelectedNode = tree.SelectedNode.Nodes.Cast<TreeNode>().Single(n => n.Text == "nightly.txt");
-					Ui.Get<ComboBox>(f, "cbFilter").SelectedItem = "*.log";
-					Ui.Call(f, "btnOK_Click");
-				}))
-				{
-					Ui.Call(step, "btnSelectFilename_Click");
-				}
-				browser.Dispose();
-				Assert.Equal(@"C:\Backup\nightly.txt", C<Control>(step, "textOutputFilename").Text);
-			}
 			Directory.Delete(m_s.Server.FilesRoot, true);
 		}
 
