@@ -1262,9 +1262,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// leaving the rest as it is.
 			while (sqlmes.IndexOf("[") > -1)
 			{
-				if (sqlmes.IndexOf("]") > -1)
+				if (sqlmes.IndexOf("]", sqlmes.IndexOf("[")) > -1)
 				{
-					sqlmes = sqlmes.Remove(sqlmes.IndexOf("["), sqlmes.IndexOf("]")-sqlmes.IndexOf("[")+1);
+					sqlmes = sqlmes.Remove(sqlmes.IndexOf("["), sqlmes.IndexOf("]", sqlmes.IndexOf("["))-sqlmes.IndexOf("[")+1);
 				}
 				else
 					break;

@@ -457,6 +457,20 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void ParseShowsAServerMessageWithACloseBracketBeforeAnOpenOne()
+		{
+			JobStepControl step = new JobStepControl(m_con, JobName, "Back up databases", false, false);
+			using (SqlNSADOForm form = Open(step))
+			using (Modals m = new Modals())
+			{
+				C<Control>(step, "EditorCommand").Text = "SELECT 'a]b[c";
+				Ui.Call(step, "buttonParse_Click");
+				Ui.WaitFor(() => m.Texts.Count == 1);
+				Assert.Contains("The command has a syntax error:\nLine 1: Expected but did not find a closing quotation mark after the character string 'a]b[c", m.All.Replace(Environment.NewLine, "\n"));
+			}
+		}
+
+		[Fact]
 		public void AScriptFileOpensIntoTheEditorAndSelectAllCopyPasteWork()
 		{
 			string file = Path.GetTempFileName();
