@@ -2333,8 +2333,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			WriteLog(Settings.Resource.OperatorPropertiesLog.GetResString("ThreadStopped"), Quest.DBAdmin.Common.Sys.SeverityLevels.Warning);
 
-			// A suspended thread is resumed before Abort so that the abort can be delivered.
-			if (applyThread.ThreadState == ThreadState.Suspended)
+			// A suspended thread is resumed before Abort so that the abort can be delivered; one
+			// blocked in a server call is only SuspendRequested.
+			if ((applyThread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
 			{
 				applyThread.Resume();
 			}

@@ -1652,8 +1652,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// A stopped check before saving must not end the edit when a later Parse succeeds.
 			m_CheckingSyntaxBeforeSaving = false;
 			// A suspended thread must be resumed first, because Thread.Abort throws on a thread in
-			// the Suspended state.
-			if (applyThread.ThreadState == ThreadState.Suspended)
+			// the Suspended state; one blocked in a server call is only SuspendRequested.
+			if ((applyThread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
 				applyThread.Resume();
 			applyThread.Abort();
 			MsgBox.ShowThreadAbortedWarning(VisiblePage, subWindowCaption);

@@ -1736,9 +1736,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
   #region "PageAble ADO events handler"
   public void StopHandler(object sender, EventArgs e) {
     WriteLog(Settings.Resource.OperatorPropertiesLog.GetResString("ThreadStopped"), SeverityLevels.Warning);
-    // Abort on a suspended thread throws, so the thread is resumed first. applyThread must already
-    // have been started by a save or a net-send test.
-    if (applyThread.ThreadState == ThreadState.Suspended) {
+    // Abort on a suspended thread throws, so the thread is resumed first; one blocked in a server call
+    // is only SuspendRequested. applyThread must already have been started by a save or a net-send test.
+    if ((applyThread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0) {
       applyThread.Resume();
     }
     applyThread.Abort();
