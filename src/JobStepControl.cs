@@ -1262,9 +1262,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// leaving the rest as it is.
 			while (sqlmes.IndexOf("[") > -1)
 			{
-				if (sqlmes.IndexOf("]") > -1)
+				if (sqlmes.IndexOf("]", sqlmes.IndexOf("[")) > -1)
 				{
-					sqlmes = sqlmes.Remove(sqlmes.IndexOf("["), sqlmes.IndexOf("]")-sqlmes.IndexOf("[")+1);
+					sqlmes = sqlmes.Remove(sqlmes.IndexOf("["), sqlmes.IndexOf("]", sqlmes.IndexOf("["))-sqlmes.IndexOf("[")+1);
 				}
 				else
 					break;
@@ -1652,8 +1652,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// A stopped check before saving must not end the edit when a later Parse succeeds.
 			m_CheckingSyntaxBeforeSaving = false;
 			// A suspended thread must be resumed first, because Thread.Abort throws on a thread in
-			// the Suspended state.
-			if (applyThread.ThreadState == ThreadState.Suspended)
+			// the Suspended state; one blocked in a server call is only SuspendRequested.
+			if ((applyThread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
 				applyThread.Resume();
 			applyThread.Abort();
 			MsgBox.ShowThreadAbortedWarning(VisiblePage, subWindowCaption);
