@@ -736,6 +736,36 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void StopEndsASaveHeldInAServerCallAndALaterOkSaves()
+		{
+			// The server takes the update only when the test lets it go on, as a server that stops answering.
+			Handler update = Ui.Get<Dictionary<string, Handler>>(m_s.Server, "procedures")["sp_update_jobstep"];
+			ManualResetEvent reached = new ManualResetEvent(false), gate = new ManualResetEvent(false);
+			m_s.Server.Procedure("sp_update_jobstep", c => { reached.Set(); gate.WaitOne(); update(c); });
+			JobStepControl step = new JobStepControl(m_con, JobName, "Back up databases", false, false);
+			using (SqlNSADOForm form = Open(step))
+			{
+				C<Control>(step, "editName").Text = "Verify";
+				OK(form);
+				Ui.WaitFor(() => reached.WaitOne(0));
+				Thread worker = C<Thread>(step, "applyThread");
+				using (Modals m = new Modals(DialogResult.Yes, DialogResult.OK))
+				{
+					Ui.Call(Frame(form), "btnStop_Click");
+					Assert.EndsWith("The operation was aborted.", m.All);
+				}
+				gate.Set();
+				// Under Mono the abort lands only once the answer has been read, and the aborted worker's
+				// Close then waits for that answer until the command timeout (30 s).
+				Ui.WaitFor(() => !worker.IsAlive, 40000);
+				C<Control>(step, "editName").Text = "Check";
+				OK(form);
+				Closed(form);
+			}
+			Assert.Equal("Check", Steps()[0]["step_name"]);
+		}
+
+		[Fact]
 		public void OnFirstEntryAMissingDatabaseOrRunAsUserIsReported()
 		{
 			Steps()[0]["database_name"] = "Gone";
