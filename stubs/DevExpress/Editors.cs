@@ -278,7 +278,7 @@ namespace DevExpress.XtraEditors
             {
                 if (!Properties.IsFloatValue) value = Math.Round(value);
                 Box.Value = Math.Max(Box.Minimum, Math.Min(Box.Maximum, value));
-                ((Spinner)Inner).Show();
+                ((Spinner)Inner).ShowValue();
             }
         }
 
@@ -308,7 +308,7 @@ namespace DevExpress.XtraEditors
             internal SpinEdit Owner;
             public override void UpButton() { Focus(); Owner.OnSpin(new SpinEventArgs(true)); }
             public override void DownButton() { Focus(); Owner.OnSpin(new SpinEventArgs(false)); }
-            internal void Show() { UpdateEditText(); }
+            internal void ShowValue() { UpdateEditText(); }
 
             internal void Commit()
             {
