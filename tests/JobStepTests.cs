@@ -739,7 +739,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		public void StopEndsASaveHeldInAServerCallAndALaterOkSaves()
 		{
 			// The server takes the update only when the test lets it go on, as a server that stops answering.
-			Handler update = Ui.Get<Dictionary<string, Handler>>(m_s.Server, "procedures")["sp_update_jobstep"];
+			Handler update = m_s.Registered("sp_update_jobstep");
 			ManualResetEvent reached = new ManualResetEvent(false), gate = new ManualResetEvent(false);
 			m_s.Server.Procedure("sp_update_jobstep", c => { reached.Set(); gate.WaitOne(); update(c); });
 			JobStepControl step = new JobStepControl(m_con, JobName, "Back up databases", false, false);

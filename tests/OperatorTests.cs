@@ -353,7 +353,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			{
 				ToolBarButtonClickEventArgs refresh = new ToolBarButtonClickEventArgs(Ui.Get<ToolBarButton>(Frame(form), "tbbtnRefresh"));
 				// The read fails, as it does on a connection to a server that has stopped since.
-				Handler help = Ui.Get<Dictionary<string, Handler>>(m_s.Server, "procedures")["sp_help_operator"];
+				Handler help = m_s.Registered("sp_help_operator");
 				m_s.Server.Procedure("sp_help_operator", c => { throw Call.Error(10054, "The connection was reset by the server."); });
 				using (Modals m = new Modals(DialogResult.OK))
 				{

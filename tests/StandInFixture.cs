@@ -25,6 +25,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			return this;
 		}
 
+		/// <summary>The handler the server runs for a procedure, to wrap or put back after a test replaced it.</summary>
+		public Handler Registered(string procedure)
+		{
+			return Ui.Get<System.Collections.Generic.Dictionary<string, Handler>>(Server, "procedures")[procedure];
+		}
+
 		public SqlConnection Connection(string login = "sa")
 		{
 			return new SqlConnection(Server.ConnectionString(login));

@@ -63,21 +63,15 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		/// <summary>Presses a key on a control as the message loop delivers it (its parents preview it).</summary>
 		public static void Press(Control control, Keys key)
 		{
-			foreach (int msg in new[] { 0x100, 0x101 })
-			{
-				Message m = Message.Create(control.Handle, msg, (IntPtr)key, IntPtr.Zero);
-				Call(control, "WndProc", m);
-			}
+			Send(control, 0x100, (IntPtr)key, IntPtr.Zero);
+			Send(control, 0x101, (IntPtr)key, IntPtr.Zero);
 		}
 
 		/// <summary>Clicks a point of a control with the left button, as the message loop delivers it.</summary>
 		public static void Click(Control control, int x, int y)
 		{
-			foreach (int msg in new[] { 0x201, 0x202 })
-			{
-				Message m = Message.Create(control.Handle, msg, (IntPtr)(msg == 0x201 ? 1 : 0), (IntPtr)((y << 16) | x));
-				Call(control, "WndProc", m);
-			}
+			Send(control, 0x201, (IntPtr)1, (IntPtr)((y << 16) | x));
+			Send(control, 0x202, IntPtr.Zero, (IntPtr)((y << 16) | x));
 		}
 
 		/// <summary>Types over the text of a control's text box, a key at a time.</summary>
@@ -88,8 +82,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			box.SelectAll();
 			foreach (char c in text)
 			{
-				Call(box, "WndProc", Message.Create(box.Handle, 0x102, (IntPtr)c, IntPtr.Zero));
+				Send(box, 0x102, (IntPtr)c, IntPtr.Zero);
 			}
+		}
+
+		/// <summary>Hands a window message to a control's WndProc.</summary>
+		private static void Send(Control control, int msg, IntPtr wParam, IntPtr lParam)
+		{
+			Call(control, "WndProc", Message.Create(control.Handle, msg, wParam, lParam));
 		}
 
 		/// <summary>Processes window messages for a while.</summary>
