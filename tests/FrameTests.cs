@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -113,6 +114,24 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Assert.Equal(1, list.SelectedIndex);
 				Assert.Same(job.Pages[1].Container, page.Controls[0]);
 				Assert.Same(StyleFormatter.EditorStyleController, Field<DevExpress.XtraEditors.TextEdit>(job, "txtName").StyleController);
+			}
+		}
+
+		[Fact]
+		public void ThePageListHeadingsGradientRunsToItsSecondColorAtTheLaidOutRightEdge()
+		{
+			using (SqlNSADOForm form = new SqlNSADOForm(new JobControl(m_con, "Nightly backup", false, false)))
+			{
+				form.Show();
+				Ui.Pump(200);
+				// The frame sets the heading's colors at a width of 288; the layout then widens it.
+				Label heading = Field<Label>(Frame(form), "lblSelectPage");
+				using (Bitmap b = new Bitmap(heading.Width, heading.Height))
+				{
+					heading.DrawToBitmap(b, new Rectangle(Point.Empty, heading.Size));
+					Color right = b.GetPixel(heading.Width - 1, 1);
+					Assert.True(Math.Abs(right.R - SystemColors.Window.R) + Math.Abs(right.G - SystemColors.Window.G) + Math.Abs(right.B - SystemColors.Window.B) <= 12, right.ToString());
+				}
 			}
 		}
 

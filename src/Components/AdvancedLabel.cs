@@ -9,8 +9,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components {
     public class AdvancedLabel : System.Windows.Forms.Label {
         private System.Drawing.Color m_bcolor2 = System.Drawing.SystemColors.Control;
         /// <summary>
-        /// Only this brush paints the background. It is rebuilt whenever either color changes, and
-        /// its gradient covers the client rectangle as it was at that moment.
+        /// Only this brush paints the background. It is rebuilt whenever either color or the size
+        /// changes, so its gradient covers the client rectangle.
         /// </summary>
         private System.Drawing.Drawing2D.LinearGradientBrush m_brush;
 
@@ -22,6 +22,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components {
                 m_bcolor2 = value;
                 // The gradient runs horizontally from BackColor on the left to BackColor2 on the
                 // right.
+                if (m_brush != null) m_brush.Dispose();
                 m_brush = new LinearGradientBrush(new Rectangle(ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Width, ClientRectangle.Height), this.BackColor, m_bcolor2, LinearGradientMode.Horizontal);
             }
         }
@@ -32,6 +33,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components {
             // Makes sure the brush exists before the first paint; with both colors equal, the
             // background looks plain.
             BackColor2 = this.BackColor;
+        }
+
+        protected override void OnResize(System.EventArgs e) {
+            // A brush cannot span an empty rectangle, so a label with no area keeps the old one.
+            if (ClientSize.Width > 0 && ClientSize.Height > 0) BackColor2 = m_bcolor2;
+            base.OnResize(e);
+        }
+
+        protected override void Dispose(bool disposing) {
+            if (disposing && m_brush != null) m_brush.Dispose();
+            base.Dispose(disposing);
         }
 
         protected override void OnPaintBackground(PaintEventArgs pevent) {
@@ -47,6 +59,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components {
             set {
                 // The brush is built before the base setter runs, which may repaint the control,
                 // so that paint already uses the new color.
+                if (m_brush != null) m_brush.Dispose();
                 m_brush = new LinearGradientBrush(new Rectangle(ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Width, ClientRectangle.Height), value, m_bcolor2, LinearGradientMode.Horizontal);
                 base.BackColor = value;
             }
