@@ -136,6 +136,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void AWaitDialogShownAgainReplacesTheFormerAndHideLeavesNoneOpen()
+		{
+			WaitDialog.ShowWaitDialog();
+			WaitDialog.ShowWaitDialog();
+			Assert.Single(Application.OpenForms.OfType<DevExpress.Utils.WaitDialogForm>().Where(f => f.Visible));
+			WaitDialog.HideWaitDialog();
+			Ui.Pump();
+			Assert.Empty(Application.OpenForms.OfType<DevExpress.Utils.WaitDialogForm>().Where(f => f.Visible));
+		}
+
+		[Fact]
 		public void OkLogsTheScriptSavesAndClosesWithOkAndTellsTheHostTheServerAndDatabase()
 		{
 			string log = Path.GetTempFileName();

@@ -3,8 +3,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
 	using DevExpress.Utils;
 
 	/// <summary>
-	/// Holds one shared form. Each ShowWaitDialog call replaces the reference without hiding the
-	/// previous form.
+	/// Holds one shared form. Each ShowWaitDialog call closes the previous form before replacing
+	/// the reference.
 	/// </summary>
 	public class WaitDialog	{
 
@@ -16,6 +16,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
 
 		public static void ShowWaitDialog()
 		{
+			HideWaitDialog();
 			wdf = new WaitDialogForm(
 				Settings.Resource.Utils.GetResString("msgPleaseWait"), 
 				Settings.Resource.Utils.GetResString("msgLoadingData")
@@ -27,7 +28,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
 		public static void HideWaitDialog()
 		{
 			if (wdf!=null)
-				wdf.Hide();
+				wdf.Close();
 		}
 	}
 }
