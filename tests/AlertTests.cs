@@ -431,6 +431,18 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void TheErrorNumberBoxTellsItsGotFocusListenersWhenEntered()
+		{
+			Open(new AlertPropertiesControl(m_con, "Backup failed", false, false));
+			TextEdit number = C<TextEdit>("editErrorNumber");
+			int got = 0;
+			number.GotFocus += (s, e) => got++;
+			Ui.Type(number, "50002");
+			Assert.Equal(1, got);
+			Assert.Equal("50002", number.Text);
+		}
+
+		[Fact]
 		public void APerformanceAlertOffersTheServersCountersAndStoresItsCondition()
 		{
 			Open(new AlertPropertiesControl(m_con, 3, false));

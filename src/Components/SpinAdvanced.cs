@@ -127,7 +127,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components {
                         // int.Parse throws on overflow or bad text; the empty catch below then
                         // leaves the remembered text unchanged.
                         int d = int.Parse(s);
-                        if (d >= m_MinValue || d <= m_MaxValue)
+                        if (d >= m_MinValue && d <= m_MaxValue)
                             m_InitialValue = s;
                     }
                 } catch { }
@@ -139,6 +139,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components {
             // Remembers the text on entry, so validation can put it back when the new text cannot
             // be parsed.
             m_InitialValue = this.Text;
+            base.OnGotFocus(e);
         }
 
         /// <summary>
