@@ -34,6 +34,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components
 				{
 					components.Dispose();
 				}
+				m_appPen.Dispose();
+				m_appBrush.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -199,8 +201,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components
             // 
             // AdvancedPropertyGrid
             // 
-            this.Controls.Add(this.splitter1);
             this.Controls.Add(this.panel1);
+            this.Controls.Add(this.splitter1);
             this.Controls.Add(this.toolBar1);
             this.Controls.Add(this.panelDescription);
             this.Name = "AdvancedPropertyGrid";
@@ -617,13 +619,16 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components
                     tbbCath.Pushed = b.Pushed || m_click;
                 }
 				// If switching throws, for example on a duplicate key in the alphabetical sort,
-				// the mode flag is flipped back and both buttons are set to match it.
+				// the groups hidden so far are shown again, the mode flag is flipped back and both
+				// buttons are set to match it.
 				try
 				{
 					this.Categorized = !tbbAlph.Pushed;
 				}
 				catch
 				{
+					foreach (DevExpress.XtraVerticalGrid.Rows.BaseRow r in this.vg.Rows)
+						r.Visible = true;
 					this.m_categorized = !(this.m_categorized);
 					this.tbbCath.Pushed = this.m_categorized;
 					this.tbbAlph.Pushed = !this.m_categorized;

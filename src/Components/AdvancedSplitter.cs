@@ -23,6 +23,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components
             if (disposing && components != null)
             {
                 components.Dispose();
+                splitImage.Dispose();
             }
             base.Dispose( disposing );
         }
