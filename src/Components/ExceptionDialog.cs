@@ -53,7 +53,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components
 				}
 				else break;
 			}
-			message.Text=Message.Replace("\n\n","\n");
+			message.Text=Message.Replace("\r\n\r\n","\r\n");
 			Text=Caption;
 		}
 

@@ -322,9 +322,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
                 using (ExceptionDialog ex = new ExceptionDialog(ExceptionMessage, Caption))
                 {
                     StyleFormatter.SetStyleControllers(ex);
-                    // WarningCaption replaces the dialog's Caption after construction. The
-                    // fallback path still uses Caption, and OverwriteWarningMessage is never read.
-                    ex.Caption = WarningCaption;
+                    // With OverwriteWarningMessage, WarningCaption replaces the dialog's heading
+                    // after construction. The fallback path still uses Caption.
+                    if (OverwriteWarningMessage)
+                        ex.Caption = WarningCaption;
                     ex.ShowDialog(Owner);
                 }
             }

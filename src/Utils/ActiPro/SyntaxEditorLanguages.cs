@@ -82,9 +82,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.ActiPro
 			{
 				filePath += "ActiproSoftware.JScript.xml";
 			}
-			Stream myFileStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(filePath);
-
-			return DynamicSyntaxLanguage.LoadFromXml(myFileStream,0);
+			using (Stream myFileStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(filePath))
+			{
+				return DynamicSyntaxLanguage.LoadFromXml(myFileStream,0);
+			}
 		}
 	}
 }
