@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -114,6 +115,35 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Assert.Same(job.Pages[1].Container, page.Controls[0]);
 				Assert.Same(StyleFormatter.EditorStyleController, Field<DevExpress.XtraEditors.TextEdit>(job, "txtName").StyleController);
 			}
+		}
+
+		[Fact]
+		public void ThePageListHeadingsGradientRunsToItsSecondColorAtTheLaidOutRightEdge()
+		{
+			using (SqlNSADOForm form = new SqlNSADOForm(new JobControl(m_con, "Nightly backup", false, false)))
+			{
+				form.Show();
+				Ui.Pump(200);
+				// The frame sets the heading's colors at a width of 288; the layout then widens it.
+				Label heading = Field<Label>(Frame(form), "lblSelectPage");
+				using (Bitmap b = new Bitmap(heading.Width, heading.Height))
+				{
+					heading.DrawToBitmap(b, new Rectangle(Point.Empty, heading.Size));
+					Color right = b.GetPixel(heading.Width - 1, 1);
+					Assert.True(Math.Abs(right.R - SystemColors.Window.R) + Math.Abs(right.G - SystemColors.Window.G) + Math.Abs(right.B - SystemColors.Window.B) <= 12, right.ToString());
+				}
+			}
+		}
+
+		[Fact]
+		public void AWaitDialogShownAgainReplacesTheFormerAndHideLeavesNoneOpen()
+		{
+			WaitDialog.ShowWaitDialog();
+			WaitDialog.ShowWaitDialog();
+			Assert.Single(Application.OpenForms.OfType<DevExpress.Utils.WaitDialogForm>().Where(f => f.Visible));
+			WaitDialog.HideWaitDialog();
+			Ui.Pump();
+			Assert.Empty(Application.OpenForms.OfType<DevExpress.Utils.WaitDialogForm>().Where(f => f.Visible));
 		}
 
 		[Fact]
