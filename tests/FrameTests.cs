@@ -117,6 +117,25 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void APageDisabledByItsCaptionCannotBeEnteredUntilItIsEnabledByItsCaption()
+		{
+			JobControl job = new JobControl(m_con, "Nightly backup", false, false);
+			using (SqlNSADOForm form = new SqlNSADOForm(job))
+			{
+				form.Show();
+				Ui.Pump(200);
+				ListBox list = Field<ListBox>(Frame(form), "listView");
+				job.OnDisablePage(new Quest.DBAdmin.MsSql.SqlNsJM.UI.SelectPageEventArgs(job.Pages[2].Caption.ToUpper()));
+				list.SelectedIndex = 2;
+				Assert.Equal(0, list.SelectedIndex);
+				Ui.Call(job, "OnEnablePage", new Quest.DBAdmin.MsSql.SqlNsJM.UI.SelectPageEventArgs(job.Pages[2].Caption));
+				list.SelectedIndex = 2;
+				Assert.Equal(2, list.SelectedIndex);
+				Assert.Same(job.Pages[2].Container, Field<Panel>(Frame(form), "page").Controls[0]);
+			}
+		}
+
+		[Fact]
 		public void OkLogsTheScriptSavesAndClosesWithOkAndTellsTheHostTheServerAndDatabase()
 		{
 			string log = Path.GetTempFileName();

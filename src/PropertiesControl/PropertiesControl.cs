@@ -721,14 +721,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 		/// <param name="Caption">Caption</param>
 		public void EnablePage(string Caption)
 		{
-			foreach(System.Windows.Forms.ListViewItem item in listView.Items)
+			foreach(DevExpress.XtraEditors.Controls.ImageListBoxItem item in listView.Items)
 			{
-				if(item.Text.ToUpper() == Caption.ToUpper())
+				if(item.ToString().ToUpper() == Caption.ToUpper())
 				{
 					if(m_disItems.Contains(item))
 					{
 						m_disItems.Remove(item);
-						item.ForeColor = SystemColors.ControlText;
 					}
 				}
 			}
@@ -751,14 +750,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 		/// <param name="Caption">Caption</param>
 		public void DisablePage(string Caption)
 		{
-			foreach(System.Windows.Forms.ListViewItem item in listView.Items)
+			foreach(DevExpress.XtraEditors.Controls.ImageListBoxItem item in listView.Items)
 			{
-				if(item.Text.ToUpper() == Caption.ToUpper())
+				if(item.ToString().ToUpper() == Caption.ToUpper())
 				{
-					if(m_disItems.Contains(item))
+					if(!m_disItems.Contains(item))
 					{
 						m_disItems.Add(item);
-						item.ForeColor = SystemColors.GrayText;
 					}
 				}
 			}
