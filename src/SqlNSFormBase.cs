@@ -704,6 +704,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					// After a failure, newDialogResult is left unchanged. Control.OKHandler still
 					// runs as the next subscriber.
 					Settings.Logger.Write(Settings.Resource.Utils.GetResString("msgScriptError") + ": " + ex.Message, SeverityLevels.Warning, "SqlNs Form");
+					m_ignoreProgress=false;
 					return;
 				}
 				m_ignoreProgress=false;

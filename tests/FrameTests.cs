@@ -157,6 +157,39 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			Assert.Equal(new[] { "DBA Team", "127.0.0.1," + m_s.Server.Port, "msdb" }, new[] { a.Object.Name, a.ServerName, a.DatabaseName });
 		}
 
+		/// <summary>An operator dialog whose script for the log cannot be generated.</summary>
+		private class ScriptFails : OperatorPropertiesControl, IPageAbleADOControl
+		{
+			public ScriptFails(SqlConnection con) : base(con, "DBA Team", false, false)
+			{
+			}
+
+			public new string GenerateScript(bool SilentMode)
+			{
+				throw new InvalidOperationException("No script");
+			}
+		}
+
+		[Fact]
+		public void AnOkWhoseScriptForTheLogFailsStillShowsTheSavesProgress()
+		{
+			OperatorPropertiesControl op = new ScriptFails(m_con);
+			using (SqlNSADOForm form = new SqlNSADOForm(op, "msdb"))
+			{
+				form.Show();
+				Ui.Pump(200);
+				PropertiesControl frame = Frame(form);
+				Ui.Get<Control>(op, "tbEmail").Text = "team@example.com";
+				HeldOpening held = new HeldOpening(m_con);
+				Ui.Call(frame, "btnOK_Click");
+				Assert.True(frame.IsProcessInAction);
+				Assert.Equal("Saving changes...", frame.ProgressCaption);
+				held.Release();
+				Ui.WaitFor(() => !form.Visible);
+			}
+			Assert.Equal("team@example.com", Email());
+		}
+
 		[Fact]
 		public void CancelEscAndTheTitleBarCloseLeaveTheServerAndGiveCancel()
 		{
