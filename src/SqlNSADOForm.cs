@@ -60,7 +60,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				ret=ADOHelper.GetUserName(m_con);
 				ADOHelper.Disconnect(m_con);
 			}
-			catch {}
+			catch {ADOHelper.Disconnect(m_con);}
 			return ret;
 		}
 
@@ -76,12 +76,16 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			try
 			{
 				// The cursor goes back to Arrow even when the dialog fails, since the exception is
-				// swallowed.
+				// caught and shown here.
 				this.Cursor=Cursors.WaitCursor;
 				ConnectionPropertiesForm frm=new ConnectionPropertiesForm(m_con);
 				frm.ShowDialog();
+				frm.Dispose();
 			}
-			catch{}
+			catch (Exception ex)
+			{
+				Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowException(ex.Message	, this.Text.Split(new string[] {" -"}, StringSplitOptions.None)[0]);
+			}
 			//Losing waiting cursor
 			this.Cursor=Cursors.Arrow;
 		}
@@ -121,6 +125,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				scheduleDlg.SomeActionHappened +=new SomeActionHandler(Control_SomeActionHappened);
 				//Showing dialog
 				scheduleDlg.ShowDialog(this);
+				scheduleDlg.Dispose();
 			}
 			catch (Exception ex)
 			{

@@ -632,11 +632,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						try
 						{
 							//Writing into file
-							FileStream Sage = File.Open(fd.FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-							StreamWriter streamWriter = new StreamWriter(Sage,Encoding.Unicode);
-
-							streamWriter.Write(ReturnedValue);
-							streamWriter.Close();
+							using (FileStream Sage = File.Open(fd.FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+							using (StreamWriter streamWriter = new StreamWriter(Sage,Encoding.Unicode))
+							{
+								streamWriter.Write(ReturnedValue);
+							}
 						}
 						catch (Exception oEx)	
 						{

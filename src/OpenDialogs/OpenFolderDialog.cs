@@ -397,9 +397,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.OpenDialogs
 			{
 				return;
 			}
-			// A lone "temp" child means the folder was never listed. Later expands keep the nodes
-			// already loaded.
-			if((e.Node.Nodes.Count == 1) && (e.Node.Nodes[0].Text =="temp"))
+			// A lone untagged "temp" child means the folder was never listed; a real subfolder
+			// named temp is tagged "folder". Later expands keep the nodes already loaded.
+			if((e.Node.Nodes.Count == 1) && (e.Node.Nodes[0].Tag == null))
 			{
 				e.Node.Nodes.Remove(e.Node.Nodes[0]);
 				TreeNode tn;

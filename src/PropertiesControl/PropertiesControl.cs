@@ -656,7 +656,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 		}
 		public void AddPage(string Name, Control Container, int ImageIndex)
 		{
-			DevExpress.XtraEditors.Controls.ImageListBoxItem item = new DevExpress.XtraEditors.Controls.ImageListBoxItem(Name, 0);
+			DevExpress.XtraEditors.Controls.ImageListBoxItem item = new DevExpress.XtraEditors.Controls.ImageListBoxItem(Name, ImageIndex);
 			listView.Items.Add(item);
 			m_pages.Add(Name,Container);
 			if(m_pages.Count == 1 && Container.Controls.Count > 0)
@@ -1712,6 +1712,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
             }
             textBrush.Dispose();
             strFmt.Dispose();
+            if (mi.DefaultItem)
+                font.Dispose();
         }
 
         private void mi_MeasureItem(object sender, MeasureItemEventArgs e)
@@ -1737,6 +1739,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
             // margins used in mi_DrawItem.
             e.ItemWidth = (int)e.Graphics.MeasureString(str, font, Int32.MaxValue, strFmt).Width + 46;
             strFmt.Dispose();
+            if (mi.DefaultItem)
+                font.Dispose();
             // The row height follows the menu image height plus 2 px.
             e.ItemHeight = ilScriptMenu.ImageSize.Height + 2;
         }
