@@ -632,11 +632,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						try
 						{
 							//Writing into file
-							FileStream Sage = File.Open(fd.FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-							StreamWriter streamWriter = new StreamWriter(Sage,Encoding.Unicode);
-
-							streamWriter.Write(ReturnedValue);
-							streamWriter.Close();
+							using (FileStream Sage = File.Open(fd.FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+							using (StreamWriter streamWriter = new StreamWriter(Sage,Encoding.Unicode))
+							{
+								streamWriter.Write(ReturnedValue);
+							}
 						}
 						catch (Exception oEx)	
 						{
@@ -704,6 +704,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					// After a failure, newDialogResult is left unchanged. Control.OKHandler still
 					// runs as the next subscriber.
 					Settings.Logger.Write(Settings.Resource.Utils.GetResString("msgScriptError") + ": " + ex.Message, SeverityLevels.Warning, "SqlNs Form");
+					m_ignoreProgress=false;
 					return;
 				}
 				m_ignoreProgress=false;

@@ -136,6 +136,25 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void APageDisabledByItsCaptionCannotBeEnteredUntilItIsEnabledByItsCaption()
+		{
+			JobControl job = new JobControl(m_con, "Nightly backup", false, false);
+			using (SqlNSADOForm form = new SqlNSADOForm(job))
+			{
+				form.Show();
+				Ui.Pump(200);
+				ListBox list = Field<ListBox>(Frame(form), "listView");
+				job.OnDisablePage(new Quest.DBAdmin.MsSql.SqlNsJM.UI.SelectPageEventArgs(job.Pages[2].Caption.ToUpper()));
+				list.SelectedIndex = 2;
+				Assert.Equal(0, list.SelectedIndex);
+				Ui.Call(job, "OnEnablePage", new Quest.DBAdmin.MsSql.SqlNsJM.UI.SelectPageEventArgs(job.Pages[2].Caption));
+				list.SelectedIndex = 2;
+				Assert.Equal(2, list.SelectedIndex);
+				Assert.Same(job.Pages[2].Container, Field<Panel>(Frame(form), "page").Controls[0]);
+			}
+		}
+
+		[Fact]
 		public void AWaitDialogShownAgainReplacesTheFormerAndHideLeavesNoneOpen()
 		{
 			WaitDialog.ShowWaitDialog();
@@ -166,6 +185,39 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			File.Delete(log);
 			ActionEventArgs a = m_actions.Single();
 			Assert.Equal(new[] { "DBA Team", "127.0.0.1," + m_s.Server.Port, "msdb" }, new[] { a.Object.Name, a.ServerName, a.DatabaseName });
+		}
+
+		/// <summary>An operator dialog whose script for the log cannot be generated.</summary>
+		private class ScriptFails : OperatorPropertiesControl, IPageAbleADOControl
+		{
+			public ScriptFails(SqlConnection con) : base(con, "DBA Team", false, false)
+			{
+			}
+
+			public new string GenerateScript(bool SilentMode)
+			{
+				throw new InvalidOperationException("No script");
+			}
+		}
+
+		[Fact]
+		public void AnOkWhoseScriptForTheLogFailsStillShowsTheSavesProgress()
+		{
+			OperatorPropertiesControl op = new ScriptFails(m_con);
+			using (SqlNSADOForm form = new SqlNSADOForm(op, "msdb"))
+			{
+				form.Show();
+				Ui.Pump(200);
+				PropertiesControl frame = Frame(form);
+				Ui.Get<Control>(op, "tbEmail").Text = "team@example.com";
+				HeldOpening held = new HeldOpening(m_con);
+				Ui.Call(frame, "btnOK_Click");
+				Assert.True(frame.IsProcessInAction);
+				Assert.Equal("Saving changes...", frame.ProgressCaption);
+				held.Release();
+				Ui.WaitFor(() => !form.Visible);
+			}
+			Assert.Equal("team@example.com", Email());
 		}
 
 		[Fact]
