@@ -913,7 +913,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			m_jobname = JobName;
 			DisableJobChange = true;
 			// With a fixed job the alert is tied to m_jobname. DisableJobChange locks the job
-			// controls and stops SetNewPropertiesInAlert from changing JobName.
+			// controls, and SetNewPropertiesInAlert sets JobName to m_jobname.
 			if (IsNewAlert)
 			{
 				MyInit(con, true, string.Empty, -1, false);
@@ -1729,7 +1729,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				m_Alert.DatabaseName = null;
 			}
 
-			// When the job is fixed, JobName keeps the value it was loaded with.
+			// When the job is fixed, JobName is that job.
 			if (!DisableJobChange)
 			{
 				if (checkExecuteJob.Checked)
@@ -1747,6 +1747,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				{
 					m_Alert.JobName = null;
 				}
+			}
+			else
+			{
+				m_Alert.JobName = m_jobname;
 			}
 
 			

@@ -652,6 +652,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			Save();
 			DataRow r = Alert("Job failed");
 			Assert.Equal(r["id"], m_a.AlertID);
+			Assert.Equal(Row("sysjobs", "name", "Nightly backup")["job_id"], r["job_id"]);
 			Assert.Equal(1, Notified("Job failed", "DBA Team"));
 			Assert.Equal(new[] { "Create Alert Job failed" }, m_heard);
 
