@@ -1670,7 +1670,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				}
 				m_Alert.PerformanceCondition = null;
 
-				if ((this.cbMessageContains.Checked) && (this.cbMessageContains.Text != string.Empty))
+				if ((this.cbMessageContains.Checked) && (this.editMessageContains.Text != string.Empty))
 				{
 					m_Alert.EventDescriptionKeyword = editMessageContains.Text;
 				}
@@ -2709,23 +2709,23 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		private void viewOperators_CellValueChanging(object sender, DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs e)
 		{
-			// Columns are matched by visible index: 1 is Email, 2 is Net, 3 is Pager, and 0 is the
-			// read-only name. Reordering or hiding columns changes which flag a click sets.
-			if (e.Column.VisibleIndex != 0)
+			// Columns are matched by field name, so reordering them does not change which flag a
+			// click sets. The name column is read-only.
+			if (e.Column.FieldName != "Name")
 			{
 				SendAlertTo row= (SendAlertTo)viewOperators.GetRow(e.RowHandle);
 				bool value= (bool)e.Value;
 				viewOperators.BeginUpdate();
 
-				if (e.Column.VisibleIndex == 1)
+				if (e.Column.FieldName == "Email")
 				{
 					row.Email= value;
 				}
-				if (e.Column.VisibleIndex == 2)
+				if (e.Column.FieldName == "NetAddress")
 				{
 					row.NetAddress= value;
 				}
-				if (e.Column.VisibleIndex == 3)
+				if (e.Column.FieldName == "Pager")
 				{
 					row.Pager= value;
 				}
