@@ -740,6 +740,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
   .GetManifestResourceStream(
   Settings.NameOfResourceOperatorPropertiesLog));
       string csl = rsl.GetString("CreatingNewOperator");
+      rsl.Dispose();
 
       string mt = "Quest.DBAdmin.MsSql.SqlNsJM.UI.OperatorProperties.Resources.ProjectStringsLog";
       ResourceManager rm = new ResourceManager(mt, Assembly.GetExecutingAssembly());
@@ -1506,20 +1507,19 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
   }
 
   private void gridAlertsView_CellValueChanging(object sender, DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs e) {
-    // Visible index 0 is the read-only name column. Indexes 1 to 3 map to Email, NetAddress and
-    // Pager in the order the columns are added in MyInit, so reordering those columns changes
-    // which flag is set.
-    if (e.Column.VisibleIndex != 0) {
+    // The name column is read-only. The others are matched by field name, so reordering them does
+    // not change which flag is set.
+    if (e.Column.FieldName != "Name") {
       SendAlertTo al = (SendAlertTo)gridAlertsView.GetRow(e.RowHandle);
       bool check = (bool)e.Value;
       gridAlertsView.BeginUpdate();
-      if (e.Column.VisibleIndex == 1) {
+      if (e.Column.FieldName == "Email") {
         al.Email = check;
       }
-      if (e.Column.VisibleIndex == 2) {
+      if (e.Column.FieldName == "NetAddress") {
         al.NetAddress = check;
       }
-      if (e.Column.VisibleIndex == 3) {
+      if (e.Column.FieldName == "Pager") {
         al.Pager = check;
       }
       gridAlertsView.EndUpdate();
@@ -1875,9 +1875,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       ag.StopSuccess = true; SendProgressEvent(ag);
     } catch (Exception ex) {
       ag.Action = ProcessAction.Stop;
-      // A script failure still reports StopSuccess as true, and returns an empty string instead of
+      // A script failure reports StopSuccess as false, and returns an empty string instead of
       // throwing.
-      ag.StopSuccess = true; SendProgressEvent(ag);
+      ag.StopSuccess = false; SendProgressEvent(ag);
       if (!SilentMode)
         MsgBox.ShowError(VisiblePage, ex.Message, subWindowCaption);
       return string.Empty;
