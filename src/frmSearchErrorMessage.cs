@@ -956,6 +956,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
                 gridResults.RefreshDataSource();
 			}
+			frmEdit.Dispose();
 			UpdateTotalErrorCountLabel();
 			Cursor = Cursors.Default;
 		}
@@ -1017,6 +1018,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                         }
                         viewResults.EndUpdate();
 					}
+					frmEdit.Dispose();
 					UpdateTotalErrorCountLabel();
 				}
 			}
