@@ -913,7 +913,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			m_jobname = JobName;
 			DisableJobChange = true;
 			// With a fixed job the alert is tied to m_jobname. DisableJobChange locks the job
-			// controls and stops SetNewPropertiesInAlert from changing JobName.
+			// controls, and SetNewPropertiesInAlert sets JobName to m_jobname.
 			if (IsNewAlert)
 			{
 				MyInit(con, true, string.Empty, -1, false);
@@ -1670,7 +1670,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				}
 				m_Alert.PerformanceCondition = null;
 
-				if ((this.cbMessageContains.Checked) && (this.cbMessageContains.Text != string.Empty))
+				if ((this.cbMessageContains.Checked) && (this.editMessageContains.Text != string.Empty))
 				{
 					m_Alert.EventDescriptionKeyword = editMessageContains.Text;
 				}
@@ -1729,7 +1729,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				m_Alert.DatabaseName = null;
 			}
 
-			// When the job is fixed, JobName keeps the value it was loaded with.
+			// When the job is fixed, JobName is that job.
 			if (!DisableJobChange)
 			{
 				if (checkExecuteJob.Checked)
@@ -1747,6 +1747,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				{
 					m_Alert.JobName = null;
 				}
+			}
+			else
+			{
+				m_Alert.JobName = m_jobname;
 			}
 
 			
@@ -2705,23 +2709,23 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		private void viewOperators_CellValueChanging(object sender, DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs e)
 		{
-			// Columns are matched by visible index: 1 is Email, 2 is Net, 3 is Pager, and 0 is the
-			// read-only name. Reordering or hiding columns changes which flag a click sets.
-			if (e.Column.VisibleIndex != 0)
+			// Columns are matched by field name, so reordering them does not change which flag a
+			// click sets. The name column is read-only.
+			if (e.Column.FieldName != "Name")
 			{
 				SendAlertTo row= (SendAlertTo)viewOperators.GetRow(e.RowHandle);
 				bool value= (bool)e.Value;
 				viewOperators.BeginUpdate();
 
-				if (e.Column.VisibleIndex == 1)
+				if (e.Column.FieldName == "Email")
 				{
 					row.Email= value;
 				}
-				if (e.Column.VisibleIndex == 2)
+				if (e.Column.FieldName == "NetAddress")
 				{
 					row.NetAddress= value;
 				}
-				if (e.Column.VisibleIndex == 3)
+				if (e.Column.FieldName == "Pager")
 				{
 					row.Pager= value;
 				}
