@@ -182,9 +182,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// need a save to have begun.
 			if(m_SaveThread.IsAlive) 
 			{
-				// Resume comes first because a suspended thread cannot be aborted until it runs
-				// again.
-				m_SaveThread.Resume();
+				// A suspended thread is resumed first because it cannot be aborted until it runs
+				// again; one blocked in a server call is only SuspendRequested. Resume throws on a
+				// thread that is not suspended.
+				if((m_SaveThread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
+					m_SaveThread.Resume();
 				m_SaveThread.Abort();
 			}			
 		}

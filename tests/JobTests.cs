@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
@@ -717,6 +718,30 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			Refresh();
 			Assert.StartsWith(Text("NewJob"), caption);
 			Assert.Equal(caption, m_form.Text);
+		}
+
+		[Fact]
+		public void AStopThatDoesNotSuspendTheSaveFirstEndsItAndALaterOkSaves()
+		{
+			Open("Nightly backup");
+			C<MemoEdit>("memDiscr").Text = "Stopped.";
+			HeldOpening held = new HeldOpening(m_job.Connection);
+			Ok(m_form);
+			Ui.WaitFor(() => held.Reached.WaitOne(0));
+			Thread worker = C<Thread>("m_SaveThread");
+			using (Modals m = new Modals())
+			{
+				// The host's Stop: unlike the frame's Stop button, it does not suspend the save first.
+				Exception stop = Record.Exception(() => m_job.StopHandler(m_job, EventArgs.Empty));
+				held.Release();
+				Ui.WaitFor(() => !worker.IsAlive);
+				Assert.Null(stop);
+				Assert.EndsWith("The operation was aborted.", m.All);
+			}
+			Assert.True(m_form.Visible);
+			C<MemoEdit>("memDiscr").Text = "Saved.";
+			OkAndWait();
+			Assert.Equal("Saved.", Job("Nightly backup")["description"]);
 		}
 
 		[Fact]
