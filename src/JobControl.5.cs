@@ -560,9 +560,16 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// <summary>
 		/// Reloads the job after a save and refreshes buttons and caption. The read sets the caption
 		/// (a new job keeps its New Job caption); the form takes it after Stop has been reported.
+		/// The reload after a save starts on its own thread and is handed to the UI thread, since
+		/// the read fills the controls.
 		/// </summary>
 		private void m_ReadThrad()
 		{
+			if(this.activeControl.InvokeRequired)
+			{
+				this.activeControl.Invoke(new ThreadStart(m_ReadThrad));
+				return;
+			}
 			string jobName = this.m_job.Name;
 			try
 			{

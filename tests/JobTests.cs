@@ -744,6 +744,42 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			Assert.Equal("Saved.", Job("Nightly backup")["description"]);
 		}
 
+		/// <summary>
+		/// Runs the save that reloads the job afterwards (m_SaveAndReadThread, which no button starts
+		/// yet) and waits for the reload; returns the texts of the message boxes shown.
+		/// </summary>
+		private string SaveAndReload()
+		{
+			using (Modals m = new Modals())
+			{
+				typeof(JobControl).GetMethod("m_SaveAndReadThread", Ui.All).Invoke(m_job, null);
+				Ui.WaitFor(() => !C<Thread>("m_SaveThread").IsAlive);
+				Ui.Pump(100);
+				return m.All;
+			}
+		}
+
+		[Fact]
+		public void TheReloadAfterASaveFillsTheControlsOnTheirThread()
+		{
+			Open("Nightly backup");
+			Refresh();
+			C<MemoEdit>("memDiscr").Text = "Saved.";
+			// Then a control refuses its handle to any thread but its own, as under .NET's debugger.
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				Assert.Equal("", SaveAndReload());
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = false;
+			}
+			Assert.Equal("Saved.", Job("Nightly backup")["description"]);
+			Assert.Equal("Saved.", C<MemoEdit>("memDiscr").Text);
+			Assert.Equal(new[] { "Modify Job Nightly backup" }, m_heard);
+		}
+
 		[Fact]
 		public void JobCopyCopiesAJobToAnotherServerWithTheChosenOptionsAndKeepsTheScript()
 		{
