@@ -664,8 +664,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				ea.Action = ProcessAction.Stop;
 				ea.StopSuccess = true;
 				OnProcessWork(ea);
-				// A new job is not distinguished here: only Rename or Modify is raised.
-				if(m_oldJobName!=txtName.Text)
+				// The host gets Create for a new job, Rename with the old name when the name
+				// changed, and Modify otherwise, as after OK.
+				if(m_IsNewJob)
+				{
+					ActionEventArgs e = new ActionEventArgs(SQLServerObjectAction.Create, SQLServerObjects.Job, txtName.Text);
+					m_SomeActionHandler(this,e);
+				}
+				else if(m_oldJobName!=txtName.Text)
 				{
 					ActionEventArgs e = new ActionEventArgs(SQLServerObjectAction.Rename, SQLServerObjects.Job, txtName.Text);
 					e.OldName = m_oldJobName;

@@ -781,6 +781,20 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void ANewJobSavedAndReloadedIsReportedAsCreated()
+		{
+			Open("", true);
+			// The refresh starts the progress the save then ends, as OK's start does.
+			Refresh();
+			C<TextEdit>("txtName").Text = "Load";
+			Page(1);
+			Nested("btnNewStep_Click", Step("Load", "PRINT 'load'"));
+			SaveAndReload();
+			Assert.Single(Rows("sysjobs", "name = 'Load'"));
+			Assert.Equal(new[] { "Create Job Load" }, m_heard);
+		}
+
+		[Fact]
 		public void JobCopyCopiesAJobToAnotherServerWithTheChosenOptionsAndKeepsTheScript()
 		{
 			using (StandIn target = new StandIn())

@@ -592,6 +592,21 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			Assert.Equal(new object[] { "Every night", 1 }, new[] { Row(m_s, 1)["name"], Row(m_s, 1)["freq_interval"] });
 		}
 
+		[Fact]
+		public void ANewScheduleOpenedOnTheConnectionIsReportedAsNew()
+		{
+			ScheduleBaseControl d = new ScheduleBaseControl(m_con, "", true, "Nightly backup", null, false, new string[0]);
+			d.ExecOnExit = true;
+			using (Open(d))
+			{
+				Type(d, "txtName", "Late");
+				Assert.Equal("", Ok(d));
+			}
+			Assert.Equal(new object[] { SQLServerObjectAction.New, SQLServerObjects.JOBSCHEDULE, "Late" },
+				new object[] { m_heard.Single().Action, m_heard.Single().Object.ObjectType, m_heard.Single().Object.Name });
+			Assert.Single(m_s.Server.Catalog.Tables["sysschedules"].Select("name = 'Late'"));
+		}
+
 		static DataRow Row(StandIn s, int id)
 		{
 			return s.Server.Catalog.Tables["sysschedules"].Rows.Cast<DataRow>().Single(r => (int)r["schedule_id"] == id);

@@ -266,6 +266,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
     {
       // The dialog creates its own schedule object here, and the later SetEventHandlers and
       // LoadData calls act on it.
+      m_isNewForJob = isNewSchedule;
       m_plScheduleProperties = new ScheduleADOProperties(con, JobScheduleName,
         isNewSchedule, JobName, JobID, NeedConnection,
         ExistedSchedulesNames);
@@ -290,6 +291,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
       : this(connection)
     //----------
     {
+      m_isNewForJob = isNewSchedule;
       m_plScheduleProperties = new ScheduleADOProperties(con, ScheduleID,
         isNewSchedule, JobName, JobID, NeedConnection, ExistedSchedulesNames);
       SetEventHandlers();
