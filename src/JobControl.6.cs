@@ -326,6 +326,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
         void IDisposable.Dispose()
         {
+            Dispose();
         }
 
         #endregion

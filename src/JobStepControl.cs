@@ -157,6 +157,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// </summary>
 		void IDisposable.Dispose()
 		{
+			Dispose();
 		}
 		/// <summary> 
 		/// Clean up any resources being used.

@@ -766,6 +766,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void TheStepControlDisposedThroughItsInterfaceIsDisposed()
+		{
+			JobStepControl step = new JobStepControl(m_con, JobName, "Back up databases", false, false);
+			using (SqlNSADOForm form = Open(step))
+			{
+			}
+			((IDisposable)step).Dispose();
+			Assert.True(step.IsDisposed);
+		}
+
+		[Fact]
 		public void OnFirstEntryAMissingDatabaseOrRunAsUserIsReported()
 		{
 			Steps()[0]["database_name"] = "Gone";

@@ -795,6 +795,16 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
+		public void ThePageControlDisposedThroughItsInterfaceIsDisposed()
+		{
+			Open("Nightly backup");
+			Ui.Call(Frame(), "btnCancel_Click");
+			Ui.WaitFor(() => !m_form.Visible);
+			((IPageAbleControlBase)m_job).Dispose();
+			Assert.True(m_job.IsDisposed);
+		}
+
+		[Fact]
 		public void JobCopyCopiesAJobToAnotherServerWithTheChosenOptionsAndKeepsTheScript()
 		{
 			using (StandIn target = new StandIn())
