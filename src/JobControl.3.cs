@@ -497,9 +497,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 pnlSteps.Cursor = Cursors.Default;
                 dlgStepProperties.ShowDialog(pnlGeneral);
                 steppropertiesCtl.SomethingChanged -= new JobStepControl.SomethingChangedEventHandler(m_ViewStepCtrl_SomethingChanged);
+                dlgStepProperties.Dispose();
             }
             catch (Exception ex)
             {
+                ADOHelper.Disconnect(con);
                 pnlSteps.Cursor = Cursors.Default;
                 MsgBox.ShowException(pnlGeneral, ex.Message, m_JobUnitName());
                 ErrorLog("NewSt", ex);

@@ -53,9 +53,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 // The handler is detached after the modal dialog closes; without this each insert
                 // would leave another subscription on the control.
                 stepCtrl.SomethingChanged -= new JobStepControl.SomethingChangedEventHandler(m_ViewStepCtrl_SomethingChanged);
+                f.Dispose();
             }
             catch (Exception ex)
             {
+                ADOHelper.Disconnect(con);
                 pnlSteps.Cursor = Cursors.Default;
                 MsgBox.ShowException(this.pnlGeneral, ex.Message, m_JobUnitName());
             }
@@ -147,6 +149,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                     pnlSteps.Cursor = Cursors.Default;
                     f.ShowDialog(this.pnlGeneral);
                     stepCtrl.SomethingChanged -= new JobStepControl.SomethingChangedEventHandler(m_ViewStepCtrl_SomethingChanged);
+                    f.Dispose();
                 }
             }
             catch (Exception e)
