@@ -560,9 +560,16 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// <summary>
 		/// Reloads the job after a save and refreshes buttons and caption. The read sets the caption
 		/// (a new job keeps its New Job caption); the form takes it after Stop has been reported.
+		/// The reload after a save starts on its own thread and is handed to the UI thread, since
+		/// the read fills the controls.
 		/// </summary>
 		private void m_ReadThrad()
 		{
+			if(this.activeControl.InvokeRequired)
+			{
+				this.activeControl.Invoke(new ThreadStart(m_ReadThrad));
+				return;
+			}
 			string jobName = this.m_job.Name;
 			try
 			{
@@ -657,8 +664,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				ea.Action = ProcessAction.Stop;
 				ea.StopSuccess = true;
 				OnProcessWork(ea);
-				// A new job is not distinguished here: only Rename or Modify is raised.
-				if(m_oldJobName!=txtName.Text)
+				// The host gets Create for a new job, Rename with the old name when the name
+				// changed, and Modify otherwise, as after OK.
+				if(m_IsNewJob)
+				{
+					ActionEventArgs e = new ActionEventArgs(SQLServerObjectAction.Create, SQLServerObjects.Job, txtName.Text);
+					m_SomeActionHandler(this,e);
+				}
+				else if(m_oldJobName!=txtName.Text)
 				{
 					ActionEventArgs e = new ActionEventArgs(SQLServerObjectAction.Rename, SQLServerObjects.Job, txtName.Text);
 					e.OldName = m_oldJobName;

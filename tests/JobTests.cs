@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
@@ -717,6 +718,90 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			Refresh();
 			Assert.StartsWith(Text("NewJob"), caption);
 			Assert.Equal(caption, m_form.Text);
+		}
+
+		[Fact]
+		public void AStopThatDoesNotSuspendTheSaveFirstEndsItAndALaterOkSaves()
+		{
+			Open("Nightly backup");
+			C<MemoEdit>("memDiscr").Text = "Stopped.";
+			HeldOpening held = new HeldOpening(m_job.Connection);
+			Ok(m_form);
+			Ui.WaitFor(() => held.Reached.WaitOne(0));
+			Thread worker = C<Thread>("m_SaveThread");
+			using (Modals m = new Modals())
+			{
+				// The host's Stop: unlike the frame's Stop button, it does not suspend the save first.
+				Exception stop = Record.Exception(() => m_job.StopHandler(m_job, EventArgs.Empty));
+				held.Release();
+				Ui.WaitFor(() => !worker.IsAlive);
+				Assert.Null(stop);
+				Assert.EndsWith("The operation was aborted.", m.All);
+			}
+			Assert.True(m_form.Visible);
+			C<MemoEdit>("memDiscr").Text = "Saved.";
+			OkAndWait();
+			Assert.Equal("Saved.", Job("Nightly backup")["description"]);
+		}
+
+		/// <summary>
+		/// Runs the save that reloads the job afterwards (m_SaveAndReadThread, which no button starts
+		/// yet) and waits for the reload; returns the texts of the message boxes shown.
+		/// </summary>
+		private string SaveAndReload()
+		{
+			using (Modals m = new Modals())
+			{
+				typeof(JobControl).GetMethod("m_SaveAndReadThread", Ui.All).Invoke(m_job, null);
+				Ui.WaitFor(() => !C<Thread>("m_SaveThread").IsAlive);
+				Ui.Pump(100);
+				return m.All;
+			}
+		}
+
+		[Fact]
+		public void TheReloadAfterASaveFillsTheControlsOnTheirThread()
+		{
+			Open("Nightly backup");
+			Refresh();
+			C<MemoEdit>("memDiscr").Text = "Saved.";
+			// Then a control refuses its handle to any thread but its own, as under .NET's debugger.
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				Assert.Equal("", SaveAndReload());
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = false;
+			}
+			Assert.Equal("Saved.", Job("Nightly backup")["description"]);
+			Assert.Equal("Saved.", C<MemoEdit>("memDiscr").Text);
+			Assert.Equal(new[] { "Modify Job Nightly backup" }, m_heard);
+		}
+
+		[Fact]
+		public void ANewJobSavedAndReloadedIsReportedAsCreated()
+		{
+			Open("", true);
+			// The refresh starts the progress the save then ends, as OK's start does.
+			Refresh();
+			C<TextEdit>("txtName").Text = "Load";
+			Page(1);
+			Nested("btnNewStep_Click", Step("Load", "PRINT 'load'"));
+			SaveAndReload();
+			Assert.Single(Rows("sysjobs", "name = 'Load'"));
+			Assert.Equal(new[] { "Create Job Load" }, m_heard);
+		}
+
+		[Fact]
+		public void ThePageControlDisposedThroughItsInterfaceIsDisposed()
+		{
+			Open("Nightly backup");
+			Ui.Call(Frame(), "btnCancel_Click");
+			Ui.WaitFor(() => !m_form.Visible);
+			((IPageAbleControlBase)m_job).Dispose();
+			Assert.True(m_job.IsDisposed);
 		}
 
 		[Fact]
