@@ -1696,7 +1696,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			SendProgressEvent(pea);
 			try
 			{
-				// Any failure gives an empty script. The Stop event is still marked as successful.
+				// Any failure gives an empty script, and the Stop event is marked as failed.
 				s = m_JobStep.GenerateScript(true, false, null);
 				pea.Action = ProcessAction.Stop;
 				pea.StopSuccess = true;
@@ -1705,7 +1705,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			catch (Exception ex)
 			{
 				pea.Action = ProcessAction.Stop;
-				pea.StopSuccess = true;
+				pea.StopSuccess = false;
 				SendProgressEvent(pea);
 				if (!SilentMode)
 					Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowError(VisiblePage, 
