@@ -96,7 +96,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 		}
 
 		[Fact]
-		public void PagesSwitchFromTheListAndADisabledPageCannotBeEntered()
+		public void PagesSwitchFromTheListAndAPageDisabledByNumberOrCaptionCannotBeEnteredUntilEnabled()
 		{
 			JobControl job = new JobControl(m_con, "Nightly backup", false, false);
 			using (SqlNSADOForm form = new SqlNSADOForm(job))
@@ -114,6 +114,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 				Assert.Equal(1, list.SelectedIndex);
 				Assert.Same(job.Pages[1].Container, page.Controls[0]);
 				Assert.Same(StyleFormatter.EditorStyleController, Field<DevExpress.XtraEditors.TextEdit>(job, "txtName").StyleController);
+				// Pages are also disabled and enabled by their caption, in any case.
+				job.OnDisablePage(new Quest.DBAdmin.MsSql.SqlNsJM.UI.SelectPageEventArgs(job.Pages[3].Caption.ToUpper()));
+				list.SelectedIndex = 3;
+				Assert.Equal(1, list.SelectedIndex);
+				Ui.Call(job, "OnEnablePage", new Quest.DBAdmin.MsSql.SqlNsJM.UI.SelectPageEventArgs(job.Pages[2].Caption));
+				list.SelectedIndex = 2;
+				Assert.Equal(2, list.SelectedIndex);
+				Assert.Same(job.Pages[2].Container, page.Controls[0]);
 			}
 		}
 
@@ -132,25 +140,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 					Color right = b.GetPixel(heading.Width - 1, 1);
 					Assert.True(Math.Abs(right.R - SystemColors.Window.R) + Math.Abs(right.G - SystemColors.Window.G) + Math.Abs(right.B - SystemColors.Window.B) <= 12, right.ToString());
 				}
-			}
-		}
-
-		[Fact]
-		public void APageDisabledByItsCaptionCannotBeEnteredUntilItIsEnabledByItsCaption()
-		{
-			JobControl job = new JobControl(m_con, "Nightly backup", false, false);
-			using (SqlNSADOForm form = new SqlNSADOForm(job))
-			{
-				form.Show();
-				Ui.Pump(200);
-				ListBox list = Field<ListBox>(Frame(form), "listView");
-				job.OnDisablePage(new Quest.DBAdmin.MsSql.SqlNsJM.UI.SelectPageEventArgs(job.Pages[2].Caption.ToUpper()));
-				list.SelectedIndex = 2;
-				Assert.Equal(0, list.SelectedIndex);
-				Ui.Call(job, "OnEnablePage", new Quest.DBAdmin.MsSql.SqlNsJM.UI.SelectPageEventArgs(job.Pages[2].Caption));
-				list.SelectedIndex = 2;
-				Assert.Equal(2, list.SelectedIndex);
-				Assert.Same(job.Pages[2].Container, Field<Panel>(Frame(form), "page").Controls[0]);
 			}
 		}
 
