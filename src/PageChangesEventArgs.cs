@@ -123,7 +123,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		public override bool Equals(System.Object obj) 
 		{      
-			return ((object)this == (obj as PageChangesEventArgs)); 
+			return (this == (obj as PageChangesEventArgs)); 
 		}
 
 		/// <summary>

@@ -23,7 +23,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// Default constructor witn SqlConnection object
 		/// </summary>
 		/// <param name="Control">Page control. Must implement IPageAbleADOControl interface.</param>
-		public SqlNSADOForm(IPageAbleADOControl Control):base((IPageAbleControlBase)Control)
+		public SqlNSADOForm(IPageAbleADOControl Control):base(Control)
 		{
 			// The connection must be set on the control before this form is built; its connection
 			// string is read here. m_serverName is set before Initialize because forwarded actions
@@ -38,7 +38,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// </summary>
 		/// <param name="Control">Page control. Must implement IPageAbleADOControl interface.</param>
 		/// <param name="CurrentDatabase">Current database name</param>
-		public SqlNSADOForm(IPageAbleADOControl Control,string CurrentDatabase):base((IPageAbleControlBase)Control,CurrentDatabase)
+		public SqlNSADOForm(IPageAbleADOControl Control,string CurrentDatabase):base(Control,CurrentDatabase)
 		{
 			m_con=Control.Connection;
 			m_serverName=ADOHelper.GetServerNameFromConnectionString(m_con.ConnectionString);
