@@ -333,9 +333,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			//Execute if invoked from another thread
 			if(this.InvokeRequired)
 			{
-				EventHandler d = new EventHandler(WantToClose_Thread);
 				// Invoke blocks the calling thread until the form's thread has run the handler.
-				this.Invoke(d,new Object[]{sender,e});
+				this.Invoke(new EventHandler(WantToClose_Thread),new Object[]{sender,e});
 				return;
 			}
 			this.Close();
@@ -351,8 +350,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if(this.InvokeRequired)
 			{
 				// Synchronous: the worker waits until the progress display is updated.
-				ProcessEventHandler d = new ProcessEventHandler(Control_ProcessWork_Thread) ;
-				this.Invoke(d,new Object[]{e});
+				this.Invoke(new ProcessEventHandler(Control_ProcessWork_Thread),new Object[]{e});
 				return;
 			}
 			Control_ProcessWork_Thread(e);
@@ -416,8 +414,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			//Execute if invoked from another thread
 			if(this.InvokeRequired)
 			{
-				SelectPageEventHandler d = new SelectPageEventHandler(Control_ChangeSelectedPage_Thread) ;
-				this.Invoke(d,new Object[]{e});
+				this.Invoke(new SelectPageEventHandler(Control_ChangeSelectedPage_Thread),new Object[]{e});
 				return;
 			}
 			Control_ChangeSelectedPage_Thread(e);
@@ -441,8 +438,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			//Execute if invoked from another thread
 			if(this.InvokeRequired)
 			{
-				ButtonStatusEventHandler d = new ButtonStatusEventHandler(Control_ChangeButtonStatus_Thread) ;
-				this.Invoke(d,new Object[]{e});
+				this.Invoke(new ButtonStatusEventHandler(Control_ChangeButtonStatus_Thread),new Object[]{e});
 				return;
 			}
 			Control_ChangeButtonStatus_Thread(e);
@@ -466,8 +462,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			//Execute if invoked from another thread
 			if(this.InvokeRequired)
 			{
-				SelectPageEventHandler d = new SelectPageEventHandler(Control_EnablePage_Thread) ;
-				this.Invoke(d,new Object[]{e});
+				this.Invoke(new SelectPageEventHandler(Control_EnablePage_Thread),new Object[]{e});
 				return;
 			}
 			Control_EnablePage_Thread(e);
@@ -498,8 +493,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			//Execute if invoked from another thread
 			if(this.InvokeRequired)
 			{
-				SelectPageEventHandler d = new SelectPageEventHandler(Control_DisablePage_Thread) ;
-				this.Invoke(d,new Object[]{e});
+				this.Invoke(new SelectPageEventHandler(Control_DisablePage_Thread),new Object[]{e});
 				return;
 			}
 			Control_DisablePage_Thread(e);
@@ -529,8 +523,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			//Execute if invoked from another thread
 			if(this.InvokeRequired)
 			{
-				EventHandler d = new EventHandler(Control_RenameForm_Thread) ;
-				this.Invoke(d,new Object[]{sender, e});
+				this.Invoke(new EventHandler(Control_RenameForm_Thread),new Object[]{sender, e});
 				return;
 			}
 			Control_RenameForm_Thread(sender,e);
@@ -844,8 +837,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				{
 					// From another thread the handlers are invoked on the form's thread without
 					// the try/catch. A listener's exception reaches the caller through Invoke.
-					ScriptHandler d = ScriptChanges;
-					this.Invoke(d,new Object[]{this,e});
+					this.Invoke(ScriptChanges,new Object[]{this,e});
 				}
 			}
 		}
@@ -873,8 +865,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				if(this.InvokeRequired)
 				{
 					// Names are filled before marshalling, so they are present on either thread.
-					SomeActionHandler d = SomeActionHappened;
-					this.Invoke(d,new Object[]{this,e});
+					this.Invoke(SomeActionHappened,new Object[]{this,e});
 					return;
 				}
 				// Check for a null reference to avoid an exception

@@ -347,8 +347,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.PropertiesControl
 						// example, 30 s elapsed at 25 % gives 30 × (100/25 − 1) = 90 s. The value
 						// > 0 check keeps the division away from zero, and m_process keeps m_start
 						// meaningful.
-						TimeSpan ts = new TimeSpan((long)(ticks * (100f/value - 1)));
-						Estimation = ts;
+						Estimation = new TimeSpan((long)(ticks * (100f/value - 1)));
 					}
 					this.progress.Position = value;
 					// The bar shows the active colour only while strictly between 0 and 100. Both
