@@ -625,8 +625,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						try
 						{
 							//Writing into file
-							using (FileStream Sage = File.Open(fd.FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
-							using (StreamWriter streamWriter = new StreamWriter(Sage,Encoding.Unicode))
+							using (FileStream fileStream = File.Open(fd.FileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
+							using (StreamWriter streamWriter = new StreamWriter(fileStream,Encoding.Unicode))
 							{
 								streamWriter.Write(ReturnedValue);
 							}
