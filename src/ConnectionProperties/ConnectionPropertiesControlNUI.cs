@@ -101,7 +101,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.ConnectionProperties
 			this.btnClose.TabIndex = 101;
 			this.btnClose.TabStop = false;
 			this.btnClose.Text = "button2";
-			this.btnClose.Click += new System.EventHandler(this.btnOK_Click);
+			this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
 			// 
 			// apg
 			// 
@@ -206,7 +206,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.ConnectionProperties
 			return 0;
 		}
 
-		private void btnOK_Click(object sender, System.EventArgs e)
+		private void btnClose_Click(object sender, System.EventArgs e)
 		{
 			OnWantToQuit(new EventArgs());
 		}
