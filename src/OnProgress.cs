@@ -2,7 +2,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 {
 	using System;
 
-	#region Progress K
+	#region Progress
 	/// <summary>
 	/// Start/Stop and StartBackgroundProcess/StopBackgroundProcess are separate pairs of process
 	/// actions.
