@@ -1370,7 +1370,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 
 
-			string AlertCategory= m_Alert.PerformanceCondition;
+			string condition= m_Alert.PerformanceCondition;
 			if (m_Alert.PerformanceCondition != null)
 			{
 				comboType.SelectedIndex = 1;
@@ -1399,17 +1399,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			{
 				comboObject.SelectedIndex= 0;
 
-				if (AlertCategory != null)
+				if (condition != null)
 				{
 					// This parses the object|counter|instance|operator|value layout written by
 					// SetNewPropertiesInAlert. strIndex is the last separator found, and each
 					// later step runs only if the one before found its separator. A condition with
 					// a missing separator therefore leaves the remaining combos at their defaults.
-					strIndex= AlertCategory.IndexOf("|");
+					strIndex= condition.IndexOf("|");
 
 					if (strIndex > 0)
 					{						
-						j= this.comboObject.Properties.Items.IndexOf(AlertCategory.Substring(0, strIndex));
+						j= this.comboObject.Properties.Items.IndexOf(condition.Substring(0, strIndex));
 						if (j >= 0)
 						{
 							comboObject.SelectedIndex= j;							
@@ -1424,10 +1424,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (strIndex != -1)
 			{
 				int strLeft= strIndex + 1;
-				strIndex = AlertCategory.IndexOf("|", strLeft);
+				strIndex = condition.IndexOf("|", strLeft);
 				if (strIndex > 0)
 				{
-					j= this.comboCounter.Properties.Items.IndexOf(AlertCategory.Substring(strLeft, strIndex - strLeft));
+					j= this.comboCounter.Properties.Items.IndexOf(condition.Substring(strLeft, strIndex - strLeft));
 					if (j >= 0)
 					{
 						comboCounter.SelectedIndex= j;
@@ -1438,10 +1438,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (strIndex != -1)
 			{
 				int strLeft= strIndex + 1;
-				strIndex = AlertCategory.IndexOf("|", strLeft);
+				strIndex = condition.IndexOf("|", strLeft);
 				if (strIndex > 0)
 				{
-					j= this.comboInstance.Properties.Items.IndexOf(AlertCategory.Substring(strLeft, strIndex - strLeft));
+					j= this.comboInstance.Properties.Items.IndexOf(condition.Substring(strLeft, strIndex - strLeft));
 					if (j >= 0)
 					{
 						comboInstance.SelectedIndex= j;
@@ -1455,10 +1455,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (strIndex != -1)
 			{
 				int strLeft= strIndex + 1;
-				strIndex = AlertCategory.IndexOf("|", strLeft);
+				strIndex = condition.IndexOf("|", strLeft);
 				if (strIndex > 0)
 				{
-					string tmpStr= AlertCategory.Substring(strLeft, strIndex - strLeft);
+					string tmpStr= condition.Substring(strLeft, strIndex - strLeft);
 					if (tmpStr == "<")
 					{
 						comboAlertIfCounter.SelectedIndex= 0;
@@ -1479,7 +1479,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (strIndex != -1)
 			{
 				int strLeft= strIndex + 1;
-				string strValue= AlertCategory.Substring(strLeft, AlertCategory.Length - strLeft);
+				string strValue= condition.Substring(strLeft, condition.Length - strLeft);
 				editValue.Text= strValue;
 			}
 
@@ -2885,10 +2885,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// doubled to keep the literal intact. For example, O'Brien becomes 'O''Brien'. Rows
 			// come back sorted by counter_name, which is what lets the loop below drop duplicates
 			// by comparing each name with the previous one.
-			string ObjName= "object_name= '" + this.comboObject.Text.Replace("'", "''") + "'";
+			string filter= "object_name= '" + this.comboObject.Text.Replace("'", "''") + "'";
 			string strName= string.Empty;
 			this.comboCounter.Properties.Items.Clear();
-			foreach(DataRow row in m_Alert.PerformanceNames.Select(ObjName, "counter_name"))
+			foreach(DataRow row in m_Alert.PerformanceNames.Select(filter, "counter_name"))
 			{
 				string tmpName= ((string)row["counter_name"]).Trim();
 				if (strName != tmpName)
