@@ -1180,9 +1180,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     // A channel with a blank address cannot deliver. Each alert row that asks for such a channel
     // counts once per channel, so one alert asking for both an empty mail and an empty pager adds
     // 2.
-    bool mMail = m_operprop.EMail.Trim() == string.Empty;
-    bool mNet = m_operprop.NetAddress.Trim() == string.Empty;
-    bool mPager = m_operprop.Pager.Trim() == string.Empty;
+    bool noMail = m_operprop.EMail.Trim() == string.Empty;
+    bool noNet = m_operprop.NetAddress.Trim() == string.Empty;
+    bool noPager = m_operprop.Pager.Trim() == string.Empty;
 
     int countFalseAlert = 0;
     bool FindMail = false;
@@ -1191,19 +1191,19 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     foreach (object ss in m_operprop.sendAlertToArray) {
       SendAlertTo al = (SendAlertTo)ss;
       if (al.Email) {
-        if (mMail) {
+        if (noMail) {
           countFalseAlert++;
           FindMail = true;
         }
       }
       if (al.Pager) {
-        if (mPager) {
+        if (noPager) {
           countFalseAlert++;
           FindPager = true;
         }
       }
       if (al.NetAddress) {
-        if (mNet) {
+        if (noNet) {
           countFalseAlert++;
           FindNet = true;
         }
@@ -1258,11 +1258,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
 
   private bool ShowAddressBook(out System.Text.StringBuilder Recipients) {
     try {
-      System.Text.StringBuilder m_lastErrorsString = null;
+      System.Text.StringBuilder errors = null;
       int numErrors = 0;
 
       // show the addres book dialog
-      ErrorMessageCode retValue = AddressBook.AddressBookDialog(ProjectStrings.AddressBookCaption + " " + System.Environment.MachineName, out Recipients, out m_lastErrorsString, out numErrors, VisiblePage.Handle.ToInt32());
+      ErrorMessageCode retValue = AddressBook.AddressBookDialog(ProjectStrings.AddressBookCaption + " " + System.Environment.MachineName, out Recipients, out errors, out numErrors, VisiblePage.Handle.ToInt32());
       if (retValue == ErrorMessageCode.NoError) {
         return true;
       }
@@ -1327,13 +1327,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       return;
 
     try {
-      string a;
+      string progressText;
       if (mail) {
-        a = Settings.Resource.OperatorProperties.GetResString("TestingMail");
+        progressText = Settings.Resource.OperatorProperties.GetResString("TestingMail");
       } else {
-        a = Settings.Resource.OperatorProperties.GetResString("TestingPager");
+        progressText = Settings.Resource.OperatorProperties.GetResString("TestingPager");
       }
-      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Start, a, true, new TimeSpan(0, 0, 0, 10));
+      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Start, progressText, true, new TimeSpan(0, 0, 0, 10));
       ag.Progress = 10;
       SendProgressEvent(ag);
 
@@ -1672,19 +1672,19 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
 
 #region "Specific stuff"
   public OperatorNotifyType GetNotifyTypeOfAlert(string AlertName) {
-    OperatorNotifyType not = OperatorNotifyType.Dont;
+    OperatorNotifyType notifyType = OperatorNotifyType.Dont;
     // Flags are ORed over every alert with a matching name. No match returns Dont.
     foreach (SendAlertTo al in m_operprop.sendAlertToArray) {
       if (al.Name == AlertName) {
         if (al.Email)
-          not |= OperatorNotifyType.Email;
+          notifyType |= OperatorNotifyType.Email;
         if (al.NetAddress)
-          not |= OperatorNotifyType.NetSend;
+          notifyType |= OperatorNotifyType.NetSend;
         if (al.Pager)
-          not |= OperatorNotifyType.Pager;
+          notifyType |= OperatorNotifyType.Pager;
       }
     }
-    return not;
+    return notifyType;
   }
   #endregion
   private static bool showHelp = true;
