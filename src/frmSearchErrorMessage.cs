@@ -168,11 +168,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				LocalizeRec(this);
 
 				// Load different strings from options, registry and etc
-				Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ShareProperties dateProps = new Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ShareProperties(connection);
+				Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ShareProperties share = new Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ShareProperties(connection);
 				this.subWindowCaption = Settings.Resource.ErrorMessagesSearch.GetResString("frmCaption") + ".";
 				// The caption suffix is also handed to the edit form, so both dialogs name the
 				// same server.
-				this.endofFormCaption = Settings.Resource.ErrorMessagesSearch.GetResString("frmCaptionServer") + " - " + dateProps.ServerName + " (" + dateProps.ProductVersion + ")";
+				this.endofFormCaption = Settings.Resource.ErrorMessagesSearch.GetResString("frmCaptionServer") + " - " + share.ServerName + " (" + share.ProductVersion + ")";
 				
 				// Unify windows caption
 				this.Text = subWindowCaption + " " + endofFormCaption;
@@ -825,22 +825,22 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			{
 				if (e.KeyChar >= '0' && e.KeyChar <= '9')
 				{
-					string oldText;
+					string newText;
 					if (edErrorNum.SelectionLength == 0)
 					{
 						// Builds the text as it would look after this key, replacing any
 						// selection, and rejects the key if that text does not parse as an Int32.
 						// Example: "2147483647" followed by another digit overflows and is
 						// refused.
-						oldText = edErrorNum.Text.Insert(edErrorNum.SelectionStart, e.KeyChar.ToString());
+						newText = edErrorNum.Text.Insert(edErrorNum.SelectionStart, e.KeyChar.ToString());
 					}
 					else
 					{
-						oldText = edErrorNum.Text.Substring(0, edErrorNum.SelectionStart);
-						oldText += e.KeyChar.ToString();
-						oldText += edErrorNum.Text.Substring(edErrorNum.SelectionStart + edErrorNum.SelectionLength);
+						newText = edErrorNum.Text.Substring(0, edErrorNum.SelectionStart);
+						newText += e.KeyChar.ToString();
+						newText += edErrorNum.Text.Substring(edErrorNum.SelectionStart + edErrorNum.SelectionLength);
 					}
-					int.Parse(oldText);
+					int.Parse(newText);
 				}
 			}
 			catch
