@@ -1121,7 +1121,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			gbAdditionalNotification.Top= gbIncludeAlertIn.Top + gbIncludeAlertIn.Height + 8;
 			
 			memoAdditionalMessage.Top= gbAdditionalNotification.Top + gbAdditionalNotification.Height + 2;			
-			memoAdditionalMessage.Width= (memoAdditionalMessage.Parent as Panel).ClientSize.Width - memoAdditionalMessage.Left - 10;
+			memoAdditionalMessage.Width= memoAdditionalMessage.Parent.ClientSize.Width - memoAdditionalMessage.Left - 10;
 			memoAdditionalMessage.Anchor= AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
 
 			lblDelay.Top= memoAdditionalMessage.Top + memoAdditionalMessage.Height  + 8;
@@ -1559,15 +1559,15 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 			// The delay is held as a DateTime whose time of day is the interval. Hours are folded
 			// into the minutes spin, so 02:05:30 shows 125 minutes and 30 seconds.
-			spinDelayMinutes.Value= (decimal)(m_Alert.DelayBetweenResponses.Hour * 60 + m_Alert.DelayBetweenResponses.Minute);
-			spinDelaySeconds.Value= (decimal)m_Alert.DelayBetweenResponses.Second;
+			spinDelayMinutes.Value= m_Alert.DelayBetweenResponses.Hour * 60 + m_Alert.DelayBetweenResponses.Minute;
+			spinDelaySeconds.Value= m_Alert.DelayBetweenResponses.Second;
 
 			Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType tmpIncl = m_Alert.IncludeEventDescription;
 			// IncludeEventDescription is a bit set. Each check box reflects one flag, for example
 			// Email with Pager set checks those two and leaves Net cleared.
-			checkAlertInEMail.Checked = (((byte)tmpIncl & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
-			checkAlertInNet.Checked = (((byte)tmpIncl & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
-			checkAlertInPager.Checked = (((byte)tmpIncl & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
+			checkAlertInEMail.Checked = ((tmpIncl & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
+			checkAlertInNet.Checked = ((tmpIncl & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
+			checkAlertInPager.Checked = ((tmpIncl & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
 				
 			if (m_Alert.NotificationMessage != null)
 			{
@@ -1770,16 +1770,16 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType tmp = (Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType)0;
 			if (checkAlertInEMail.Checked)
 			{
-				tmp = (Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType)((byte)(tmp) | (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
+				tmp = tmp | Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email;
 			}
 
 			if (checkAlertInNet.Checked)
 			{
-				tmp = (Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType)((byte)(tmp) | (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
+				tmp = tmp | Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend;
 			}
 			if (checkAlertInPager.Checked)
 			{
-				tmp = (Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType)((byte)(tmp) | (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
+				tmp = tmp | Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager;
 			}
 			m_Alert.IncludeEventDescription = tmp;
 
@@ -2826,9 +2826,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// control, keyed by the alert's name as loaded rather than the edited name. This
 			// relies on m_ViewOPCtl still being set, so it must run while the dialog owns the
 			// control.
-			item.InitialEmail= (((byte)statuses & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
-			item.InitialNet = (((byte)statuses & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
-			item.InitialPager= (((byte)statuses & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
+			item.InitialEmail= ((statuses & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
+			item.InitialNet = ((statuses & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
+			item.InitialPager= ((statuses & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
 
 			gridOperators.RefreshDataSource();
 			checkNotifyOperators_CheckedChanged(this, EventArgs.Empty);
