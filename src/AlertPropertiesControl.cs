@@ -1767,7 +1767,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 			// The flags are rebuilt from zero, so an unchecked box clears its bit even if the
 			// loaded alert had it set.
-			Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType tmp = (Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType)0;
+			Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType tmp = Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Dont;
 			if (checkAlertInEMail.Checked)
 			{
 				tmp = tmp | Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email;
