@@ -1091,7 +1091,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     // PagerDays is a bit mask with one bit per day in row order, Sunday first: 0x01 is Sunday,
     // 0x02 Monday, up to 0x40 Saturday. For example, 0x3E (0x02+0x04+0x08+0x10+0x20) checks Monday
     // to Friday only.
-    WorkingDays[0].Enabled = ((int)m_operprop.PagerDays & 0x01) == 0x01;
+    WorkingDays[0].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Sunday) == PagerWorkingDays.Sunday;
     WorkingDays[0].StartTime = m_operprop.SundayPagerStartTime;
     WorkingDays[0].EndTime = m_operprop.SundayPagerEndTime;
     // All five weekday rows get the same stored weekday times, which keeps the rule enforced by
@@ -1100,12 +1100,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       WorkingDays[i].StartTime = m_operprop.WeekdayPagerStartTime;
       WorkingDays[i].EndTime = m_operprop.WeekdayPagerEndTime;
     }
-    WorkingDays[1].Enabled = ((int)m_operprop.PagerDays & 0x02) == 0x02;
-    WorkingDays[2].Enabled = ((int)m_operprop.PagerDays & 0x04) == 0x04;
-    WorkingDays[3].Enabled = ((int)m_operprop.PagerDays & 0x08) == 0x08;
-    WorkingDays[4].Enabled = ((int)m_operprop.PagerDays & 0x10) == 0x10;
-    WorkingDays[5].Enabled = ((int)m_operprop.PagerDays & 0x20) == 0x20;
-    WorkingDays[6].Enabled = ((int)m_operprop.PagerDays & 0x40) == 0x40;
+    WorkingDays[1].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Monday) == PagerWorkingDays.Monday;
+    WorkingDays[2].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Tuesday) == PagerWorkingDays.Tuesday;
+    WorkingDays[3].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Wednesday) == PagerWorkingDays.Wednesday;
+    WorkingDays[4].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Thursday) == PagerWorkingDays.Thursday;
+    WorkingDays[5].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Friday) == PagerWorkingDays.Friday;
+    WorkingDays[6].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Saturday) == PagerWorkingDays.Saturday;
     WorkingDays[6].StartTime = m_operprop.SaturdayPagerStartTime;
     WorkingDays[6].EndTime = m_operprop.SaturdayPagerEndTime;
 
@@ -1126,17 +1126,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     // Last-contact labels are filled only for a named operator. The bits of LastWasNotifiedBy are
     // 1 for mail, 2 for pager and 4 for net. A clear bit shows "never notified".
     if (m_operprop.Name != string.Empty) {
-      if (((int)m_operprop.LastWasNotifiedBy & 1) == 1) {
+      if ((m_operprop.LastWasNotifiedBy & OperatorNotifyType.Email) == OperatorNotifyType.Email) {
         lblLastEmail.Text = DateTimeFormat.DateTimeToString(m_operprop.LastEmailDate, DateFormat.Long);
       } else {
         lblLastEmail.Text = Settings.Resource.OperatorProperties.GetResString("mesOperatorWasNeverNotifiedByEMail");
       }
-      if (((int)m_operprop.LastWasNotifiedBy & 2) == 2) {
+      if ((m_operprop.LastWasNotifiedBy & OperatorNotifyType.Pager) == OperatorNotifyType.Pager) {
         lblLastPager.Text = DateTimeFormat.DateTimeToString(m_operprop.LastPagerDate, DateFormat.Long);
       } else {
         lblLastPager.Text = Settings.Resource.OperatorProperties.GetResString("mesOperatorWasNeverNotifiedByPager");
       }
-      if (((int)m_operprop.LastWasNotifiedBy & 4) == 4) {
+      if ((m_operprop.LastWasNotifiedBy & OperatorNotifyType.NetSend) == OperatorNotifyType.NetSend) {
         lblLastNet.Text = DateTimeFormat.DateTimeToString(m_operprop.LastNetDate, DateFormat.Long);
       } else {
         lblLastNet.Text = Settings.Resource.OperatorProperties.GetResString("mesOperatorWasNeverNotifiedByNet");
