@@ -654,8 +654,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
         try {
           dt = (System.DateTime)gridDaysView.ActiveEditor.EditValue;
         } catch {
-          System.DateTime tmpd = System.DateTime.Now;
-          dt = new System.DateTime(tmpd.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, 0, 0, 0);
+          dt = new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, 0, 0, 0);
         }
       } else {
         // With no editor open, the row's stored start time is reapplied, so the weekday copy still
@@ -681,8 +680,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       try {
         dt = (System.DateTime)gridDaysView.ActiveEditor.EditValue;
       } catch {
-        System.DateTime tmpd = System.DateTime.Now;
-        dt = new System.DateTime(tmpd.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, 0, 0, 0);
+        dt = new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, 0, 0, 0);
       }
     } else {
       dt = WorkingDays[CurrentRow].EndTime;
@@ -881,20 +879,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     gridJobsView.Columns.Add(col);
     StyleFormatter.FormatXtraGrigView(gridJobsView);
 
-    DayWorkingPeriod wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Sunday"));
-    WorkingDays[0] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Monday"));
-    WorkingDays[1] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Tuesday"));
-    WorkingDays[2] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Wednesday"));
-    WorkingDays[3] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Thursday"));
-    WorkingDays[4] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Friday"));
-    WorkingDays[5] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Saturday"));
-    WorkingDays[6] = wd;
+    WorkingDays[0] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Sunday"));
+    WorkingDays[1] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Monday"));
+    WorkingDays[2] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Tuesday"));
+    WorkingDays[3] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Wednesday"));
+    WorkingDays[4] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Thursday"));
+    WorkingDays[5] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Friday"));
+    WorkingDays[6] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Saturday"));
 
 
     // наконец то отсоединяем наше представление компоненты для тюнинга
@@ -1169,8 +1160,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       ChangeSelectedPage(new SelectPageEventArgs(0));
       tbName.Focus();
       // завершили процесс
-      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Stop);
-      SendProgressEvent(ag);
+      SendProgressEvent(new ProgressEventArgs(ProcessAction.Stop));
       MsgBox.ShowError(VisiblePage, Settings.Resource.OperatorProperties.GetResString("EnterName"), subWindowCaption);
       WriteLog(Settings.Resource.OperatorProperties.GetResString("EnterName"), SeverityLevels.Warning);
       tbName.Focus();
@@ -1188,8 +1178,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     bool FindMail = false;
     bool FindNet = false;
     bool FindPager = false;
-    foreach (object ss in m_operprop.sendAlertToArray) {
-      SendAlertTo al = (SendAlertTo)ss;
+    foreach (SendAlertTo al in m_operprop.sendAlertToArray) {
       if (al.Email) {
         if (noMail) {
           countFalseAlert++;
@@ -1243,10 +1232,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       applyThread = new Thread(new ThreadStart(m_operprop.ApplyingChanges));
       applyThread.Name = "ApplyingChanges";
       applyThread.Start();
-      string mes = Settings.Resource.Utils.GetResString("msgSave");
       // The progress bar is cancellable only for existing operators, because the last argument is
       // !NewOperator.
-      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Start, mes, !NewOperator, new TimeSpan(0, 0, 10));
+      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgSave"), !NewOperator, new TimeSpan(0, 0, 10));
       ag.Progress = 10;
       SendProgressEvent(ag);
     } catch (Exception e) {
@@ -1627,8 +1615,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
   }
 
   private void m_operprop_OnUpdateProgress(ProgressBarMoveEventArgs e) {
-    ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos);
-    SendProgressEvent(ag);
+    SendProgressEvent(new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos));
   }
 
   // обработка успешного окончания синхронизации
@@ -1781,9 +1768,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
   }
   private void ReLoadOperator(string OperatorName) {
     try {
-      string mess = string.Empty;
-      mess = Settings.Resource.Utils.GetResString("msgRead");
-      SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, mess, false, new TimeSpan(0, 0, 0, 10)));
+      SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgRead"), false, new TimeSpan(0, 0, 0, 10)));
       m_operprop.ReloadOperator(OperatorName);
       m_InitialName = m_operprop.Name;
       // A reload replaces the name, so a pending name for a new operator is applied again before
@@ -1806,9 +1791,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
   }
   private void RefreshOperator() {
     try {
-      string mess = string.Empty;
-      mess = Settings.Resource.Utils.GetResString("msgRefresh");
-      SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, mess, false, new TimeSpan(0, 0, 0, 10)));
+      SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgRefresh"), false, new TimeSpan(0, 0, 0, 10)));
       m_operprop.ReloadOperator(string.Empty);
       m_InitialName = m_operprop.Name;
       if (NewOperator && NameForNewlyCreatedOperator != string.Empty) {
