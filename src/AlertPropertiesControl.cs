@@ -1479,8 +1479,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (strIndex != -1)
 			{
 				int strLeft= strIndex + 1;
-				string strValue= condition.Substring(strLeft, condition.Length - strLeft);
-				editValue.Text= strValue;
+				editValue.Text= condition.Substring(strLeft, condition.Length - strLeft);
 			}
 
 			
@@ -1816,8 +1815,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				if (ChangeSelectedPage != null) ChangeSelectedPage(new SelectPageEventArgs(0));
 				edName.Focus();
 
-				ProgressEventArgs ag= new ProgressEventArgs(ProcessAction.Stop);
-				SendProgressEvent(ag);
+				SendProgressEvent(new ProgressEventArgs(ProcessAction.Stop));
 				MsgBox.ShowError(this.VisiblePage, Settings.Resource.AlertProperties.GetResString("EnterName"), subWindowCaption);
 				WriteLog(Settings.Resource.AlertProperties.GetResString("EnterName"), Quest.DBAdmin.Common.Sys.SeverityLevels.Warning);
 				edName.Focus();
@@ -1936,8 +1934,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (!(m_Alert.IsChangesWereMade() || m_Alert.MakeMessageLogged))
 			{
 				WriteLog(Settings.Resource.AlertPropertiesLog.GetResString("NoChangesMade"), Quest.DBAdmin.Common.Sys.SeverityLevels.Debug);
-				ApplyResult arg = new ApplyResult(CurrentThreadOperation.Nothing);
-				m_Alert_OnApplySuccessful(arg);
+				m_Alert_OnApplySuccessful(new ApplyResult(CurrentThreadOperation.Nothing));
 			}
 			else
 			{
@@ -1972,11 +1969,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 			try
 			{
-				string strLoading= string.Empty;					
-								
-				strLoading= Settings.Resource.Utils.GetResString("msgRead");
-				
-				SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, strLoading, false, new TimeSpan(0,0,0,10)));
+				SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgRead"), false, new TimeSpan(0,0,0,10)));
 
 				m_Alert.ReloadAlert(AlertName);
 
@@ -2008,11 +2001,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 			try
 			{
-				string strLoading= string.Empty;
-				
-				strLoading= Settings.Resource.Utils.GetResString("msgRefresh");
-
-				SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, strLoading, false, new TimeSpan(0,0,0,10)));
+				SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgRefresh"), false, new TimeSpan(0,0,0,10)));
 
 				m_Alert.ReloadAlert(m_InitialName);
 				m_InitialName= m_Alert.Name;
@@ -2140,8 +2129,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		private void m_Alert_OnUpdateProgress(Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ProgressBarMoveEventArgs e)
 		{
-			ProgressEventArgs evArg= new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos);
-			SendProgressEvent(evArg);
+			SendProgressEvent(new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos));
 		}
 
 		private string GetMessage(string key)
@@ -2639,8 +2627,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 
 			frmSearchErrorMessage frm= new frmSearchErrorMessage(con, SelectedMessage);
-			DialogResult dlgRes= frm.ShowDialog(VisiblePage);
-			if (dlgRes == DialogResult.OK)
+			if (frm.ShowDialog(VisiblePage) == DialogResult.OK)
 			{
 				// A zero selection leaves the current number unchanged.
 				if (frm.SelectedMessageNumber !=0)
@@ -2839,10 +2826,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			// Double clicks outside a data row give a negative handle and are ignored.
 			DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo info= viewOperators.CalcHitInfo(gridOperators.PointToClient(Control.MousePosition));
-			int RowHandle= info.RowHandle;
 
 			// if double click not on the real node
-			if (RowHandle < 0)
+			if (info.RowHandle < 0)
 			{
 				return;
 			}
@@ -2875,8 +2861,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// Only the flag is set here. The counter is reset on the server when the alert is next
 			// applied, and the label shows the expected result in the meantime.
 			m_Alert.ResetCounter = true;
-			string strTmp= "0 (" + Settings.Resource.AlertProperties.GetResString("Since") + " " + DateTimeFormat.DateTimeToString(DateTime.Now, Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.DateFormat.Detailed) + ")";
-			lblOccurenceNumberValue.Text= strTmp;
+			lblOccurenceNumberValue.Text= "0 (" + Settings.Resource.AlertProperties.GetResString("Since") + " " + DateTimeFormat.DateTimeToString(DateTime.Now, Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.DateFormat.Detailed) + ")";
 		}
 
 		private void comboObject_SelectedIndexChanged(object sender, System.EventArgs e)
