@@ -904,8 +904,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				new Quest.DBAdmin.MsSql.SqlNsJM.UI.ErrorMessageSearch.ErrorMessageEditForm(m_Search, endofFormCaption);
 
 			frmEdit.SetInitialValues(true);
-			DialogResult res = frmEdit.ShowDialog();
-			if (DialogResult.OK == res)
+			if (DialogResult.OK == frmEdit.ShowDialog())
 			{
                 viewResults.BeginUpdate();
                 // Read-only columns are opened for writing only for this update. Bulk changes sit
@@ -980,8 +979,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					frmEdit.Message				= (string)row["description"];
 
 					frmEdit.SetInitialValues(false);
-					DialogResult res = frmEdit.ShowDialog();
-					if (DialogResult.OK == res)
+					if (DialogResult.OK == frmEdit.ShowDialog())
 					{
                         viewResults.BeginUpdate();
 						// Looks the row up by the (error, language) primary key set after each
@@ -1040,13 +1038,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			GridHitInfo info;
 			// MousePosition is in screen coordinates, so it is converted to grid coordinates
 			// before the hit test.
-			Point loc = System.Windows.Forms.Control.MousePosition;
-			Point loc2 = gridResults.PointToClient(loc);
-			info = viewResults.CalcHitInfo(loc2);
-			int i = info.RowHandle;
+			info = viewResults.CalcHitInfo(gridResults.PointToClient(System.Windows.Forms.Control.MousePosition));
 			// Double-clicks outside a data row, such as on headers or empty space, give a negative
 			// handle and are ignored.
-			if (i < 0) return;
+			if (info.RowHandle < 0) return;
 
 			btnEdit_Click(sender, e);
 		}
