@@ -750,7 +750,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			if (e.KeyChar < '0' || e.KeyChar > '9')
 			{
-				if (e.KeyChar != (char)8 && e.KeyChar != '.')
+				if (e.KeyChar != (char)Keys.Back && e.KeyChar != '.')
 				{
 					e.Handled = true;
 				}
@@ -815,7 +815,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// Only digits and backspace get past this check. Every other key is swallowed.
 			if (e.KeyChar < '0' || e.KeyChar > '9')
 			{
-				if (e.KeyChar != (char)8)
+				if (e.KeyChar != (char)Keys.Back)
 				{
 					e.Handled = true;
 					return;
