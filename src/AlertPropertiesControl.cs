@@ -1121,7 +1121,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			gbAdditionalNotification.Top= gbIncludeAlertIn.Top + gbIncludeAlertIn.Height + 8;
 			
 			memoAdditionalMessage.Top= gbAdditionalNotification.Top + gbAdditionalNotification.Height + 2;			
-			memoAdditionalMessage.Width= (memoAdditionalMessage.Parent as Panel).ClientSize.Width - memoAdditionalMessage.Left - 10;
+			memoAdditionalMessage.Width= memoAdditionalMessage.Parent.ClientSize.Width - memoAdditionalMessage.Left - 10;
 			memoAdditionalMessage.Anchor= AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
 
 			lblDelay.Top= memoAdditionalMessage.Top + memoAdditionalMessage.Height  + 8;
@@ -1370,7 +1370,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 
 
-			string AlertCategory= m_Alert.PerformanceCondition;
+			string condition= m_Alert.PerformanceCondition;
 			if (m_Alert.PerformanceCondition != null)
 			{
 				comboType.SelectedIndex = 1;
@@ -1399,17 +1399,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			{
 				comboObject.SelectedIndex= 0;
 
-				if (AlertCategory != null)
+				if (condition != null)
 				{
 					// This parses the object|counter|instance|operator|value layout written by
 					// SetNewPropertiesInAlert. strIndex is the last separator found, and each
 					// later step runs only if the one before found its separator. A condition with
 					// a missing separator therefore leaves the remaining combos at their defaults.
-					strIndex= AlertCategory.IndexOf("|");
+					strIndex= condition.IndexOf("|");
 
 					if (strIndex > 0)
 					{						
-						j= this.comboObject.Properties.Items.IndexOf(AlertCategory.Substring(0, strIndex));
+						j= this.comboObject.Properties.Items.IndexOf(condition.Substring(0, strIndex));
 						if (j >= 0)
 						{
 							comboObject.SelectedIndex= j;							
@@ -1424,10 +1424,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (strIndex != -1)
 			{
 				int strLeft= strIndex + 1;
-				strIndex = AlertCategory.IndexOf("|", strLeft);
+				strIndex = condition.IndexOf("|", strLeft);
 				if (strIndex > 0)
 				{
-					j= this.comboCounter.Properties.Items.IndexOf(AlertCategory.Substring(strLeft, strIndex - strLeft));
+					j= this.comboCounter.Properties.Items.IndexOf(condition.Substring(strLeft, strIndex - strLeft));
 					if (j >= 0)
 					{
 						comboCounter.SelectedIndex= j;
@@ -1438,10 +1438,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (strIndex != -1)
 			{
 				int strLeft= strIndex + 1;
-				strIndex = AlertCategory.IndexOf("|", strLeft);
+				strIndex = condition.IndexOf("|", strLeft);
 				if (strIndex > 0)
 				{
-					j= this.comboInstance.Properties.Items.IndexOf(AlertCategory.Substring(strLeft, strIndex - strLeft));
+					j= this.comboInstance.Properties.Items.IndexOf(condition.Substring(strLeft, strIndex - strLeft));
 					if (j >= 0)
 					{
 						comboInstance.SelectedIndex= j;
@@ -1455,10 +1455,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (strIndex != -1)
 			{
 				int strLeft= strIndex + 1;
-				strIndex = AlertCategory.IndexOf("|", strLeft);
+				strIndex = condition.IndexOf("|", strLeft);
 				if (strIndex > 0)
 				{
-					string tmpStr= AlertCategory.Substring(strLeft, strIndex - strLeft);
+					string tmpStr= condition.Substring(strLeft, strIndex - strLeft);
 					if (tmpStr == "<")
 					{
 						comboAlertIfCounter.SelectedIndex= 0;
@@ -1479,8 +1479,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (strIndex != -1)
 			{
 				int strLeft= strIndex + 1;
-				string strValue= AlertCategory.Substring(strLeft, AlertCategory.Length - strLeft);
-				editValue.Text= strValue;
+				editValue.Text= condition.Substring(strLeft, condition.Length - strLeft);
 			}
 
 			
@@ -1559,15 +1558,15 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 			// The delay is held as a DateTime whose time of day is the interval. Hours are folded
 			// into the minutes spin, so 02:05:30 shows 125 minutes and 30 seconds.
-			spinDelayMinutes.Value= (decimal)(m_Alert.DelayBetweenResponses.Hour * 60 + m_Alert.DelayBetweenResponses.Minute);
-			spinDelaySeconds.Value= (decimal)m_Alert.DelayBetweenResponses.Second;
+			spinDelayMinutes.Value= m_Alert.DelayBetweenResponses.Hour * 60 + m_Alert.DelayBetweenResponses.Minute;
+			spinDelaySeconds.Value= m_Alert.DelayBetweenResponses.Second;
 
 			Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType tmpIncl = m_Alert.IncludeEventDescription;
 			// IncludeEventDescription is a bit set. Each check box reflects one flag, for example
 			// Email with Pager set checks those two and leaves Net cleared.
-			checkAlertInEMail.Checked = (((byte)tmpIncl & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
-			checkAlertInNet.Checked = (((byte)tmpIncl & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
-			checkAlertInPager.Checked = (((byte)tmpIncl & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
+			checkAlertInEMail.Checked = ((tmpIncl & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
+			checkAlertInNet.Checked = ((tmpIncl & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
+			checkAlertInPager.Checked = ((tmpIncl & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
 				
 			if (m_Alert.NotificationMessage != null)
 			{
@@ -1767,19 +1766,19 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 			// The flags are rebuilt from zero, so an unchecked box clears its bit even if the
 			// loaded alert had it set.
-			Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType tmp = (Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType)0;
+			Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType tmp = Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Dont;
 			if (checkAlertInEMail.Checked)
 			{
-				tmp = (Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType)((byte)(tmp) | (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
+				tmp = tmp | Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email;
 			}
 
 			if (checkAlertInNet.Checked)
 			{
-				tmp = (Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType)((byte)(tmp) | (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
+				tmp = tmp | Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend;
 			}
 			if (checkAlertInPager.Checked)
 			{
-				tmp = (Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType)((byte)(tmp) | (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
+				tmp = tmp | Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager;
 			}
 			m_Alert.IncludeEventDescription = tmp;
 
@@ -1816,8 +1815,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				if (ChangeSelectedPage != null) ChangeSelectedPage(new SelectPageEventArgs(0));
 				edName.Focus();
 
-				ProgressEventArgs ag= new ProgressEventArgs(ProcessAction.Stop);
-				SendProgressEvent(ag);
+				SendProgressEvent(new ProgressEventArgs(ProcessAction.Stop));
 				MsgBox.ShowError(this.VisiblePage, Settings.Resource.AlertProperties.GetResString("EnterName"), subWindowCaption);
 				WriteLog(Settings.Resource.AlertProperties.GetResString("EnterName"), Quest.DBAdmin.Common.Sys.SeverityLevels.Warning);
 				edName.Focus();
@@ -1936,8 +1934,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (!(m_Alert.IsChangesWereMade() || m_Alert.MakeMessageLogged))
 			{
 				WriteLog(Settings.Resource.AlertPropertiesLog.GetResString("NoChangesMade"), Quest.DBAdmin.Common.Sys.SeverityLevels.Debug);
-				ApplyResult arg = new ApplyResult(CurrentThreadOperation.Nothing);
-				m_Alert_OnApplySuccessful(arg);
+				m_Alert_OnApplySuccessful(new ApplyResult(CurrentThreadOperation.Nothing));
 			}
 			else
 			{
@@ -1972,11 +1969,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 			try
 			{
-				string strLoading= string.Empty;					
-								
-				strLoading= Settings.Resource.Utils.GetResString("msgRead");
-				
-				SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, strLoading, false, new TimeSpan(0,0,0,10)));
+				SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgRead"), false, new TimeSpan(0,0,0,10)));
 
 				m_Alert.ReloadAlert(AlertName);
 
@@ -2008,11 +2001,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 			try
 			{
-				string strLoading= string.Empty;
-				
-				strLoading= Settings.Resource.Utils.GetResString("msgRefresh");
-
-				SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, strLoading, false, new TimeSpan(0,0,0,10)));
+				SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgRefresh"), false, new TimeSpan(0,0,0,10)));
 
 				m_Alert.ReloadAlert(m_InitialName);
 				m_InitialName= m_Alert.Name;
@@ -2140,8 +2129,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		private void m_Alert_OnUpdateProgress(Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ProgressBarMoveEventArgs e)
 		{
-			ProgressEventArgs evArg= new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos);
-			SendProgressEvent(evArg);
+			SendProgressEvent(new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos));
 		}
 
 		private string GetMessage(string key)
@@ -2639,8 +2627,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 
 			frmSearchErrorMessage frm= new frmSearchErrorMessage(con, SelectedMessage);
-			DialogResult dlgRes= frm.ShowDialog(VisiblePage);
-			if (dlgRes == DialogResult.OK)
+			if (frm.ShowDialog(VisiblePage) == DialogResult.OK)
 			{
 				// A zero selection leaves the current number unchanged.
 				if (frm.SelectedMessageNumber !=0)
@@ -2826,9 +2813,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// control, keyed by the alert's name as loaded rather than the edited name. This
 			// relies on m_ViewOPCtl still being set, so it must run while the dialog owns the
 			// control.
-			item.InitialEmail= (((byte)statuses & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
-			item.InitialNet = (((byte)statuses & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
-			item.InitialPager= (((byte)statuses & (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager) == (byte)Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
+			item.InitialEmail= ((statuses & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Email);
+			item.InitialNet = ((statuses & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.NetSend);
+			item.InitialPager= ((statuses & Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager) == Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.OperatorNotifyType.Pager);
 
 			gridOperators.RefreshDataSource();
 			checkNotifyOperators_CheckedChanged(this, EventArgs.Empty);
@@ -2839,10 +2826,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			// Double clicks outside a data row give a negative handle and are ignored.
 			DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo info= viewOperators.CalcHitInfo(gridOperators.PointToClient(Control.MousePosition));
-			int RowHandle= info.RowHandle;
 
 			// if double click not on the real node
-			if (RowHandle < 0)
+			if (info.RowHandle < 0)
 			{
 				return;
 			}
@@ -2875,8 +2861,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// Only the flag is set here. The counter is reset on the server when the alert is next
 			// applied, and the label shows the expected result in the meantime.
 			m_Alert.ResetCounter = true;
-			string strTmp= "0 (" + Settings.Resource.AlertProperties.GetResString("Since") + " " + DateTimeFormat.DateTimeToString(DateTime.Now, Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.DateFormat.Detailed) + ")";
-			lblOccurenceNumberValue.Text= strTmp;
+			lblOccurenceNumberValue.Text= "0 (" + Settings.Resource.AlertProperties.GetResString("Since") + " " + DateTimeFormat.DateTimeToString(DateTime.Now, Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.DateFormat.Detailed) + ")";
 		}
 
 		private void comboObject_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -2885,10 +2870,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// doubled to keep the literal intact. For example, O'Brien becomes 'O''Brien'. Rows
 			// come back sorted by counter_name, which is what lets the loop below drop duplicates
 			// by comparing each name with the previous one.
-			string ObjName= "object_name= '" + this.comboObject.Text.Replace("'", "''") + "'";
+			string filter= "object_name= '" + this.comboObject.Text.Replace("'", "''") + "'";
 			string strName= string.Empty;
 			this.comboCounter.Properties.Items.Clear();
-			foreach(DataRow row in m_Alert.PerformanceNames.Select(ObjName, "counter_name"))
+			foreach(DataRow row in m_Alert.PerformanceNames.Select(filter, "counter_name"))
 			{
 				string tmpName= ((string)row["counter_name"]).Trim();
 				if (strName != tmpName)

@@ -654,8 +654,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
         try {
           dt = (System.DateTime)gridDaysView.ActiveEditor.EditValue;
         } catch {
-          System.DateTime tmpd = System.DateTime.Now;
-          dt = new System.DateTime(tmpd.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, 0, 0, 0);
+          dt = new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, 0, 0, 0);
         }
       } else {
         // With no editor open, the row's stored start time is reapplied, so the weekday copy still
@@ -681,8 +680,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       try {
         dt = (System.DateTime)gridDaysView.ActiveEditor.EditValue;
       } catch {
-        System.DateTime tmpd = System.DateTime.Now;
-        dt = new System.DateTime(tmpd.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, 0, 0, 0);
+        dt = new System.DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day, 0, 0, 0);
       }
     } else {
       dt = WorkingDays[CurrentRow].EndTime;
@@ -881,20 +879,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     gridJobsView.Columns.Add(col);
     StyleFormatter.FormatXtraGrigView(gridJobsView);
 
-    DayWorkingPeriod wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Sunday"));
-    WorkingDays[0] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Monday"));
-    WorkingDays[1] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Tuesday"));
-    WorkingDays[2] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Wednesday"));
-    WorkingDays[3] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Thursday"));
-    WorkingDays[4] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Friday"));
-    WorkingDays[5] = wd;
-    wd = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Saturday"));
-    WorkingDays[6] = wd;
+    WorkingDays[0] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Sunday"));
+    WorkingDays[1] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Monday"));
+    WorkingDays[2] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Tuesday"));
+    WorkingDays[3] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Wednesday"));
+    WorkingDays[4] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Thursday"));
+    WorkingDays[5] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Friday"));
+    WorkingDays[6] = new DayWorkingPeriod(Settings.Resource.OperatorProperties.GetResString("Saturday"));
 
 
     // наконец то отсоединяем наше представление компоненты для тюнинга
@@ -1091,7 +1082,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     // PagerDays is a bit mask with one bit per day in row order, Sunday first: 0x01 is Sunday,
     // 0x02 Monday, up to 0x40 Saturday. For example, 0x3E (0x02+0x04+0x08+0x10+0x20) checks Monday
     // to Friday only.
-    WorkingDays[0].Enabled = ((int)m_operprop.PagerDays & 0x01) == 0x01;
+    WorkingDays[0].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Sunday) == PagerWorkingDays.Sunday;
     WorkingDays[0].StartTime = m_operprop.SundayPagerStartTime;
     WorkingDays[0].EndTime = m_operprop.SundayPagerEndTime;
     // All five weekday rows get the same stored weekday times, which keeps the rule enforced by
@@ -1100,12 +1091,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       WorkingDays[i].StartTime = m_operprop.WeekdayPagerStartTime;
       WorkingDays[i].EndTime = m_operprop.WeekdayPagerEndTime;
     }
-    WorkingDays[1].Enabled = ((int)m_operprop.PagerDays & 0x02) == 0x02;
-    WorkingDays[2].Enabled = ((int)m_operprop.PagerDays & 0x04) == 0x04;
-    WorkingDays[3].Enabled = ((int)m_operprop.PagerDays & 0x08) == 0x08;
-    WorkingDays[4].Enabled = ((int)m_operprop.PagerDays & 0x10) == 0x10;
-    WorkingDays[5].Enabled = ((int)m_operprop.PagerDays & 0x20) == 0x20;
-    WorkingDays[6].Enabled = ((int)m_operprop.PagerDays & 0x40) == 0x40;
+    WorkingDays[1].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Monday) == PagerWorkingDays.Monday;
+    WorkingDays[2].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Tuesday) == PagerWorkingDays.Tuesday;
+    WorkingDays[3].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Wednesday) == PagerWorkingDays.Wednesday;
+    WorkingDays[4].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Thursday) == PagerWorkingDays.Thursday;
+    WorkingDays[5].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Friday) == PagerWorkingDays.Friday;
+    WorkingDays[6].Enabled = (m_operprop.PagerDays & PagerWorkingDays.Saturday) == PagerWorkingDays.Saturday;
     WorkingDays[6].StartTime = m_operprop.SaturdayPagerStartTime;
     WorkingDays[6].EndTime = m_operprop.SaturdayPagerEndTime;
 
@@ -1126,17 +1117,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     // Last-contact labels are filled only for a named operator. The bits of LastWasNotifiedBy are
     // 1 for mail, 2 for pager and 4 for net. A clear bit shows "never notified".
     if (m_operprop.Name != string.Empty) {
-      if (((int)m_operprop.LastWasNotifiedBy & 1) == 1) {
+      if ((m_operprop.LastWasNotifiedBy & OperatorNotifyType.Email) == OperatorNotifyType.Email) {
         lblLastEmail.Text = DateTimeFormat.DateTimeToString(m_operprop.LastEmailDate, DateFormat.Long);
       } else {
         lblLastEmail.Text = Settings.Resource.OperatorProperties.GetResString("mesOperatorWasNeverNotifiedByEMail");
       }
-      if (((int)m_operprop.LastWasNotifiedBy & 2) == 2) {
+      if ((m_operprop.LastWasNotifiedBy & OperatorNotifyType.Pager) == OperatorNotifyType.Pager) {
         lblLastPager.Text = DateTimeFormat.DateTimeToString(m_operprop.LastPagerDate, DateFormat.Long);
       } else {
         lblLastPager.Text = Settings.Resource.OperatorProperties.GetResString("mesOperatorWasNeverNotifiedByPager");
       }
-      if (((int)m_operprop.LastWasNotifiedBy & 4) == 4) {
+      if ((m_operprop.LastWasNotifiedBy & OperatorNotifyType.NetSend) == OperatorNotifyType.NetSend) {
         lblLastNet.Text = DateTimeFormat.DateTimeToString(m_operprop.LastNetDate, DateFormat.Long);
       } else {
         lblLastNet.Text = Settings.Resource.OperatorProperties.GetResString("mesOperatorWasNeverNotifiedByNet");
@@ -1169,8 +1160,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       ChangeSelectedPage(new SelectPageEventArgs(0));
       tbName.Focus();
       // завершили процесс
-      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Stop);
-      SendProgressEvent(ag);
+      SendProgressEvent(new ProgressEventArgs(ProcessAction.Stop));
       MsgBox.ShowError(VisiblePage, Settings.Resource.OperatorProperties.GetResString("EnterName"), subWindowCaption);
       WriteLog(Settings.Resource.OperatorProperties.GetResString("EnterName"), SeverityLevels.Warning);
       tbName.Focus();
@@ -1180,30 +1170,29 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
     // A channel with a blank address cannot deliver. Each alert row that asks for such a channel
     // counts once per channel, so one alert asking for both an empty mail and an empty pager adds
     // 2.
-    bool mMail = m_operprop.EMail.Trim() == string.Empty;
-    bool mNet = m_operprop.NetAddress.Trim() == string.Empty;
-    bool mPager = m_operprop.Pager.Trim() == string.Empty;
+    bool noMail = m_operprop.EMail.Trim() == string.Empty;
+    bool noNet = m_operprop.NetAddress.Trim() == string.Empty;
+    bool noPager = m_operprop.Pager.Trim() == string.Empty;
 
     int countFalseAlert = 0;
     bool FindMail = false;
     bool FindNet = false;
     bool FindPager = false;
-    foreach (object ss in m_operprop.sendAlertToArray) {
-      SendAlertTo al = (SendAlertTo)ss;
+    foreach (SendAlertTo al in m_operprop.sendAlertToArray) {
       if (al.Email) {
-        if (mMail) {
+        if (noMail) {
           countFalseAlert++;
           FindMail = true;
         }
       }
       if (al.Pager) {
-        if (mPager) {
+        if (noPager) {
           countFalseAlert++;
           FindPager = true;
         }
       }
       if (al.NetAddress) {
-        if (mNet) {
+        if (noNet) {
           countFalseAlert++;
           FindNet = true;
         }
@@ -1243,10 +1232,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       applyThread = new Thread(new ThreadStart(m_operprop.ApplyingChanges));
       applyThread.Name = "ApplyingChanges";
       applyThread.Start();
-      string mes = Settings.Resource.Utils.GetResString("msgSave");
       // The progress bar is cancellable only for existing operators, because the last argument is
       // !NewOperator.
-      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Start, mes, !NewOperator, new TimeSpan(0, 0, 10));
+      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgSave"), !NewOperator, new TimeSpan(0, 0, 10));
       ag.Progress = 10;
       SendProgressEvent(ag);
     } catch (Exception e) {
@@ -1258,11 +1246,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
 
   private bool ShowAddressBook(out System.Text.StringBuilder Recipients) {
     try {
-      System.Text.StringBuilder m_lastErrorsString = null;
+      System.Text.StringBuilder errors = null;
       int numErrors = 0;
 
       // show the addres book dialog
-      ErrorMessageCode retValue = AddressBook.AddressBookDialog(ProjectStrings.AddressBookCaption + " " + System.Environment.MachineName, out Recipients, out m_lastErrorsString, out numErrors, VisiblePage.Handle.ToInt32());
+      ErrorMessageCode retValue = AddressBook.AddressBookDialog(ProjectStrings.AddressBookCaption + " " + System.Environment.MachineName, out Recipients, out errors, out numErrors, VisiblePage.Handle.ToInt32());
       if (retValue == ErrorMessageCode.NoError) {
         return true;
       }
@@ -1327,13 +1315,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
       return;
 
     try {
-      string a;
+      string progressText;
       if (mail) {
-        a = Settings.Resource.OperatorProperties.GetResString("TestingMail");
+        progressText = Settings.Resource.OperatorProperties.GetResString("TestingMail");
       } else {
-        a = Settings.Resource.OperatorProperties.GetResString("TestingPager");
+        progressText = Settings.Resource.OperatorProperties.GetResString("TestingPager");
       }
-      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Start, a, true, new TimeSpan(0, 0, 0, 10));
+      ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.Start, progressText, true, new TimeSpan(0, 0, 0, 10));
       ag.Progress = 10;
       SendProgressEvent(ag);
 
@@ -1627,8 +1615,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
   }
 
   private void m_operprop_OnUpdateProgress(ProgressBarMoveEventArgs e) {
-    ProgressEventArgs ag = new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos);
-    SendProgressEvent(ag);
+    SendProgressEvent(new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos));
   }
 
   // обработка успешного окончания синхронизации
@@ -1672,19 +1659,19 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
 
 #region "Specific stuff"
   public OperatorNotifyType GetNotifyTypeOfAlert(string AlertName) {
-    OperatorNotifyType not = OperatorNotifyType.Dont;
+    OperatorNotifyType notifyType = OperatorNotifyType.Dont;
     // Flags are ORed over every alert with a matching name. No match returns Dont.
     foreach (SendAlertTo al in m_operprop.sendAlertToArray) {
       if (al.Name == AlertName) {
         if (al.Email)
-          not |= OperatorNotifyType.Email;
+          notifyType |= OperatorNotifyType.Email;
         if (al.NetAddress)
-          not |= OperatorNotifyType.NetSend;
+          notifyType |= OperatorNotifyType.NetSend;
         if (al.Pager)
-          not |= OperatorNotifyType.Pager;
+          notifyType |= OperatorNotifyType.Pager;
       }
     }
-    return not;
+    return notifyType;
   }
   #endregion
   private static bool showHelp = true;
@@ -1781,9 +1768,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
   }
   private void ReLoadOperator(string OperatorName) {
     try {
-      string mess = string.Empty;
-      mess = Settings.Resource.Utils.GetResString("msgRead");
-      SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, mess, false, new TimeSpan(0, 0, 0, 10)));
+      SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgRead"), false, new TimeSpan(0, 0, 0, 10)));
       m_operprop.ReloadOperator(OperatorName);
       m_InitialName = m_operprop.Name;
       // A reload replaces the name, so a pending name for a new operator is applied again before
@@ -1806,9 +1791,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI {
   }
   private void RefreshOperator() {
     try {
-      string mess = string.Empty;
-      mess = Settings.Resource.Utils.GetResString("msgRefresh");
-      SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, mess, false, new TimeSpan(0, 0, 0, 10)));
+      SendProgressEvent(new ProgressEventArgs(ProcessAction.Start, Settings.Resource.Utils.GetResString("msgRefresh"), false, new TimeSpan(0, 0, 0, 10)));
       m_operprop.ReloadOperator(string.Empty);
       m_InitialName = m_operprop.Name;
       if (NewOperator && NameForNewlyCreatedOperator != string.Empty) {

@@ -168,11 +168,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				LocalizeRec(this);
 
 				// Load different strings from options, registry and etc
-				Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ShareProperties dateProps = new Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ShareProperties(connection);
+				Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ShareProperties share = new Quest.DBAdmin.MsSql.SqlNsJM.PL.Utils.ShareProperties(connection);
 				this.subWindowCaption = Settings.Resource.ErrorMessagesSearch.GetResString("frmCaption") + ".";
 				// The caption suffix is also handed to the edit form, so both dialogs name the
 				// same server.
-				this.endofFormCaption = Settings.Resource.ErrorMessagesSearch.GetResString("frmCaptionServer") + " - " + dateProps.ServerName + " (" + dateProps.ProductVersion + ")";
+				this.endofFormCaption = Settings.Resource.ErrorMessagesSearch.GetResString("frmCaptionServer") + " - " + share.ServerName + " (" + share.ProductVersion + ")";
 				
 				// Unify windows caption
 				this.Text = subWindowCaption + " " + endofFormCaption;
@@ -750,7 +750,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			if (e.KeyChar < '0' || e.KeyChar > '9')
 			{
-				if (e.KeyChar != (char)8 && e.KeyChar != '.')
+				if (e.KeyChar != (char)Keys.Back && e.KeyChar != '.')
 				{
 					e.Handled = true;
 				}
@@ -815,7 +815,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// Only digits and backspace get past this check. Every other key is swallowed.
 			if (e.KeyChar < '0' || e.KeyChar > '9')
 			{
-				if (e.KeyChar != (char)8)
+				if (e.KeyChar != (char)Keys.Back)
 				{
 					e.Handled = true;
 					return;
@@ -825,22 +825,22 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			{
 				if (e.KeyChar >= '0' && e.KeyChar <= '9')
 				{
-					string oldText;
+					string newText;
 					if (edErrorNum.SelectionLength == 0)
 					{
 						// Builds the text as it would look after this key, replacing any
 						// selection, and rejects the key if that text does not parse as an Int32.
 						// Example: "2147483647" followed by another digit overflows and is
 						// refused.
-						oldText = edErrorNum.Text.Insert(edErrorNum.SelectionStart, e.KeyChar.ToString());
+						newText = edErrorNum.Text.Insert(edErrorNum.SelectionStart, e.KeyChar.ToString());
 					}
 					else
 					{
-						oldText = edErrorNum.Text.Substring(0, edErrorNum.SelectionStart);
-						oldText += e.KeyChar.ToString();
-						oldText += edErrorNum.Text.Substring(edErrorNum.SelectionStart + edErrorNum.SelectionLength);
+						newText = edErrorNum.Text.Substring(0, edErrorNum.SelectionStart);
+						newText += e.KeyChar.ToString();
+						newText += edErrorNum.Text.Substring(edErrorNum.SelectionStart + edErrorNum.SelectionLength);
 					}
-					int.Parse(oldText);
+					int.Parse(newText);
 				}
 			}
 			catch
@@ -904,8 +904,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				new Quest.DBAdmin.MsSql.SqlNsJM.UI.ErrorMessageSearch.ErrorMessageEditForm(m_Search, endofFormCaption);
 
 			frmEdit.SetInitialValues(true);
-			DialogResult res = frmEdit.ShowDialog();
-			if (DialogResult.OK == res)
+			if (DialogResult.OK == frmEdit.ShowDialog())
 			{
                 viewResults.BeginUpdate();
                 // Read-only columns are opened for writing only for this update. Bulk changes sit
@@ -980,8 +979,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					frmEdit.Message				= (string)row["description"];
 
 					frmEdit.SetInitialValues(false);
-					DialogResult res = frmEdit.ShowDialog();
-					if (DialogResult.OK == res)
+					if (DialogResult.OK == frmEdit.ShowDialog())
 					{
                         viewResults.BeginUpdate();
 						// Looks the row up by the (error, language) primary key set after each
@@ -1040,13 +1038,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			GridHitInfo info;
 			// MousePosition is in screen coordinates, so it is converted to grid coordinates
 			// before the hit test.
-			Point loc = System.Windows.Forms.Control.MousePosition;
-			Point loc2 = gridResults.PointToClient(loc);
-			info = viewResults.CalcHitInfo(loc2);
-			int i = info.RowHandle;
+			info = viewResults.CalcHitInfo(gridResults.PointToClient(System.Windows.Forms.Control.MousePosition));
 			// Double-clicks outside a data row, such as on headers or empty space, give a negative
 			// handle and are ignored.
-			if (i < 0) return;
+			if (info.RowHandle < 0) return;
 
 			btnEdit_Click(sender, e);
 		}
