@@ -313,13 +313,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
 		}
 
 		/// <summary>
-		/// The cast relies on ComboBoxEdit properties deriving from RepositoryItemButtonEdit. It
+		/// Buttons comes from RepositoryItemButtonEdit, which ComboBoxEdit properties derive from. It
 		/// leaves exactly one drop-down button.
 		/// </summary>
 		public static void AddButtonsToComboBox(ComboBoxEdit ComboEditor)
 		{
-			((RepositoryItemButtonEdit)ComboEditor.Properties).Buttons.Clear();
-			((RepositoryItemButtonEdit)ComboEditor.Properties).Buttons.Add(new EditorButton(ButtonPredefines.DropDown));
+			ComboEditor.Properties.Buttons.Clear();
+			ComboEditor.Properties.Buttons.Add(new EditorButton(ButtonPredefines.DropDown));
 		}
     
 		/// <summary>
