@@ -37,8 +37,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Components
 			MyInitialize();
 			// Turns each bare LF into CRLF and leaves existing CRLF pairs alone, so the memo shows
 			// the line breaks.
-			System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex(@"(?<!\r)\n");
-			Message=re.Replace(Message,"\r\n");
+			Message=new System.Text.RegularExpressions.Regex(@"(?<!\r)\n").Replace(Message,"\r\n");
 
 			// The memo keeps the full text, prefixes included, because it is set before the
 			// stripping below.

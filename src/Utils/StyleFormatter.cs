@@ -336,8 +336,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
 		/// </summary>
 		private static void tree_CustomDrawNodeButton(object sender, CustomDrawNodeButtonEventArgs e)
 		{
-			DevExpress.XtraTreeList.TreeList tree = e.Node.TreeList;
-			if (tree.LookAndFeel.ActiveStyle == DevExpress.LookAndFeel.ActiveLookAndFeelStyle.Style3D)
+			if (e.Node.TreeList.LookAndFeel.ActiveStyle == DevExpress.LookAndFeel.ActiveLookAndFeelStyle.Style3D)
 			{
 				// Insets by 1 pixel on each side. With 9x9 bounds the filled box is 7x7 and the
 				// outline is drawn 6x6, so it stays inside the fill.
