@@ -313,13 +313,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
 		}
 
 		/// <summary>
-		/// The cast relies on ComboBoxEdit properties deriving from RepositoryItemButtonEdit. It
+		/// Buttons comes from RepositoryItemButtonEdit, which ComboBoxEdit properties derive from. It
 		/// leaves exactly one drop-down button.
 		/// </summary>
 		public static void AddButtonsToComboBox(ComboBoxEdit ComboEditor)
 		{
-			((RepositoryItemButtonEdit)ComboEditor.Properties).Buttons.Clear();
-			((RepositoryItemButtonEdit)ComboEditor.Properties).Buttons.Add(new EditorButton(ButtonPredefines.DropDown));
+			ComboEditor.Properties.Buttons.Clear();
+			ComboEditor.Properties.Buttons.Add(new EditorButton(ButtonPredefines.DropDown));
 		}
     
 		/// <summary>
@@ -336,8 +336,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils
 		/// </summary>
 		private static void tree_CustomDrawNodeButton(object sender, CustomDrawNodeButtonEventArgs e)
 		{
-			DevExpress.XtraTreeList.TreeList tree = e.Node.TreeList;
-			if (tree.LookAndFeel.ActiveStyle == DevExpress.LookAndFeel.ActiveLookAndFeelStyle.Style3D)
+			if (e.Node.TreeList.LookAndFeel.ActiveStyle == DevExpress.LookAndFeel.ActiveLookAndFeelStyle.Style3D)
 			{
 				// Insets by 1 pixel on each side. With 9x9 bounds the filled box is 7x7 and the
 				// outline is drawn 6x6, so it stays inside the fill.
