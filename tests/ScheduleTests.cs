@@ -238,7 +238,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.Tests
 			m_s.Dispose();
 		}
 
-		/// <summary>The job "Nightly backup"'s schedule as the job dialog holds it (JobControl.4.cs).</summary>
+		/// <summary>The job "Nightly backup"'s schedule as the job dialog holds it (JobControl.StepsSchedulesHistoryLoad.cs).</summary>
 		ScheduleADOProperties Held(string name)
 		{
 			string[] names = { "Every night" };
