@@ -144,7 +144,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						else
 						{
 							Settings.LoggerWriteCloseComponentString(Settings.JobProperties);
-							m_SaveHandler2(this, new EventArgs());
+							m_WantToQuitHandler(this, new EventArgs());
 						}
 					}
 				}
@@ -254,7 +254,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		/// <summary>
 		/// These events are stored in the delegate fields declared in JobControl.cs; WantToQuit uses
-		/// m_SaveHandler2 and ProcessWork uses m_ProgressHandler.
+		/// m_WantToQuitHandler and ProcessWork uses m_ProgressHandler.
 		/// </summary>
 		public event SelectPageEventHandler ChangeSelectedPage
 		{
@@ -263,23 +263,23 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		}
 		public event SelectPageEventHandler DisablePage
 		{
-			add { m_SelectPageHandler2 += value; }
-			remove { m_SelectPageHandler2 -= value; }
+			add { m_DisablePageHandler += value; }
+			remove { m_DisablePageHandler -= value; }
 		}
 		public event SelectPageEventHandler EnablePage
 		{
-			add { m_SaveSelectPageHandler += value; }
-			remove { m_SaveSelectPageHandler -= value; }
+			add { m_EnablePageHandler += value; }
+			remove { m_EnablePageHandler -= value; }
 		}
 		public event EventHandler RenameForm
 		{
-			add { m_SaveHandler += value; }
-			remove { m_SaveHandler -= value; }
+			add { m_RenameFormHandler += value; }
+			remove { m_RenameFormHandler -= value; }
 		}
 		public event EventHandler WantToQuit
 		{
-			add { m_SaveHandler2 += value; }
-			remove { m_SaveHandler2 -= value; }
+			add { m_WantToQuitHandler += value; }
+			remove { m_WantToQuitHandler -= value; }
 		}
 		public event ProcessEventHandler ProcessWork
 		{
@@ -300,14 +300,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 		public void OnDisablePage(SelectPageEventArgs e) 
 		{
-			if (m_SelectPageHandler2 !=null)
-				m_SelectPageHandler2(e);
+			if (m_DisablePageHandler !=null)
+				m_DisablePageHandler(e);
 		}
 	
 		private void OnEnablePage(SelectPageEventArgs e) 
 		{
-			if (m_SaveSelectPageHandler !=null)
-				m_SaveSelectPageHandler(e);
+			if (m_EnablePageHandler !=null)
+				m_EnablePageHandler(e);
 		}
 
 

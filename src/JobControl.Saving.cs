@@ -502,7 +502,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				}
                 Quest.DBAdmin.MsSql.SqlNsJM.UI.Settings.LoggerWriteCloseComponentString(Quest.DBAdmin.MsSql.SqlNsJM.UI.Settings.JobUnitName);
 				// The host gets Create for a new job, Rename with the old name when the name
-				// changed, and Modify otherwise. m_SaveHandler2 is raised only after that event.
+				// changed, and Modify otherwise. m_WantToQuitHandler is raised only after that event.
 				if(!m_IsNewJob)
 				{
 					if(m_oldJobName!=txtName.Text)
@@ -523,7 +523,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					m_SomeActionHandler(this,e);
 				}
                 Settings.LoggerWriteCloseComponentString(Settings.JobProperties);
-				m_SaveHandler2(this,new System.EventArgs());
+				m_WantToQuitHandler(this,new System.EventArgs());
 			}
 			catch(ThreadAbortException er)
 			{
@@ -585,7 +585,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				ea.Action = ProcessAction.Stop;
 				ea.StopSuccess = true;
 				OnProcessWork(ea);
-				m_SaveHandler(this,new System.EventArgs());
+				m_RenameFormHandler(this,new System.EventArgs());
 				// A non-empty Chsteps_names lists steps that changed in the database; the user is
 				// told after the reload.
 				if(m_job.Chsteps_names!=string.Empty)

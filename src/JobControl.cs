@@ -298,12 +298,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		private SelectPageEventHandler m_SelectPageHandler;
 		private Control activeControl;
 
-		private SelectPageEventHandler m_SelectPageHandler2;
+		private SelectPageEventHandler m_DisablePageHandler;
 
 		#region For save
-		private SelectPageEventHandler m_SaveSelectPageHandler;
-		private EventHandler m_SaveHandler;
-		private EventHandler m_SaveHandler2;
+		private SelectPageEventHandler m_EnablePageHandler;
+		private EventHandler m_RenameFormHandler;
+		private EventHandler m_WantToQuitHandler;
 		private ButtonStatusEventHandler m_ButtonStatusHandler;
 		#endregion
 
