@@ -48,8 +48,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 			for(int i=0;i<m_job.StepsArray.Count;i++)
 			{
-				StepForJob aa = (StepForJob)m_job.StepsArray[i];
-				if(aa.LinkToStep.IsChangesWereMade())
+				StepForJob step = (StepForJob)m_job.StepsArray[i];
+				if(step.LinkToStep.IsChangesWereMade())
 				{
 					res = true;
 					break;
@@ -61,9 +61,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 			for(int i=0;i<m_job.ScheduleArray.Count;i++)
 			{
-				ScheduleForJob aa = (ScheduleForJob)m_job.ScheduleArray[i];
-				ScheduleADOProperties temp =  aa.LinkToSchedule;
-				if(temp.IsNameChanged||temp.IsNewSchedule||temp.IsChanged)
+				ScheduleForJob schedule = (ScheduleForJob)m_job.ScheduleArray[i];
+				ScheduleADOProperties scheduleProperties =  schedule.LinkToSchedule;
+				if(scheduleProperties.IsNameChanged||scheduleProperties.IsNewSchedule||scheduleProperties.IsChanged)
 				{
 					res = true;
 					break;
@@ -78,12 +78,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// </summary>
 		private void btnGenShow_Click(object sender, System.EventArgs e)
 		{
-            System.Collections.ArrayList array = m_job.GetJobsInCategory(this.cbxCategory.Properties.Items[this.cbxCategory.SelectedIndex].ToString());
+            System.Collections.ArrayList jobNames = m_job.GetJobsInCategory(this.cbxCategory.Properties.Items[this.cbxCategory.SelectedIndex].ToString());
 			ArrayList jobs = new ArrayList();
-			foreach(object dr in array)
+			foreach(object jobName in jobNames)
 			{
                 Quest.DBAdmin.MsSql.SqlNsJM.PL.Jobs.JobNameInCategory jnic =new Quest.DBAdmin.MsSql.SqlNsJM.PL.Jobs.JobNameInCategory();
-                jnic.Name =dr.ToString();
+                jnic.Name =jobName.ToString();
                 jobs.Add(jnic);
 			}
 			this.m_JobInGRForm.LoadData(this.cbxCategory.Properties.Items[this.cbxCategory.SelectedIndex].ToString(), jobs);

@@ -129,7 +129,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
         /// Opens the step dialog on the step's own linked object, so changes are made to it
         /// directly; only runs when a grid row is focused.
         /// </summary>
-        private void edit_Step(StepForJob m_curall)
+        private void edit_Step(StepForJob step)
         {
             try
             {
@@ -138,7 +138,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 {
                     m_CurrentStepAction = JobStepActionEnum.Edit;
                     pnlSteps.Cursor = Cursors.WaitCursor;
-                    m_tempStep = m_curall.LinkToStep;
+                    m_tempStep = step.LinkToStep;
                     m_job.RefreshStepInfo();
                     // The step receives the current list of all steps, e.g. for choosing the next
                     // step on success or failure.
@@ -315,7 +315,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
         private void btnHisRead_Click(object sender, EventArgs e)
         {
             pnlHistory.Cursor = Cursors.WaitCursor;
-            TreeListNode Ndr=null;  
+            TreeListNode runNode=null;  
             try
             {
                 m_job.ReadJobHistory(con, m_JobName);                
@@ -339,26 +339,26 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                             // for anything else. The same mapping is repeated for child rows, so
                             // change both together.
                             int pic = curH.Status == JOBOUTCOME_TYPE.Unknown ? 2 : curH.Status == JOBOUTCOME_TYPE.Failed ? 4 : 3;
-                            Ndr = treeHistory.AppendNode("", -1, pic, pic, pic);
-                            Ndr.SetValue(0, ((HistoryForJob) m_job.HistoryArray[i]).Id);
-                            Ndr.SetValue(1, ((HistoryForJob) m_job.HistoryArray[i]).Name);
-                            Ndr.SetValue(2, ((HistoryForJob) m_job.HistoryArray[i]).RunAt);
-                            Ndr.SetValue(3, ((HistoryForJob) m_job.HistoryArray[i]).Result);
-                            Ndr.SetValue(4, ((HistoryForJob) m_job.HistoryArray[i]).Notification);
+                            runNode = treeHistory.AppendNode("", -1, pic, pic, pic);
+                            runNode.SetValue(0, ((HistoryForJob) m_job.HistoryArray[i]).Id);
+                            runNode.SetValue(1, ((HistoryForJob) m_job.HistoryArray[i]).Name);
+                            runNode.SetValue(2, ((HistoryForJob) m_job.HistoryArray[i]).RunAt);
+                            runNode.SetValue(3, ((HistoryForJob) m_job.HistoryArray[i]).Result);
+                            runNode.SetValue(4, ((HistoryForJob) m_job.HistoryArray[i]).Notification);
                             // Column 7 holds the picture; the order of SetValue calls does not
                             // matter as each targets a column index.
-                            Ndr.SetValue(7, ((HistoryForJob) m_job.HistoryArray[i]).Picture);
-                            Ndr.SetValue(5, ((HistoryForJob) m_job.HistoryArray[i]).DurString);
-                            Ndr.SetValue(6, ((HistoryForJob) m_job.HistoryArray[i]).Message);
+                            runNode.SetValue(7, ((HistoryForJob) m_job.HistoryArray[i]).Picture);
+                            runNode.SetValue(5, ((HistoryForJob) m_job.HistoryArray[i]).DurString);
+                            runNode.SetValue(6, ((HistoryForJob) m_job.HistoryArray[i]).Message);
                         }
                         else
                         {
                             HistoryForJob curH1 = (HistoryForJob)m_job.HistoryArray[i];
                             int pic = curH1.Status == JOBOUTCOME_TYPE.Unknown ? 2 : curH1.Status == JOBOUTCOME_TYPE.Failed ? 4 : 3;
                             // The first history row must be a top-level entry (Id "0" or empty),
-                            // otherwise Ndr is still null here and this throws; each step row
+                            // otherwise runNode is still null here and this throws; each step row
                             // attaches to the most recent top-level run before it.
-                            tempNode = treeHistory.AppendNode("", Ndr.Id, pic, pic, pic);
+                            tempNode = treeHistory.AppendNode("", runNode.Id, pic, pic, pic);
                             tempNode.SetValue(0, ((HistoryForJob) m_job.HistoryArray[i]).Id);
                             tempNode.SetValue(1, ((HistoryForJob) m_job.HistoryArray[i]).Name);
                             tempNode.SetValue(2, ((HistoryForJob) m_job.HistoryArray[i]).RunAt);
