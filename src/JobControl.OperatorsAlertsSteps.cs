@@ -655,8 +655,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
             if (m_job.StepsArray.Count > 0)
             {
                 m_hInfo = ((GridView)grdSteps.MainView).CalcHitInfo(grdSteps.PointToClient(new System.Drawing.Point(Control.MousePosition.X, Control.MousePosition.Y)));
-                int rowHandle = m_hInfo.RowHandle;
-                if (rowHandle >= 0)
+                if (m_hInfo.RowHandle >= 0)
                 {
                     // The double-clicked row is only checked; the step that opens is the focused
                     // row, which the click normally sets.

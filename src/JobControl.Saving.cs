@@ -472,8 +472,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				}
 				mess = mess+"\n\r";
 				mess = mess +this.GetCurName("RUSure");
-			    DialogResult dr = MsgBox.ShowQuestionYesNo(mess,m_JobUnitName());
-				if(dr==DialogResult.Yes)
+				if(MsgBox.ShowQuestionYesNo(mess,m_JobUnitName())==DialogResult.Yes)
 				{
 					m_job.SetLastStepTypeQuit();
 					return true;
@@ -570,7 +569,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				this.activeControl.Invoke(new ThreadStart(m_ReadThrad));
 				return;
 			}
-			string jobName = this.m_job.Name;
 			try
 			{
 				if(m_IsNewJob)
@@ -590,8 +588,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				// told after the reload.
 				if(m_job.Chsteps_names!=string.Empty)
 				{
-					string mess = GetCurName("msgChSTDB1")+m_job.Chsteps_names+" "+GetCurName("msgChSTDB2")+"\r\n"+GetCurName("msgChSTDB3");
-					this.m_err_mes = mess;
+					this.m_err_mes = GetCurName("msgChSTDB1")+m_job.Chsteps_names+" "+GetCurName("msgChSTDB2")+"\r\n"+GetCurName("msgChSTDB3");
 					if(this.activeControl.InvokeRequired)
 					{
 						this.activeControl.Invoke(new ThreadStart(m_Show_Info_thread));

@@ -252,8 +252,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                     // The hit test uses the mouse position so double-clicks outside a data row do
                     // nothing, but the row opened is the focused one.
                     m_hInfo = grvSch.CalcHitInfo(grdSch.PointToClient(new Point(MousePosition.X, MousePosition.Y)));
-                    int RowHandle = m_hInfo.RowHandle;
-                    if (RowHandle >= 0)
+                    if (m_hInfo.RowHandle >= 0)
                     {
                         pnlSchedule.Cursor = Cursors.WaitCursor;
                         m_CurrentSchedule = ((ScheduleForJob)grvSch.GetRow(grvSch.FocusedRowHandle));
