@@ -1033,17 +1033,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 
 			if ((comboDBName.Properties.Items.Count > 0) && (m_JobStep.Type.ToUpper() == "TSQL"))
 			{
-				bool so = true;
+				bool selectMaster = true;
 				if (m_JobStep.DatabaseName != null)
 				{
-					int r = comboDBName.Properties.Items.IndexOf(m_JobStep.DatabaseName);
-					if (r >= 0)
+					int databaseIndex = comboDBName.Properties.Items.IndexOf(m_JobStep.DatabaseName);
+					if (databaseIndex >= 0)
 					{
-						comboDBName.SelectedIndex = r;
-						so = false;
+						comboDBName.SelectedIndex = databaseIndex;
+						selectMaster = false;
 					}
 				}
-				if (so)
+				if (selectMaster)
 					comboDBName.SelectedIndex = comboDBName.Properties.Items.IndexOf("master");
 			}
 			
@@ -1056,9 +1056,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// JOBSTEPACTION_TYPE switches when loading and saving.
 			for (i1=1; i1<=3;i1++)
 			{
-				string wc = Settings.Resource.JobStep.GetResString("JobFinishAction"+i1.ToString());
-				comboActionIfSucceed.Properties.Items.Add(wc);
-				comboActionIfFails.Properties.Items.Add(wc);
+				string actionText = Settings.Resource.JobStep.GetResString("JobFinishAction"+i1.ToString());
+				comboActionIfSucceed.Properties.Items.Add(actionText);
+				comboActionIfFails.Properties.Items.Add(actionText);
 			}
 			for (i1=0; i1<m_JobStep.Steps.Length; i1++)
 			{
@@ -1066,10 +1066,10 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				// arithmetic adjusts by one.
 				if (m_JobStep.Steps[i1].StepID != m_JobStep.ID)
 				{
-					string wc = Settings.Resource.JobStep.GetResString("JobFinishAction4")+" [" 
+					string actionText = Settings.Resource.JobStep.GetResString("JobFinishAction4")+" [" 
 						+ m_JobStep.Steps[i1].StepID + "] " + m_JobStep.Steps[i1].StepName;
-					comboActionIfSucceed.Properties.Items.Add(wc);
-					comboActionIfFails.Properties.Items.Add(wc);
+					comboActionIfSucceed.Properties.Items.Add(actionText);
+					comboActionIfFails.Properties.Items.Add(actionText);
 				}
 			}
 			
@@ -1081,13 +1081,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// Setting database user Name
 			if (m_JobStep.DatabaseUserName != null)
 			{
-				int imrn = comboUserRun.Properties.Items.IndexOf(m_JobStep.DatabaseUserName);
+				int userIndex = comboUserRun.Properties.Items.IndexOf(m_JobStep.DatabaseUserName);
 				// Index 0 is always the placeholder entry added by supportSetUserRunAsCombo, so
 				// only a match above 0 is a real user. A stored user missing from the list selects
 				// the placeholder and sets a flag. ShowDatabaseErrorMessages later reports that
 				// flag.
-				if (imrn > 0)
-					comboUserRun.SelectedIndex = imrn;
+				if (userIndex > 0)
+					comboUserRun.SelectedIndex = userIndex;
 				else
 				{
 					comboUserRun.SelectedIndex = 0;
@@ -1502,11 +1502,11 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// script that fails, NeedParseSQL is cleared so the check is not run again.
 			if ((ssi.Type == SubSystemType.ActiveX) && m_JobStep.NeedParseSQL)
 			{	
-				string pr;
-				ActiveXParseResult apr = this.ParseActiveXScript(out pr);
+				string parseError;
+				ActiveXParseResult apr = this.ParseActiveXScript(out parseError);
 				if ((apr == ActiveXParseResult.cannotLoadEngine) || (apr == ActiveXParseResult.scriptSyntaxError))
 				{
-					if (MsgBox.ShowQuestionYesNo(VisiblePage, pr + System.Environment.NewLine 
+					if (MsgBox.ShowQuestionYesNo(VisiblePage, parseError + System.Environment.NewLine 
 						+ Settings.Resource.JobStep.GetResString("AreYouSure"), subWindowCaption) != DialogResult.Yes)
 						return;
 					m_JobStep.NeedParseSQL = false;
@@ -1876,7 +1876,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			editErrorCode.Visible = false;
 			
 			SubSystemInfo ssi = (SubSystemInfo)comboType.SelectedItem;
-			int indxtb = 0;
+			int nextTabIndex = 0;
 			// Distribution shares the database combo layout with Transact-SQL. Its queue fields
 			// are on the Advanced page.
 			if (ssi.Type == SubSystemType.TransactSql || ssi.Type == SubSystemType.Distribution)
@@ -1891,7 +1891,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				EditorCommand.Top = 48;
 				lblCommand.TabIndex = 2;
 				EditorCommand.TabIndex = 3;
-				indxtb = 4;
+				nextTabIndex = 4;
 			}
 			else if (ssi.Type == SubSystemType.ActiveX)
 			{
@@ -1907,7 +1907,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				textOther.TabIndex = 4;
 				lblCommand.TabIndex = 5;
 				EditorCommand.TabIndex = 6;
-				indxtb = 7;
+				nextTabIndex = 7;
 				EditorCommand.Top = 48;
 			}
 			else if (ssi.Type == SubSystemType.CmdExec)
@@ -1921,14 +1921,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				lblCommand.TabIndex = 2;
 				EditorCommand.TabIndex = 3;
 				EditorCommand.Top = 48;
-				indxtb = 4;
+				nextTabIndex = 4;
 			}
 			else
 			{
 				EditorCommand.Top = 20;
 				lblCommand.TabIndex = 0;
 				EditorCommand.TabIndex = 1;
-				indxtb = 2; 
+				nextTabIndex = 2; 
 			}
 
 			UpdateSyntaxEditor();
@@ -1942,21 +1942,21 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				buttonOpen.Visible = true;
 				buttonParse.Visible = true;
 				buttonOpen.Top = lblCommand.Top + lblCommand.Height + 8;
-				buttonOpen.TabIndex = indxtb++;
+				buttonOpen.TabIndex = nextTabIndex++;
 				// Each button's Top is taken from its predecessor, so the buttons stack in the
 				// order set here.
 				buttonParse.Top = buttonOpen.Top + buttonParse.Height + 2;
-				buttonParse.TabIndex = indxtb++;
+				buttonParse.TabIndex = nextTabIndex++;
 				buttonSelectAll.Top = buttonParse.Top + buttonSelectAll.Height + 6;
 			}
 			else if (ssi.Type == SubSystemType.CmdExec)
 			{
 				buttonOpen.Visible = true;
-				buttonOpen.TabIndex = indxtb++;
+				buttonOpen.TabIndex = nextTabIndex++;
 				buttonParse.Visible = false;
 				// The hidden Parse button still takes a tab index, so later buttons keep a
 				// consistent sequence.
-				buttonParse.TabIndex = indxtb++;
+				buttonParse.TabIndex = nextTabIndex++;
 				buttonOpen.Top = lblCommand.Top + lblCommand.Height + 8;
 				buttonSelectAll.Top = buttonOpen.Top + buttonSelectAll.Height + 6;
 			}
@@ -1966,9 +1966,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				buttonParse.Visible = false;
 				buttonSelectAll.Top = lblCommand.Top + lblCommand.Height + 8;
 			}
-			buttonSelectAll.TabIndex = indxtb++;
-			buttonCopy.TabIndex = indxtb++;
-			buttonPaste.TabIndex = indxtb++;
+			buttonSelectAll.TabIndex = nextTabIndex++;
+			buttonCopy.TabIndex = nextTabIndex++;
+			buttonPaste.TabIndex = nextTabIndex++;
 
 			buttonCopy.Top = buttonSelectAll.Top + buttonCopy.Height + 2;
 			buttonPaste.Top = buttonCopy.Top + buttonPaste.Height + 2;
@@ -2373,8 +2373,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			if (arg.Message == String.Empty)
 			{
 				SendProgressEvent(new ProgressEventArgs(ProcessAction.Stop, true));
-				string re = Settings.Resource.JobStep.GetResString("ParseSucceed");
-				WriteLog(re, SeverityLevels.Information);
+				string successMessage = Settings.Resource.JobStep.GetResString("ParseSucceed");
+				WriteLog(successMessage, SeverityLevels.Information);
 				if (m_CheckingSyntaxBeforeSaving)
 				{
 					m_CheckingSyntaxBeforeSaving = false;
@@ -2382,12 +2382,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					OnWantToQuit(new System.EventArgs());
 				}
 				else
-					Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowInformationOk(VisiblePage, re, subWindowCaption);
+					Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowInformationOk(VisiblePage, successMessage, subWindowCaption);
 			}
 			else
 			// error in SQL Syntax
 			{
-				string OriginalErrorMessage = SQLAreYouSureMessage(arg.Message);
+				string errorMessage = SQLAreYouSureMessage(arg.Message);
 			
 				// After an abort, the Stop event, the dialog and the save-or-quit choice are all
 				// skipped.
@@ -2397,7 +2397,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					if (m_CheckingSyntaxBeforeSaving)
 					{
 						m_CheckingSyntaxBeforeSaving = false;
-						if (Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowQuestionYesNo(VisiblePage, OriginalErrorMessage +
+						if (Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowQuestionYesNo(VisiblePage, errorMessage +
 							Environment.NewLine +
 							Settings.Resource.JobStep.GetResString("AreYouSure"), subWindowCaption) == DialogResult.Yes)
 						{
@@ -2409,7 +2409,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						}
 					}
 					else
-						Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowError(VisiblePage, OriginalErrorMessage, subWindowCaption);
+						Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowError(VisiblePage, errorMessage, subWindowCaption);
 				}
 			}
 		}		
