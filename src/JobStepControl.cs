@@ -1451,8 +1451,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			{
 				ChangeSelectedPage.Invoke(new SelectPageEventArgs(0));
 				editName.Focus();
-				ProgressEventArgs pea = new ProgressEventArgs(ProcessAction.Stop);
-				SendProgressEvent(pea);
+				SendProgressEvent(new ProgressEventArgs(ProcessAction.Stop));
 				string s = Settings.Resource.JobStep.GetResString("JobStepNameEmpty");
 				MsgBox.ShowError(VisiblePage, s, subWindowCaption);
 				WriteLog(s, SeverityLevels.Warning);
@@ -1464,8 +1463,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// queue server is named. Otherwise the value comes from comboDBName.
 			if (ssi.Type == SubSystemType.Distribution && textQueueDatabase.Text.Trim() == String.Empty && textQueueDatabase.Enabled)
 			{
-				ProgressEventArgs pea = new ProgressEventArgs(ProcessAction.Stop);
-				SendProgressEvent(pea);
+				SendProgressEvent(new ProgressEventArgs(ProcessAction.Stop));
 				ChangeSelectedPage.Invoke(new SelectPageEventArgs(1));
 				textQueueDatabase.Focus();
 				string s = Settings.Resource.JobStep.GetResString("JobStepDatabaseEmpty");
@@ -1487,8 +1485,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					{
 						ChangeSelectedPage.Invoke(new SelectPageEventArgs(0));
 						editName.Focus();
-						ProgressEventArgs pea = new ProgressEventArgs(ProcessAction.Stop);
-						SendProgressEvent(pea);
+						SendProgressEvent(new ProgressEventArgs(ProcessAction.Stop));
 						string s = string.Format(Settings.Resource.JobStep.GetResString("JobStepWithSameNameExists"), jsi.StepName);
 						MsgBox.ShowError(VisiblePage, s, subWindowCaption);
 						WriteLog(s, SeverityLevels.Warning);
@@ -2148,8 +2145,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			// Empty text is rejected before any thread is started.
 			if (EditorCommand.Text.Trim() == String.Empty)
 			{
-				string s = Settings.Resource.JobStep.GetResString("ParseStringEmpty");
-				MsgBox.ShowError(VisiblePage, s, subWindowCaption);
+				MsgBox.ShowError(VisiblePage, Settings.Resource.JobStep.GetResString("ParseStringEmpty"), subWindowCaption);
 				return;
 			}
 			if (ssi.Type == SubSystemType.TransactSql)
@@ -2252,8 +2248,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		// OnUpdateProgress
 		private void m_JobStep_OnUpdateProgress(ProgressBarMoveEventArgs e)
 		{
-			ProgressEventArgs pa = new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos);
-			SendProgressEvent(pa);
+			SendProgressEvent(new ProgressEventArgs(ProcessAction.SetProgress, e.CurPos));
 		}
 
 		// OnApplySuccessful
