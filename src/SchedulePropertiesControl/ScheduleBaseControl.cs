@@ -961,7 +961,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           cboScheduleType.SelectedIndex = 2;
           rbDaily.Checked = true;
 
-          spnDDaySpin.Value = (decimal)m_plScheduleProperties.FrequencyInterval;
+          spnDDaySpin.Value = m_plScheduleProperties.FrequencyInterval;
           // Called directly to set panel visibility and the group caption. rbDaily may already be
           // checked, in which case CheckedChanged would not fire.
           rbOccurs_CheckedChanged(rbDaily, new EventArgs());
@@ -970,7 +970,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           cboScheduleType.SelectedIndex = 2;
           rbWeekly.Checked = true;
 
-          spnWWeekSpin.Value = (decimal)m_plScheduleProperties.FrequencyRecurrenceFactor;
+          spnWWeekSpin.Value = m_plScheduleProperties.FrequencyRecurrenceFactor;
           
           // Weekly days are a bit mask: Sunday 0x1, Monday 0x2, up to Saturday 0x40. For example,
           // 42 = 0x2 | 0x8 | 0x20 means Monday, Wednesday and Friday.
@@ -988,8 +988,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           rbMonthly.Checked = true;
           rbMDay.Checked = true;
 
-          spnMDay.Value = (decimal)m_plScheduleProperties.FrequencyInterval;
-          spnMMonthDay.Value = (decimal)m_plScheduleProperties.FrequencyRecurrenceFactor;
+          spnMDay.Value = m_plScheduleProperties.FrequencyInterval;
+          spnMMonthDay.Value = m_plScheduleProperties.FrequencyRecurrenceFactor;
 
           break;
         case ScheduleFrequencyType.MonthlyRelative:
@@ -997,7 +997,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           rbMonthly.Checked = true;
           rbMThe.Checked = true;
 
-          spnMMonthThe.Value = (decimal)m_plScheduleProperties.FrequencyRecurrenceFactor;
+          spnMMonthThe.Value = m_plScheduleProperties.FrequencyRecurrenceFactor;
 
           // Weeks
           if (m_plScheduleProperties.FrequencyRelativeInterval == 1) cboMWeekNum.SelectedIndex = 0;
