@@ -1958,14 +1958,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
         return true;
       }
       // checking for duplication of new schedule's description
-      int descriptionOfDublicatedSchedule = m_plScheduleProperties.CheckExistedScheduleDescription(DescriptionUI());
+      int duplicateDescriptionIndex = m_plScheduleProperties.CheckExistedScheduleDescription(DescriptionUI());
       // A non-negative result is an index into ExistedSchedulesNames, used to name the schedule
       // that already has the same description.
-      if (descriptionOfDublicatedSchedule >= 0)
+      if (duplicateDescriptionIndex >= 0)
       {
         string message =
           string.Format(ProjectStrings.errAlreadyExistDesc,
-          m_plScheduleProperties.ExistedSchedulesNames[descriptionOfDublicatedSchedule]);
+          m_plScheduleProperties.ExistedSchedulesNames[duplicateDescriptionIndex]);
         MsgBox.ShowErrorModal(message, m_MsgBoxCaption);
         return true;
       }
