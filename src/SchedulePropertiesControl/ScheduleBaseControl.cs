@@ -2300,10 +2300,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
             // Schedules not tied to a job run here as well, and listeners are told a job with this
             // name was created.
             m_plScheduleProperties.ExecuteSchedule();
-            ActionEventArgs ea = new ActionEventArgs(
+            OnSomeActionHappened(new ActionEventArgs(
               SQLServerObjectAction.New,
-              new SQLServerObject(SQLServerObjects.JOB, m_plScheduleProperties.JobName));
-            OnSomeActionHappened(ea);
+              new SQLServerObject(SQLServerObjects.JOB, m_plScheduleProperties.JobName)));
           }
           // The close log entry is written here on OK. FormClosing writes it only on Cancel, so
           // each path logs once.
@@ -2312,8 +2311,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           if (!ExecOnExit)
           {
             ScriptEventArgs se = new ScriptEventArgs(ScriptAction.Execute);
-            string contentScript = m_plScheduleProperties.GenerateScript(true);
-            se.Script = contentScript;
+            se.Script = m_plScheduleProperties.GenerateScript(true);
             OnScriptChanges(se);
           }
           // Setting DialogResult closes a modal dialog. It is reached only if nothing above threw.
