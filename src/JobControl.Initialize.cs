@@ -40,21 +40,21 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 if (!m_IsNewJob)
                 {
                     m_pages = new PropertiesControlPage[6];
-                    m_pages[0] = new PropertiesControlPage(GetCurName("pnlGeneral"), pnlGeneral);
-                    m_pages[1] = new PropertiesControlPage(GetCurName("pnlSteps"), pnlSteps);
-                    m_pages[2] = new PropertiesControlPage(GetCurName("pnlSchedule"), pnlSchedule);
-                    m_pages[3] = new PropertiesControlPage(GetCurName("pnlAlerts"), pnlAlerts);
-                    m_pages[4] = new PropertiesControlPage(GetCurName("pnlActions"), pnlActions);
-                    m_pages[5] = new PropertiesControlPage(GetCurName("pnlHistory"), pnlHistory);
+                    m_pages[0] = new PropertiesControlPage(GetResString("pnlGeneral"), pnlGeneral);
+                    m_pages[1] = new PropertiesControlPage(GetResString("pnlSteps"), pnlSteps);
+                    m_pages[2] = new PropertiesControlPage(GetResString("pnlSchedule"), pnlSchedule);
+                    m_pages[3] = new PropertiesControlPage(GetResString("pnlAlerts"), pnlAlerts);
+                    m_pages[4] = new PropertiesControlPage(GetResString("pnlActions"), pnlActions);
+                    m_pages[5] = new PropertiesControlPage(GetResString("pnlHistory"), pnlHistory);
                 }
                 else
                 {
                     m_pages = new PropertiesControlPage[5];
-                    m_pages[0] = new PropertiesControlPage(GetCurName("pnlGeneral"), pnlGeneral);
-                    m_pages[1] = new PropertiesControlPage(GetCurName("pnlSteps"), pnlSteps);
-                    m_pages[2] = new PropertiesControlPage(GetCurName("pnlSchedule"), pnlSchedule);
-                    m_pages[3] = new PropertiesControlPage(GetCurName("pnlAlerts"), pnlAlerts);
-                    m_pages[4] = new PropertiesControlPage(GetCurName("pnlActions"), pnlActions);
+                    m_pages[0] = new PropertiesControlPage(GetResString("pnlGeneral"), pnlGeneral);
+                    m_pages[1] = new PropertiesControlPage(GetResString("pnlSteps"), pnlSteps);
+                    m_pages[2] = new PropertiesControlPage(GetResString("pnlSchedule"), pnlSchedule);
+                    m_pages[3] = new PropertiesControlPage(GetResString("pnlAlerts"), pnlAlerts);
+                    m_pages[4] = new PropertiesControlPage(GetResString("pnlActions"), pnlActions);
 
                 }
                 StyleFormatter.FormatXtraGrig(ref grdSteps);
@@ -150,7 +150,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 // empty.
                 DevExpress.XtraGrid.Columns.GridColumn col = new DevExpress.XtraGrid.Columns.GridColumn();
                 col.VisibleIndex = 0;
-                col.Caption = GetCurName("colStepNum");
+                col.Caption = GetResString("colStepNum");
                 col.FieldName = "Number";
                 col.Name = "Number";
                 col.Width = 50;
@@ -161,7 +161,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 this.grvSteps.Columns.Add(col);
                 col = new DevExpress.XtraGrid.Columns.GridColumn();
                 col.VisibleIndex = 1;
-                col.Caption = GetCurName("colStepName");
+                col.Caption = GetResString("colStepName");
                 col.FieldName = "Name";
                 col.Name = "Name";
                 col.OptionsColumn.ReadOnly = true;
@@ -171,7 +171,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 this.grvSteps.Columns.Add(col);
                 col = new DevExpress.XtraGrid.Columns.GridColumn();
                 col.VisibleIndex = 2;
-                col.Caption = GetCurName("colStepType");
+                col.Caption = GetResString("colStepType");
                 col.FieldName = "Type";
                 col.Name = "Type";
                 col.OptionsColumn.ReadOnly = true;
@@ -181,7 +181,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 this.grvSteps.Columns.Add(col);
                 col = new DevExpress.XtraGrid.Columns.GridColumn();
                 col.VisibleIndex = 3;
-                col.Caption = GetCurName("colStepSucc");
+                col.Caption = GetResString("colStepSucc");
                 col.FieldName = "OnSuccess";
                 col.Name = "OnSuccess";
                 col.OptionsColumn.ReadOnly = true;
@@ -191,7 +191,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 this.grvSteps.Columns.Add(col);
                 col = new DevExpress.XtraGrid.Columns.GridColumn();
                 col.VisibleIndex = 4;
-                col.Caption = GetCurName("colStepFal");
+                col.Caption = GetResString("colStepFal");
                 col.FieldName = "OnFalture";
                 col.Name = "OnFalture";
                 col.OptionsColumn.ReadOnly = true;
@@ -211,7 +211,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 // per view. The same goes for the alert grid at line 230.
                 col = new DevExpress.XtraGrid.Columns.GridColumn();
                 col.VisibleIndex = 0;
-                col.Caption = GetCurName("colId");
+                col.Caption = GetResString("colId");
                 col.FieldName = "Id";
                 col.Name = "ID";
                 col.Width = 50;
@@ -234,7 +234,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 this.grvSch.Columns.Add(col);
                 col = new DevExpress.XtraGrid.Columns.GridColumn();
                 col.VisibleIndex = 2;
-                col.Caption = GetCurName("colEnabled");
+                col.Caption = GetResString("colEnabled");
                 col.FieldName = "Enabled";
                 col.Name = "Enabled";
                 col.Width = 60;
@@ -246,7 +246,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 this.grvSch.Columns.Add(col);
                 col = new DevExpress.XtraGrid.Columns.GridColumn();
                 col.VisibleIndex = 3;
-                col.Caption = GetCurName("colDiscr");
+                col.Caption = GetResString("colDiscr");
                 col.FieldName = "Discription";
                 // "Discription" is the bound field name and must match the row property as it is
                 // spelled.
@@ -270,7 +270,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 this.grvAlerts.Columns.Add(col);
                 col = new DevExpress.XtraGrid.Columns.GridColumn();
                 col.VisibleIndex = 1;
-                col.Caption = GetCurName("colEnabled");
+                col.Caption = GetResString("colEnabled");
                 col.FieldName = "Enabled";
                 col.Name = "Enabled";
                 col.Width = 60;
@@ -297,34 +297,34 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 treeHistory.Columns.Clear();
                 var treeCo = new DevExpress.XtraTreeList.Columns.TreeListColumn();
                 //1
-                treeCo.VisibleIndex = 0; treeCo.Caption = GetCurName("colHisID"); treeCo.Name = "ID"; treeCo.Width = 30;
+                treeCo.VisibleIndex = 0; treeCo.Caption = GetResString("colHisID"); treeCo.Name = "ID"; treeCo.Width = 30;
                 treeCo.OptionsColumn.ReadOnly = true; treeCo.OptionsColumn.AllowSize = true; treeCo.OptionsColumn.AllowSort = true; 
                 treeHistory.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[1] { treeCo });
                 treeCo = new DevExpress.XtraTreeList.Columns.TreeListColumn();
                 //2
-                treeCo.VisibleIndex = 1; treeCo.Caption = GetCurName("colHisName"); treeCo.Name = "Name";
+                treeCo.VisibleIndex = 1; treeCo.Caption = GetResString("colHisName"); treeCo.Name = "Name";
                 treeCo.OptionsColumn.AllowSize = true; treeCo.OptionsColumn.ReadOnly = true;
                 treeHistory.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[1] { treeCo });
                 treeCo = new DevExpress.XtraTreeList.Columns.TreeListColumn();
                 //3
-                treeCo.VisibleIndex = 2; treeCo.Caption = GetCurName("colHisRun"); treeCo.Name = "Run";
+                treeCo.VisibleIndex = 2; treeCo.Caption = GetResString("colHisRun"); treeCo.Name = "Run";
                 treeCo.OptionsColumn.AllowSize = true;
                 treeCo.OptionsColumn.ReadOnly = true;
                 treeHistory.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[1] { treeCo });
                 treeCo = new DevExpress.XtraTreeList.Columns.TreeListColumn();
                 //4
-                treeCo.VisibleIndex = 3; treeCo.Caption = GetCurName("colHisRes"); treeCo.Name = "Res";
+                treeCo.VisibleIndex = 3; treeCo.Caption = GetResString("colHisRes"); treeCo.Name = "Res";
                 treeCo.OptionsColumn.AllowSize = true; treeCo.OptionsColumn.ReadOnly = true;
                 treeHistory.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[1] { treeCo });
                 treeCo = new DevExpress.XtraTreeList.Columns.TreeListColumn();
                 //5
-                treeCo.VisibleIndex = -1; treeCo.Caption = GetCurName("colHisNot"); treeCo.Name = "Not";
+                treeCo.VisibleIndex = -1; treeCo.Caption = GetResString("colHisNot"); treeCo.Name = "Not";
                 treeCo.OptionsColumn.AllowSize = true;
                 treeCo.OptionsColumn.ReadOnly = true; 
                 treeHistory.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[1] { treeCo });
                 treeCo = new DevExpress.XtraTreeList.Columns.TreeListColumn();
                 //6
-                treeCo.VisibleIndex = 5; treeCo.Caption = GetCurName("colHisDurat"); treeCo.Name = "Dur";
+                treeCo.VisibleIndex = 5; treeCo.Caption = GetResString("colHisDurat"); treeCo.Name = "Dur";
                 treeCo.OptionsColumn.AllowSize = true;
                 treeCo.OptionsColumn.ReadOnly = true;
                 treeHistory.Columns.AddRange(new DevExpress.XtraTreeList.Columns.TreeListColumn[1] { treeCo });
@@ -340,7 +340,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                 picedit.PictureAlignment = System.Drawing.ContentAlignment.MiddleCenter;
                 treeCo = new DevExpress.XtraTreeList.Columns.TreeListColumn();
                 treeCo.ColumnEdit = picedit; 
-                treeCo.Caption = GetCurName("colHisNot");
+                treeCo.Caption = GetResString("colHisNot");
                 treeCo.VisibleIndex = 4;
                 treeCo.Name = "Pic";
                 treeCo.OptionsColumn.AllowSize = true;

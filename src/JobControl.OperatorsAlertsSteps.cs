@@ -429,7 +429,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                                 m_job.SaveAlerts.Add(m_ViewAlertCtl.AlertName, true);
                             }
                             curAlert.Name = m_ViewAlertCtl.AlertName;
-                            curAlert.Enabled = GetCurName(m_ViewAlertCtl.AlertEnabled.ToString());
+                            curAlert.Enabled = GetResString(m_ViewAlertCtl.AlertEnabled.ToString());
                             curAlert.Type = m_ViewAlertCtl.AlertType;
                             grdAlerts.RefreshDataSource();
                         }
@@ -437,7 +437,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
                     if (e.Action == SQLServerObjectAction.Create)
                     {
                         curAlert = new AlertForJob();
-                        curAlert.Enabled = GetCurName(m_ViewAlertCtl.AlertEnabled.ToString());
+                        curAlert.Enabled = GetResString(m_ViewAlertCtl.AlertEnabled.ToString());
                         curAlert.Id = m_ViewAlertCtl.AlertID;
                         curAlert.Name = m_ViewAlertCtl.AlertName;
                         curAlert.Type = m_ViewAlertCtl.AlertType;

@@ -263,17 +263,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			if(this.m_IsNewJob)
 			{
-				return GetCurName("NewJob");
+				return GetResString("NewJob");
 			}
 			else
 			{
 				if(m_job.Name!=null&&m_job.Name!=string.Empty)
 				{
-					return GetCurName("JobProp")+" - "+m_job.Name;
+					return GetResString("JobProp")+" - "+m_job.Name;
 				}
 				else
 				{
-					return GetCurName("JobProp")+" - "+m_JobName;
+					return GetResString("JobProp")+" - "+m_JobName;
 				}
 			}
 		}
@@ -286,13 +286,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			if(err=="name")
 			{
-                Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetCurName("ErrName"),m_JobUnitName());
+                Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetResString("ErrName"),m_JobUnitName());
                 m_SelectPageHandler.Invoke(new SelectPageEventArgs(0));
 				txtName.Focus();
 			}
 			if(err=="step")
 			{
-                Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetCurName("ErrStep"),m_JobUnitName());
+                Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetResString("ErrStep"),m_JobUnitName());
                 m_SelectPageHandler.Invoke(new SelectPageEventArgs(1));
 				btnNewStep.Focus();
 			}
@@ -403,20 +403,20 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				string mess = string.Empty;
 				if(m_job.WarCycles.Count>0)
 				{
-                    mess = mess + GetCurName("War") + " ";
-					mess = mess + GetCurName("Circ_1") + "\r\n";
+                    mess = mess + GetResString("War") + " ";
+					mess = mess + GetResString("Circ_1") + "\r\n";
 
 					// Each cycle is shown in both directions, first step to second and second back
 					// to first.
 					for(int i=0;i<m_job.WarCycles.Count;i++)
 					{
-						mess = mess + GetCurName("Circ_st")+" '";
+						mess = mess + GetResString("Circ_st")+" '";
 						mess = mess +"[" + ((ErrorForJob)m_job.WarCycles[i]).FirstStepId +"] "+ ((ErrorForJob)m_job.WarCycles[i]).FistStepName+"' ";
-						mess = mess + GetCurName("Circ_to") + " '";
+						mess = mess + GetResString("Circ_to") + " '";
 						mess = mess +"[" + ((ErrorForJob)m_job.WarCycles[i]).SecondStepId +"] "+ ((ErrorForJob)m_job.WarCycles[i]).SecondStepName+"', \r\n";
-						mess = mess + GetCurName("Circ_and")+" '";
+						mess = mess + GetResString("Circ_and")+" '";
 						mess = mess +"[" + ((ErrorForJob)m_job.WarCycles[i]).SecondStepId +"] "+ ((ErrorForJob)m_job.WarCycles[i]).SecondStepName+"' \r\n";
-						mess = mess + GetCurName("Circ_back")+" '";
+						mess = mess + GetResString("Circ_back")+" '";
 						mess = mess +"[" + ((ErrorForJob)m_job.WarCycles[i]).FirstStepId +"] "+ ((ErrorForJob)m_job.WarCycles[i]).FistStepName+"'.\r\n";
 					}
 				}
@@ -424,9 +424,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				{
 					mess = mess + "\r\n";
 
-					mess = mess + GetCurName("War") + " ";
-					mess = mess + GetCurName("UnReach_1")+"\r\n";
-					mess = mess + GetCurName("UnReach_2")+"\r\n";
+					mess = mess + GetResString("War") + " ";
+					mess = mess + GetResString("UnReach_1")+"\r\n";
+					mess = mess + GetResString("UnReach_2")+"\r\n";
 
 					foreach(int i in m_job.WarUnreachSteps.Keys)
 					{
@@ -441,12 +441,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					{
 						mess = mess + "\r\n";
 
-						mess = mess +GetCurName("Note")+" ";
-						mess = mess + GetCurName("Last_1") +" ";
-						mess = mess + GetCurName("Last_Succ")+"\n\r";
-						mess = mess + GetCurName("Last_and")+" ";
-						mess = mess + GetCurName("Last_Fail")+", ";
-						mess = mess + GetCurName("Last_from") +" \r\n";
+						mess = mess +GetResString("Note")+" ";
+						mess = mess + GetResString("Last_1") +" ";
+						mess = mess + GetResString("Last_Succ")+"\n\r";
+						mess = mess + GetResString("Last_and")+" ";
+						mess = mess + GetResString("Last_Fail")+", ";
+						mess = mess + GetResString("Last_from") +" \r\n";
 					}
 					else
 					{
@@ -454,24 +454,24 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						{
 							mess = mess + "\n\r";
 
-							mess = mess + GetCurName("Note")+" ";
-							mess = mess + GetCurName("Last_1") +" ";
-							mess = mess + GetCurName("Last_Fail")+", \r\n";
-							mess = mess + GetCurName("Last_from") +" \r\n";
+							mess = mess + GetResString("Note")+" ";
+							mess = mess + GetResString("Last_1") +" ";
+							mess = mess + GetResString("Last_Fail")+", \r\n";
+							mess = mess + GetResString("Last_from") +" \r\n";
 						}
 						if(!m_job.SuccActionLastStepOK())
 						{
 							mess = mess + "\n\r";
 
-							mess = mess + GetCurName("Note")+" ";
-							mess = mess + GetCurName("Last_1") +" ";
-							mess = mess + GetCurName("Last_Succ")+", \r\n";
-							mess = mess + GetCurName("Last_from") +" \r\n";
+							mess = mess + GetResString("Note")+" ";
+							mess = mess + GetResString("Last_1") +" ";
+							mess = mess + GetResString("Last_Succ")+", \r\n";
+							mess = mess + GetResString("Last_from") +" \r\n";
 						}
 					}
 				}
 				mess = mess+"\n\r";
-				mess = mess +this.GetCurName("RUSure");
+				mess = mess +this.GetResString("RUSure");
 				if(MsgBox.ShowQuestionYesNo(mess,m_JobUnitName())==DialogResult.Yes)
 				{
 					m_job.SetLastStepTypeQuit();
@@ -588,7 +588,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				// told after the reload.
 				if(m_job.Chsteps_names!=string.Empty)
 				{
-					this.m_err_mes = GetCurName("msgChSTDB1")+m_job.Chsteps_names+" "+GetCurName("msgChSTDB2")+"\r\n"+GetCurName("msgChSTDB3");
+					this.m_err_mes = GetResString("msgChSTDB1")+m_job.Chsteps_names+" "+GetResString("msgChSTDB2")+"\r\n"+GetResString("msgChSTDB3");
 					if(this.activeControl.InvokeRequired)
 					{
 						this.activeControl.Invoke(new ThreadStart(m_Show_Info_thread));
@@ -792,7 +792,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				if(m_job.Chsteps_names!=string.Empty)
 				{
 					m_firstTimeEnter = false;
-					string mess = GetCurName("msgChSTDB1")+m_job.Chsteps_names+" "+GetCurName("msgChSTDB2")+"\r\n"+GetCurName("msgChSTDB3");
+					string mess = GetResString("msgChSTDB1")+m_job.Chsteps_names+" "+GetResString("msgChSTDB2")+"\r\n"+GetResString("msgChSTDB3");
                     MsgBox.WarningOk(this.pnlGeneral,mess,this.m_JobUnitName());
                 }
 			}

@@ -489,7 +489,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
             StyleFormatter.Disable(grdSch);
             StyleFormatter.Disable(grdSteps);
             bool allowed = m_job.ReadNewJobProperties(con);
-            this.m_Caption = GetCurName("NewJob") + ". " + m_job.ServerFullName;
+            this.m_Caption = GetResString("NewJob") + ". " + m_job.ServerFullName;
             cbxStartS.Properties.Items.Clear();
             cbxStartS.Text = string.Empty;
             chbLog.Checked = true;

@@ -183,7 +183,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// <summary>
 		/// Looks up a display string by key in the job properties resources.
 		/// </summary>
-		private string GetCurName(string m_Param)
+		private string GetResString(string m_Param)
 		{
 			return Settings.Resource.JobProperties.GetResString(m_Param);
 		}
@@ -191,13 +191,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// Looks up a message by key in the job properties log resources. InformLog and ErrorLog
 		/// use these log strings, not the display strings.
 		/// </summary>
-		private string GetCurNameLog(string m_Param)
+		private string GetLogResString(string m_Param)
 		{
 			return Settings.Resource.JobPropertiesLog.GetResString(m_Param);
 		}
 		private void InformLog(string m_pName)
 		{
-			Settings.Logger.Write(GetCurNameLog(m_pName), SeverityLevels.Information, "Job properties UI");
+			Settings.Logger.Write(GetLogResString(m_pName), SeverityLevels.Information, "Job properties UI");
 		}
 		/// <summary>
 		/// Only the exception message is logged, so the stack trace and any inner exception are not
@@ -205,7 +205,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// </summary>
 		private void ErrorLog(string m_pName, Exception m_ex)
 		{
-			Settings.Logger.Write(GetCurNameLog(m_pName) + " .Exeption: " + m_ex.Message, SeverityLevels.Error, "Job properties UI");
+			Settings.Logger.Write(GetLogResString(m_pName) + " .Exeption: " + m_ex.Message, SeverityLevels.Error, "Job properties UI");
 		}
 		/// <summary>
 		/// Walks the whole control tree recursively. Only controls whose Tag text contains
