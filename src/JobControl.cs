@@ -183,29 +183,29 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// <summary>
 		/// Looks up a display string by key in the job properties resources.
 		/// </summary>
-		private string GetResString(string m_Param)
+		private string GetResString(string key)
 		{
-			return Settings.Resource.JobProperties.GetResString(m_Param);
+			return Settings.Resource.JobProperties.GetResString(key);
 		}
 		/// <summary>
 		/// Looks up a message by key in the job properties log resources. InformLog and ErrorLog
 		/// use these log strings, not the display strings.
 		/// </summary>
-		private string GetLogResString(string m_Param)
+		private string GetLogResString(string key)
 		{
-			return Settings.Resource.JobPropertiesLog.GetResString(m_Param);
+			return Settings.Resource.JobPropertiesLog.GetResString(key);
 		}
-		private void InformLog(string m_pName)
+		private void InformLog(string key)
 		{
-			Settings.Logger.Write(GetLogResString(m_pName), SeverityLevels.Information, "Job properties UI");
+			Settings.Logger.Write(GetLogResString(key), SeverityLevels.Information, "Job properties UI");
 		}
 		/// <summary>
 		/// Only the exception message is logged, so the stack trace and any inner exception are not
 		/// written.
 		/// </summary>
-		private void ErrorLog(string m_pName, Exception m_ex)
+		private void ErrorLog(string key, Exception ex)
 		{
-			Settings.Logger.Write(GetLogResString(m_pName) + " .Exeption: " + m_ex.Message, SeverityLevels.Error, "Job properties UI");
+			Settings.Logger.Write(GetLogResString(key) + " .Exeption: " + ex.Message, SeverityLevels.Error, "Job properties UI");
 		}
 		/// <summary>
 		/// Walks the whole control tree recursively. Only controls whose Tag text contains
