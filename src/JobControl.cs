@@ -183,29 +183,29 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// <summary>
 		/// Looks up a display string by key in the job properties resources.
 		/// </summary>
-		private string GetCurName(string m_Param)
+		private string GetResString(string key)
 		{
-			return Settings.Resource.JobProperties.GetResString(m_Param);
+			return Settings.Resource.JobProperties.GetResString(key);
 		}
 		/// <summary>
 		/// Looks up a message by key in the job properties log resources. InformLog and ErrorLog
 		/// use these log strings, not the display strings.
 		/// </summary>
-		private string GetCurNameLog(string m_Param)
+		private string GetLogResString(string key)
 		{
-			return Settings.Resource.JobPropertiesLog.GetResString(m_Param);
+			return Settings.Resource.JobPropertiesLog.GetResString(key);
 		}
-		private void InformLog(string m_pName)
+		private void InformLog(string key)
 		{
-			Settings.Logger.Write(GetCurNameLog(m_pName), SeverityLevels.Information, "Job properties UI");
+			Settings.Logger.Write(GetLogResString(key), SeverityLevels.Information, "Job properties UI");
 		}
 		/// <summary>
 		/// Only the exception message is logged, so the stack trace and any inner exception are not
 		/// written.
 		/// </summary>
-		private void ErrorLog(string m_pName, Exception m_ex)
+		private void ErrorLog(string key, Exception ex)
 		{
-			Settings.Logger.Write(GetCurNameLog(m_pName) + " .Exeption: " + m_ex.Message, SeverityLevels.Error, "Job properties UI");
+			Settings.Logger.Write(GetLogResString(key) + " .Exeption: " + ex.Message, SeverityLevels.Error, "Job properties UI");
 		}
 		/// <summary>
 		/// Walks the whole control tree recursively. Only controls whose Tag text contains
@@ -298,12 +298,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		private SelectPageEventHandler m_SelectPageHandler;
 		private Control activeControl;
 
-		private SelectPageEventHandler m_SelectPageHandler2;
+		private SelectPageEventHandler m_DisablePageHandler;
 
 		#region For save
-		private SelectPageEventHandler m_SaveSelectPageHandler;
-		private EventHandler m_SaveHandler;
-		private EventHandler m_SaveHandler2;
+		private SelectPageEventHandler m_EnablePageHandler;
+		private EventHandler m_RenameFormHandler;
+		private EventHandler m_WantToQuitHandler;
 		private ButtonStatusEventHandler m_ButtonStatusHandler;
 		#endregion
 

@@ -961,7 +961,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           cboScheduleType.SelectedIndex = 2;
           rbDaily.Checked = true;
 
-          spnDDaySpin.Value = (decimal)m_plScheduleProperties.FrequencyInterval;
+          spnDDaySpin.Value = m_plScheduleProperties.FrequencyInterval;
           // Called directly to set panel visibility and the group caption. rbDaily may already be
           // checked, in which case CheckedChanged would not fire.
           rbOccurs_CheckedChanged(rbDaily, new EventArgs());
@@ -970,7 +970,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           cboScheduleType.SelectedIndex = 2;
           rbWeekly.Checked = true;
 
-          spnWWeekSpin.Value = (decimal)m_plScheduleProperties.FrequencyRecurrenceFactor;
+          spnWWeekSpin.Value = m_plScheduleProperties.FrequencyRecurrenceFactor;
           
           // Weekly days are a bit mask: Sunday 0x1, Monday 0x2, up to Saturday 0x40. For example,
           // 42 = 0x2 | 0x8 | 0x20 means Monday, Wednesday and Friday.
@@ -988,8 +988,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           rbMonthly.Checked = true;
           rbMDay.Checked = true;
 
-          spnMDay.Value = (decimal)m_plScheduleProperties.FrequencyInterval;
-          spnMMonthDay.Value = (decimal)m_plScheduleProperties.FrequencyRecurrenceFactor;
+          spnMDay.Value = m_plScheduleProperties.FrequencyInterval;
+          spnMMonthDay.Value = m_plScheduleProperties.FrequencyRecurrenceFactor;
 
           break;
         case ScheduleFrequencyType.MonthlyRelative:
@@ -997,7 +997,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           rbMonthly.Checked = true;
           rbMThe.Checked = true;
 
-          spnMMonthThe.Value = (decimal)m_plScheduleProperties.FrequencyRecurrenceFactor;
+          spnMMonthThe.Value = m_plScheduleProperties.FrequencyRecurrenceFactor;
 
           // Weeks
           if (m_plScheduleProperties.FrequencyRelativeInterval == 1) cboMWeekNum.SelectedIndex = 0;
@@ -1958,14 +1958,14 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
         return true;
       }
       // checking for duplication of new schedule's description
-      int descriptionOfDublicatedSchedule = m_plScheduleProperties.CheckExistedScheduleDescription(DescriptionUI());
+      int duplicateDescriptionIndex = m_plScheduleProperties.CheckExistedScheduleDescription(DescriptionUI());
       // A non-negative result is an index into ExistedSchedulesNames, used to name the schedule
       // that already has the same description.
-      if (descriptionOfDublicatedSchedule >= 0)
+      if (duplicateDescriptionIndex >= 0)
       {
         string message =
           string.Format(ProjectStrings.errAlreadyExistDesc,
-          m_plScheduleProperties.ExistedSchedulesNames[descriptionOfDublicatedSchedule]);
+          m_plScheduleProperties.ExistedSchedulesNames[duplicateDescriptionIndex]);
         MsgBox.ShowErrorModal(message, m_MsgBoxCaption);
         return true;
       }
@@ -2300,10 +2300,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
             // Schedules not tied to a job run here as well, and listeners are told a job with this
             // name was created.
             m_plScheduleProperties.ExecuteSchedule();
-            ActionEventArgs ea = new ActionEventArgs(
+            OnSomeActionHappened(new ActionEventArgs(
               SQLServerObjectAction.New,
-              new SQLServerObject(SQLServerObjects.JOB, m_plScheduleProperties.JobName));
-            OnSomeActionHappened(ea);
+              new SQLServerObject(SQLServerObjects.JOB, m_plScheduleProperties.JobName)));
           }
           // The close log entry is written here on OK. FormClosing writes it only on Cancel, so
           // each path logs once.
@@ -2312,8 +2311,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI.SchedulePropertiesControl
           if (!ExecOnExit)
           {
             ScriptEventArgs se = new ScriptEventArgs(ScriptAction.Execute);
-            string contentScript = m_plScheduleProperties.GenerateScript(true);
-            se.Script = contentScript;
+            se.Script = m_plScheduleProperties.GenerateScript(true);
             OnScriptChanges(se);
           }
           // Setting DialogResult closes a modal dialog. It is reached only if nothing above threw.

@@ -48,8 +48,8 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 			for(int i=0;i<m_job.StepsArray.Count;i++)
 			{
-				StepForJob aa = (StepForJob)m_job.StepsArray[i];
-				if(aa.LinkToStep.IsChangesWereMade())
+				StepForJob step = (StepForJob)m_job.StepsArray[i];
+				if(step.LinkToStep.IsChangesWereMade())
 				{
 					res = true;
 					break;
@@ -61,9 +61,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 			}
 			for(int i=0;i<m_job.ScheduleArray.Count;i++)
 			{
-				ScheduleForJob aa = (ScheduleForJob)m_job.ScheduleArray[i];
-				ScheduleADOProperties temp =  aa.LinkToSchedule;
-				if(temp.IsNameChanged||temp.IsNewSchedule||temp.IsChanged)
+				ScheduleForJob schedule = (ScheduleForJob)m_job.ScheduleArray[i];
+				ScheduleADOProperties scheduleProperties =  schedule.LinkToSchedule;
+				if(scheduleProperties.IsNameChanged||scheduleProperties.IsNewSchedule||scheduleProperties.IsChanged)
 				{
 					res = true;
 					break;
@@ -78,12 +78,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		/// </summary>
 		private void btnGenShow_Click(object sender, System.EventArgs e)
 		{
-            System.Collections.ArrayList array = m_job.GetJobsInCategory(this.cbxCategory.Properties.Items[this.cbxCategory.SelectedIndex].ToString());
+            System.Collections.ArrayList jobNames = m_job.GetJobsInCategory(this.cbxCategory.Properties.Items[this.cbxCategory.SelectedIndex].ToString());
 			ArrayList jobs = new ArrayList();
-			foreach(object dr in array)
+			foreach(object jobName in jobNames)
 			{
                 Quest.DBAdmin.MsSql.SqlNsJM.PL.Jobs.JobNameInCategory jnic =new Quest.DBAdmin.MsSql.SqlNsJM.PL.Jobs.JobNameInCategory();
-                jnic.Name =dr.ToString();
+                jnic.Name =jobName.ToString();
                 jobs.Add(jnic);
 			}
 			this.m_JobInGRForm.LoadData(this.cbxCategory.Properties.Items[this.cbxCategory.SelectedIndex].ToString(), jobs);
@@ -263,17 +263,17 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			if(this.m_IsNewJob)
 			{
-				return GetCurName("NewJob");
+				return GetResString("NewJob");
 			}
 			else
 			{
 				if(m_job.Name!=null&&m_job.Name!=string.Empty)
 				{
-					return GetCurName("JobProp")+" - "+m_job.Name;
+					return GetResString("JobProp")+" - "+m_job.Name;
 				}
 				else
 				{
-					return GetCurName("JobProp")+" - "+m_JobName;
+					return GetResString("JobProp")+" - "+m_JobName;
 				}
 			}
 		}
@@ -286,13 +286,13 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 		{
 			if(err=="name")
 			{
-                Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetCurName("ErrName"),m_JobUnitName());
+                Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetResString("ErrName"),m_JobUnitName());
                 m_SelectPageHandler.Invoke(new SelectPageEventArgs(0));
 				txtName.Focus();
 			}
 			if(err=="step")
 			{
-                Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetCurName("ErrStep"),m_JobUnitName());
+                Quest.DBAdmin.MsSql.SqlNsJM.UI.Utils.MsgBox.ShowErrorModal(GetResString("ErrStep"),m_JobUnitName());
                 m_SelectPageHandler.Invoke(new SelectPageEventArgs(1));
 				btnNewStep.Focus();
 			}
@@ -403,20 +403,20 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				string mess = string.Empty;
 				if(m_job.WarCycles.Count>0)
 				{
-                    mess = mess + GetCurName("War") + " ";
-					mess = mess + GetCurName("Circ_1") + "\r\n";
+                    mess = mess + GetResString("War") + " ";
+					mess = mess + GetResString("Circ_1") + "\r\n";
 
 					// Each cycle is shown in both directions, first step to second and second back
 					// to first.
 					for(int i=0;i<m_job.WarCycles.Count;i++)
 					{
-						mess = mess + GetCurName("Circ_st")+" '";
+						mess = mess + GetResString("Circ_st")+" '";
 						mess = mess +"[" + ((ErrorForJob)m_job.WarCycles[i]).FirstStepId +"] "+ ((ErrorForJob)m_job.WarCycles[i]).FistStepName+"' ";
-						mess = mess + GetCurName("Circ_to") + " '";
+						mess = mess + GetResString("Circ_to") + " '";
 						mess = mess +"[" + ((ErrorForJob)m_job.WarCycles[i]).SecondStepId +"] "+ ((ErrorForJob)m_job.WarCycles[i]).SecondStepName+"', \r\n";
-						mess = mess + GetCurName("Circ_and")+" '";
+						mess = mess + GetResString("Circ_and")+" '";
 						mess = mess +"[" + ((ErrorForJob)m_job.WarCycles[i]).SecondStepId +"] "+ ((ErrorForJob)m_job.WarCycles[i]).SecondStepName+"' \r\n";
-						mess = mess + GetCurName("Circ_back")+" '";
+						mess = mess + GetResString("Circ_back")+" '";
 						mess = mess +"[" + ((ErrorForJob)m_job.WarCycles[i]).FirstStepId +"] "+ ((ErrorForJob)m_job.WarCycles[i]).FistStepName+"'.\r\n";
 					}
 				}
@@ -424,9 +424,9 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				{
 					mess = mess + "\r\n";
 
-					mess = mess + GetCurName("War") + " ";
-					mess = mess + GetCurName("UnReach_1")+"\r\n";
-					mess = mess + GetCurName("UnReach_2")+"\r\n";
+					mess = mess + GetResString("War") + " ";
+					mess = mess + GetResString("UnReach_1")+"\r\n";
+					mess = mess + GetResString("UnReach_2")+"\r\n";
 
 					foreach(int i in m_job.WarUnreachSteps.Keys)
 					{
@@ -441,12 +441,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					{
 						mess = mess + "\r\n";
 
-						mess = mess +GetCurName("Note")+" ";
-						mess = mess + GetCurName("Last_1") +" ";
-						mess = mess + GetCurName("Last_Succ")+"\n\r";
-						mess = mess + GetCurName("Last_and")+" ";
-						mess = mess + GetCurName("Last_Fail")+", ";
-						mess = mess + GetCurName("Last_from") +" \r\n";
+						mess = mess +GetResString("Note")+" ";
+						mess = mess + GetResString("Last_1") +" ";
+						mess = mess + GetResString("Last_Succ")+"\n\r";
+						mess = mess + GetResString("Last_and")+" ";
+						mess = mess + GetResString("Last_Fail")+", ";
+						mess = mess + GetResString("Last_from") +" \r\n";
 					}
 					else
 					{
@@ -454,26 +454,25 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 						{
 							mess = mess + "\n\r";
 
-							mess = mess + GetCurName("Note")+" ";
-							mess = mess + GetCurName("Last_1") +" ";
-							mess = mess + GetCurName("Last_Fail")+", \r\n";
-							mess = mess + GetCurName("Last_from") +" \r\n";
+							mess = mess + GetResString("Note")+" ";
+							mess = mess + GetResString("Last_1") +" ";
+							mess = mess + GetResString("Last_Fail")+", \r\n";
+							mess = mess + GetResString("Last_from") +" \r\n";
 						}
 						if(!m_job.SuccActionLastStepOK())
 						{
 							mess = mess + "\n\r";
 
-							mess = mess + GetCurName("Note")+" ";
-							mess = mess + GetCurName("Last_1") +" ";
-							mess = mess + GetCurName("Last_Succ")+", \r\n";
-							mess = mess + GetCurName("Last_from") +" \r\n";
+							mess = mess + GetResString("Note")+" ";
+							mess = mess + GetResString("Last_1") +" ";
+							mess = mess + GetResString("Last_Succ")+", \r\n";
+							mess = mess + GetResString("Last_from") +" \r\n";
 						}
 					}
 				}
 				mess = mess+"\n\r";
-				mess = mess +this.GetCurName("RUSure");
-			    DialogResult dr = MsgBox.ShowQuestionYesNo(mess,m_JobUnitName());
-				if(dr==DialogResult.Yes)
+				mess = mess +this.GetResString("RUSure");
+				if(MsgBox.ShowQuestionYesNo(mess,m_JobUnitName())==DialogResult.Yes)
 				{
 					m_job.SetLastStepTypeQuit();
 					return true;
@@ -502,7 +501,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				}
                 Quest.DBAdmin.MsSql.SqlNsJM.UI.Settings.LoggerWriteCloseComponentString(Quest.DBAdmin.MsSql.SqlNsJM.UI.Settings.JobUnitName);
 				// The host gets Create for a new job, Rename with the old name when the name
-				// changed, and Modify otherwise. m_SaveHandler2 is raised only after that event.
+				// changed, and Modify otherwise. m_WantToQuitHandler is raised only after that event.
 				if(!m_IsNewJob)
 				{
 					if(m_oldJobName!=txtName.Text)
@@ -523,7 +522,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 					m_SomeActionHandler(this,e);
 				}
                 Settings.LoggerWriteCloseComponentString(Settings.JobProperties);
-				m_SaveHandler2(this,new System.EventArgs());
+				m_WantToQuitHandler(this,new System.EventArgs());
 			}
 			catch(ThreadAbortException er)
 			{
@@ -570,7 +569,6 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				this.activeControl.Invoke(new ThreadStart(m_ReadThrad));
 				return;
 			}
-			string jobName = this.m_job.Name;
 			try
 			{
 				if(m_IsNewJob)
@@ -585,13 +583,12 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				ea.Action = ProcessAction.Stop;
 				ea.StopSuccess = true;
 				OnProcessWork(ea);
-				m_SaveHandler(this,new System.EventArgs());
+				m_RenameFormHandler(this,new System.EventArgs());
 				// A non-empty Chsteps_names lists steps that changed in the database; the user is
 				// told after the reload.
 				if(m_job.Chsteps_names!=string.Empty)
 				{
-					string mess = GetCurName("msgChSTDB1")+m_job.Chsteps_names+" "+GetCurName("msgChSTDB2")+"\r\n"+GetCurName("msgChSTDB3");
-					this.m_err_mes = mess;
+					this.m_err_mes = GetResString("msgChSTDB1")+m_job.Chsteps_names+" "+GetResString("msgChSTDB2")+"\r\n"+GetResString("msgChSTDB3");
 					if(this.activeControl.InvokeRequired)
 					{
 						this.activeControl.Invoke(new ThreadStart(m_Show_Info_thread));
@@ -795,7 +792,7 @@ namespace Quest.DBAdmin.MsSql.SqlNsJM.UI
 				if(m_job.Chsteps_names!=string.Empty)
 				{
 					m_firstTimeEnter = false;
-					string mess = GetCurName("msgChSTDB1")+m_job.Chsteps_names+" "+GetCurName("msgChSTDB2")+"\r\n"+GetCurName("msgChSTDB3");
+					string mess = GetResString("msgChSTDB1")+m_job.Chsteps_names+" "+GetResString("msgChSTDB2")+"\r\n"+GetResString("msgChSTDB3");
                     MsgBox.WarningOk(this.pnlGeneral,mess,this.m_JobUnitName());
                 }
 			}
